@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Jp.Go.Renlemex.Glyfin.Model
+{
+    interface ISugarChainFilter : IAnalysisProcedureElement
+    {
+        List<SugarChain> Filter(List<SugarChain> sugarChains);
+
+        ISugarChainFilter Copy();
+    }
+}
