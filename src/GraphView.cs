@@ -39,7 +39,7 @@ namespace Jp.Go.Renlemex.Glyfin
         /// <summary>
         /// Analysis result management file
         /// </summary>
-        internal Glyfin.Control.AnalysisResult AnaResult { get; set; }
+        internal Glyfin.Model.AnalysisResult AnaResult { get; set; }
 
         /// <summary>
         /// Tree level for L1, L2, L3 = -1

@@ -318,7 +318,7 @@ td {
             // The cast requires the first sugar-chain filter to be a RejectRegexSugarChainFilter;
             // otherwise it throws InvalidCastException. Regex.ToString returns the pattern text
             // that the Regex was built from.
-            System.Text.RegularExpressions.Regex[] regexs = ((RejectRegexSugarChainFilter)conf.Procedure.SugarChainFilters[0]).Regexs;
+            System.Collections.Generic.List<System.Text.RegularExpressions.Regex> regexs = ((RejectRegexSugarChainFilter)conf.Procedure.SugarChainFilters[0]).Regexs;
             foreach (System.Text.RegularExpressions.Regex regex in regexs) {
                 // The template is assigned without ToString. The result is the same, because
                 // Replace returns a new string.
@@ -434,7 +434,7 @@ td {
                 buf.Append(Environment.NewLine);
             }
             buf.Append("Reject Sequences").Append(Environment.NewLine);
-            System.Text.RegularExpressions.Regex[] regexs = ((RejectRegexSugarChainFilter)conf.Procedure.SugarChainFilters[0]).Regexs;
+            System.Collections.Generic.List<System.Text.RegularExpressions.Regex> regexs = ((RejectRegexSugarChainFilter)conf.Procedure.SugarChainFilters[0]).Regexs;
             foreach (System.Text.RegularExpressions.Regex regex in regexs) {
                 buf.Append(regex.ToString()).Append(Environment.NewLine);
             }

@@ -126,7 +126,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         {
             string elemName = "tool";
             string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            string dirName = "glyfin";
+            string dirName = this.glyfinDir;
 
             XmlDocument doc = new XmlDocument();
             string file = local + Path.DirectorySeparatorChar + dirName + Path.DirectorySeparatorChar + PROPERTIES_File;

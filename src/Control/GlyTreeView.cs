@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using Jp.Go.Renlemex.Glyfin.Model;
-using Jp.Go.Renlemex.Glyfin.Util;
 using Jp.Go.Renlemex.Glyfin.Sample;
 using Jp.Go.Renlemex.Glyfin.Control;
 

@@ -5,11 +5,23 @@
  * state, so callers can add entries without null checks.
  */
 using System.Collections.Generic;
+using Jp.Go.Renlemex.Glyfin.Model;
 
 namespace Jp.Go.Renlemex.Glyfin.Control
 {
     class GraphViewStatus
     {
+        /// <summary>
+        /// Tree level of the node whose graphs are shown (compared with GraphView.TreeNodeLevel):
+        /// none selected, a result file or raw data (level 0 is treated the same), an added analysis.
+        /// </summary>
+        internal enum GRAPH_VIEW_LEVEL
+        {
+            GraphNotSelect = -1,
+            MsOneGraphSelect = 1,
+            MsNGraphSelect = 2
+        }
+
         private List<PanelGroupStatus>                graphStatusL1;
         /// <summary>
         /// Nested list: each inner list plays the role that GraphStatusL1 plays for level 1.

@@ -1,5 +1,3 @@
-using Jp.Go.Renlemex.Glyfin.Exception;
-using Jp.Go.Renlemex.Glyfin.MsData;
 
 namespace Jp.Go.Renlemex.Glyfin.Control
 {
@@ -14,7 +12,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         internal override string execute(string rawDataPath)
         {
             string mzXMLFilePath = "";
-            MsDocument msd = new WolfXmls2Xml(){
+            WolfXmls2Xml msd = new WolfXmls2Xml(){
                 Cutoff = this.Cuttoff,
                 OutputFile = createMzXMLFile(rawDataPath)};
             mzXMLFilePath = msd.execute(rawDataPath);

@@ -1,4 +1,3 @@
-using Jp.Go.Renlemex.Glyfin.Exception;
 
 namespace Jp.Go.Renlemex.Glyfin.Control
 {

@@ -1,6 +1,5 @@
 using System.Text;
 using System.Diagnostics;
-using Jp.Go.Renlemex.Glyfin.Exception;
 
 namespace Jp.Go.Renlemex.Glyfin.Control
 {

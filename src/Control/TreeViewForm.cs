@@ -14,7 +14,6 @@ using System.IO;
 using System.Drawing;
 using System.ComponentModel;
 using Jp.Go.Renlemex.Glyfin.Model;
-using Jp.Go.Renlemex.Glyfin.View;
 using Jp.Go.Renlemex.Glyfin.Control;
 
 

@@ -11,7 +11,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Collections;
 using Jp.Go.Renlemex.Glyfin.Model;
-using Jp.Go.Renlemex.Glyfin.Utility;
 
 
 

@@ -6,7 +6,6 @@
  */
 using System;
 using Jp.Go.Renlemex.Glyfin.Graph;
-using Jp.Go.Renlemex.Glyfin.Item;
 using Jp.Go.Renlemex.Glyfin.Model;
 
 

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
-using Jp.Go.Renlemex.Glyfin.Vendor;
-using Jp.Go.Renlemex.Glyfin.Spectra;
 using System.Drawing.Drawing2D;
 
 namespace Jp.Go.Renlemex.Glyfin.Graph
@@ -1080,7 +1078,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     {
                   
                         //Ctrlだけが押されていれば縮小、それ以外は拡大
-                        if (Control.ModifierKeys == Keys.Control)
+                        if (System.Windows.Forms.Control.ModifierKeys == Keys.Control)
                         {
                             DownIntensity();
                         }

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Jp.Go.Renlemex.Glyfin.Model;
-using Jp.Go.Renlemex.Glyfin.DatabaseHandling;
+using Jp.Go.Renlemex.Glyfin.Control;
 using System.Linq;
 
 namespace Jp.Go.Renlemex.Glyfin.Graph
@@ -63,7 +63,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             get { return bg; }
             set { bg = value; }
         }
-        internal MsPanelGroup(Glyfin.Graph.GraphView graphView, int id) : base()
+        internal MsPanelGroup(Glyfin.GraphView graphView, int id) : base()
         {
             diffRepresentativeID = -1;
 
@@ -1999,7 +1999,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     }
                     else
                     {
-                        if (Control.ModifierKeys != Keys.Control)
+                        if (System.Windows.Forms.Control.ModifierKeys != Keys.Control)
                         {
                             pSelectAssignSrc.Clear();
                             pSelectAssignDst.Clear();
@@ -2058,7 +2058,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             diffRepresentativeID = msCoords.GetClickedPeak(ToCoords(pLeftD));
                         if (pLeftU.X == pOldLeftU.X)
                         {
-                            if (Control.ModifierKeys == Keys.Control)
+                            if (System.Windows.Forms.Control.ModifierKeys == Keys.Control)
                                 DownIntensity();
                             else
                                 UpIntensity();

@@ -11,7 +11,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-using Label=Jp.Go.Renlemex.Glyfin.Model.Label;
 
 namespace Jp.Go.Renlemex.Glyfin.Graph
 {

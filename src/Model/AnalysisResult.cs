@@ -1,6 +1,7 @@
 using System.IO;
 using System.Collections.Generic;
 using Jp.Go.Renlemex.Glyfin.Graph;
+using Jp.Go.Renlemex.Glyfin.Control;
 
 namespace Jp.Go.Renlemex.Glyfin.Model
 {
