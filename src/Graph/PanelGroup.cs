@@ -84,11 +84,20 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         protected Point upCoordsPoint;
         #endregion
 
+        [DllImport("user32.dll", EntryPoint = "keybd_event")]
+        private static extern void user32_keybd_event(byte bVk, byte bScan, uint dwFlags, uint dwExtraInfo);
+
         /// <summary>
         /// メニューを閉じるためのキー入力
+        /// user32.dllはWindowsにしかないため、それ以外(Mono)では呼び出し元が直前に送るSendKeysに任せる
         /// </summary>
-        [DllImport("user32.dll")]
-        protected static extern void keybd_event(byte bVk, byte bScan, uint dwFlags, uint dwExtraInfo);
+        protected static void keybd_event(byte bVk, byte bScan, uint dwFlags, uint dwExtraInfo)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                user32_keybd_event(bVk, bScan, dwFlags, dwExtraInfo);
+            }
+        }
 
         internal PanelGroup()
         {
