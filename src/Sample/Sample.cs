@@ -66,7 +66,7 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
             isDemo = !licenseManager.Activated;
 
             facade = new AnalysisFacade();
-            facade.ConfigDir = new DirectoryInfo(Path.Combine(Application.StartupPath, CONFIG_DIR_NAME));
+            facade.ConfigDir = new DirectoryInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CONFIG_DIR_NAME));
             DirectoryInfo userDir = new DirectoryInfo(Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), properties.GlyfinDir));
             if (!userDir.Exists)

@@ -1,0 +1,118 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Jp.Go.Renlemex.Glyfin.Control;
+using Jp.Go.Renlemex.Glyfin.Model;
+using Xunit;
+
+// Windows Forms and the settings folder (XDG_DATA_HOME) are shared by the whole process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Jp.Go.Renlemex.Glyfin.Tests
+{
+    /// <summary>
+    /// The main window as the program starts it, with the tree of open files and its graph windows.
+    /// Needs a display (xvfb-run).
+    /// </summary>
+    public class MainWindowTests : IDisposable
+    {
+        private readonly DirectoryInfo work;
+        private readonly Sample.Sample window;
+
+        public MainWindowTests()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "glyfin-test-" + Guid.NewGuid().ToString("N")));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", work.CreateSubdirectory("home").FullName);
+            // The test host is not the program folder: put the shipped settings where a first start copies them.
+            File.Copy(AppDomain.CurrentDomain.BaseDirectory + "/properties.xml",
+                work.CreateSubdirectory("home/Glyfin").FullName + "/user_properties.xml");
+            window = new Sample.Sample();
+            window.Show();
+        }
+
+        public void Dispose()
+        {
+            window.Close();
+            window.Dispose();
+            work.Delete(true);
+        }
+
+        [Fact]
+        public void StartsUnactivatedWithTheShippedConfigurationAndOpensAnMzXml()
+        {
+            Assert.True(window.IsDemo);
+            Assert.True(File.Exists(Path.Combine(work.FullName, "home", "Glyfin", "user_identification_config.xml")));
+
+            window.GlyTreeView.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+
+            TreeNode result = Assert.Single(window.GlyTreeView.TreeView1.Nodes.Cast<TreeNode>());
+            Assert.Equal("sample.gly", result.Text);
+            Assert.Equal("sample.mzXML", result.Nodes[0].Text);
+            GraphView graph = Assert.IsType<GraphView>(Assert.Single(window.MdiChildren));
+            // The chromatogram, then one spectrum per MS level (index 0 stands for the chromatogram).
+            Assert.Single(graph.BpcTicOneGraphs);
+            Assert.Equal(new[] { 1, 2 }, graph.MSOneGraphs.Skip(1).Select(g => g.SelectedScan.MsLevel));
+        }
+
+        [Fact]
+        public void AddAnalysisRunsInTheBackgroundAndSaveAsThenOpenGivesTheSameAnalyses()
+        {
+            GlyTreeView tree = window.GlyTreeView;
+            tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            TreeNode rawDataNode = tree.TreeView1.Nodes[0].Nodes[0];
+            tree.setSelectedNode(rawDataNode);
+
+            // The OK button of the parameter dialog, pressed as soon as the dialog shows.
+            Timer ok = new Timer() { Interval = 50 };
+            ok.Tick += delegate
+            {
+                AnalysisForm form = Application.OpenForms.OfType<AnalysisForm>().FirstOrDefault();
+                if (form != null)
+                {
+                    ok.Stop();
+                    FindButton(form, "OK").PerformClick();
+                }
+            };
+            ok.Start();
+            tree.rawDataMenu_Click(null, EventArgs.Empty);
+            Assert.True(window.IsAnalyzing);
+            while (window.IsAnalyzing)
+            {
+                Application.DoEvents();
+            }
+
+            TreeNode analysisNode = Assert.Single(rawDataNode.Nodes.Cast<TreeNode>());
+            Analysis analysis = ((AnalysisTree)analysisNode.Tag).Analysis;
+            Assert.Equal(4, analysis.GetResult(2).SugarChains[0].Monosaccharides.Count);
+            Assert.Equal(2, ((GraphView)window.MdiChildren.Single()).TreeNodeLevel);
+
+            string gly = Path.Combine(work.FullName, "saved.gly");
+            tree.SaveAsNode(gly);
+            tree.CloseNode();
+            Assert.Empty(tree.TreeView1.Nodes);
+            tree.CreateTreeNode(gly, null);
+
+            TreeNode loaded = Assert.Single(tree.TreeView1.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>());
+            Assert.Equal(analysisNode.Text, loaded.Text);
+            Result back = ((AnalysisTree)loaded.Tag).Analysis.GetResult(2);
+            Assert.Equal(analysis.GetResult(2).SugarChains.Select(c => c.Monosaccharides.Count),
+                back.SugarChains.Select(c => c.Monosaccharides.Count));
+        }
+
+        private static Button FindButton(System.Windows.Forms.Control parent, string text)
+        {
+            foreach (System.Windows.Forms.Control c in parent.Controls)
+            {
+                Button found = c is Button && c.Text == text ? (Button)c : FindButton(c, text);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+    }
+}
