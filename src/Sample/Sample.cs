@@ -104,19 +104,33 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
             };
             bw.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs e)
             {
-                isAnalyzing = false;
-                statusLabel.Text = GlyStatusBar.DEFAULT_STATUS;
                 if (e.Error != null)
                 {
                     Program.ShowErrorMessage(e.Error, "Analysis failed");
                 }
-                else if (node.TreeView != null)
-                {
-                    glyTreeView.setSelectedNode(node);
-                    glyTreeView.showGraph();
-                }
+                calulated(node);
             };
             bw.RunWorkerAsync();
+        }
+
+        /// <summary>
+        /// 解析が終わったノードのグラフを表示します。解析ダイアログがまだ閉じ終わっていなければ
+        /// (呼び出し元が解析の状態リストを追加する前なので)、閉じた後に表示します。
+        /// </summary>
+        private void calulated(TreeNode node)
+        {
+            if (AnalysisForm.Modal)
+            {
+                BeginInvoke(new Action<TreeNode>(calulated), node);
+                return;
+            }
+            isAnalyzing = false;
+            statusLabel.Text = GlyStatusBar.DEFAULT_STATUS;
+            if (node.TreeView != null)
+            {
+                glyTreeView.setSelectedNode(node);
+                glyTreeView.showGraph();
+            }
         }
 
         /// <summary>

@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using Jp.Go.Renlemex.Glyfin.Control;
+using Jp.Go.Renlemex.Glyfin.Model;
+using Xunit;
+
+namespace Jp.Go.Renlemex.Glyfin.Tests
+{
+    /// <summary>
+    /// File > Open through the converters on a real main window, and the user properties file.
+    /// Each test gets its own user folder (XDG_DATA_HOME). Needs a display (xvfb-run).
+    /// </summary>
+    public class ConverterAndPropertiesTests : IDisposable
+    {
+        private readonly DirectoryInfo work;
+        private readonly string id = Guid.NewGuid().ToString("N");
+        private readonly string oldDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
+        public ConverterAndPropertiesTests()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "glyfin-test-" + id));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", work.CreateSubdirectory("data").FullName);
+            Assert.Equal(work.FullName + "/data", Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
+            // The test host is not the program folder: put the shipped settings where a first start copies them.
+            File.Copy(AppDomain.CurrentDomain.BaseDirectory + "/properties.xml",
+                work.CreateSubdirectory("data/Glyfin").FullName + "/user_properties.xml");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldDataHome);
+            work.Delete(true);
+        }
+
+        [Fact]
+        public void RawFileGoesThroughItsConverterIntoTheTreeLikeAnMzXml()
+        {
+            FileInfo mzXml = TestData.WriteMzXml(work);
+            string raw = Path.Combine(work.FullName, id + ".RAW");
+            File.Copy(mzXml.FullName, raw);
+            using (Sample.Sample window = OpenWindow())
+            {
+                window.Properties.ConverterTools.Single(t => t.Name == MzXMLConverterFactory.READW).Path = Stub();
+                Assert.Null(Open(window, mzXml.FullName));
+                Assert.Null(Open(window, raw));
+
+                AnalysisResult[] results = Results(window);
+                Assert.Equal(new[] { "sample.mzXML", id + ".RAW" }, results.Select(r => Path.GetFileName(r.RawData.RawDataFile)));
+                Assert.Equal(Nums(results[0]), Nums(results[1]));
+                Assert.Same(window, results[1].GraphView.MdiParent);
+                Assert.False(File.Exists(Path.GetTempPath() + id + ".mzXML"));
+            }
+        }
+
+        [Fact]
+        public void ExtensionWithNoConverterGivesTheProgramsMessageAndNoNode()
+        {
+            string path = Path.Combine(work.FullName, "x.unknown");
+            File.Copy(TestData.WriteMzXml(work).FullName, path);
+            using (Sample.Sample window = OpenWindow())
+            {
+                Assert.Equal("can't create mzXML", Open(window, path));
+                Assert.Empty(Results(window));
+            }
+        }
+
+        [Fact]
+        public void FolderOfSpotFilesIsMergedIntoOneFileInTheTree()
+        {
+            // One spot file per scan: the MS1 survey scan 1 and the MS2 scans 2, 3 and 5.
+            DirectoryInfo spots = work.CreateSubdirectory("spots-" + id);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(TestData.WriteMzXml(work).FullName);
+            Dictionary<int, float> precursors = new Dictionary<int, float>();
+            foreach (XmlElement scan in doc.GetElementsByTagName("scan").Cast<XmlElement>().ToList())
+            {
+                string num = scan.GetAttribute("num");
+                if (num == "1" || num == "2" || num == "3" || num == "5")
+                {
+                    XmlElement spot = (XmlElement)scan.CloneNode(true);
+                    foreach (XmlNode child in spot.SelectNodes("scan").Cast<XmlNode>().ToList())
+                    {
+                        spot.RemoveChild(child);
+                    }
+                    spot.SetAttribute("lowMz", "100");
+                    spot.SetAttribute("highMz", "2000");
+                    File.WriteAllText(Path.Combine(spots.FullName, "scan" + num + ".mzXML"),
+                        "<?xml version=\"1.0\"?>\n<mzXML><msRun>" + spot.OuterXml + "</msRun></mzXML>\n");
+                }
+            }
+            using (Sample.Sample window = OpenWindow())
+            {
+                Assert.Null(Open(window, spots.FullName));
+
+                AnalysisResult result = Assert.Single(Results(window));
+                Assert.Equal(spots.Name, Path.GetFileName(result.RawData.RawDataFile));
+                MsData data = result.AnalysisEntry.MsData;
+                // Each MS2 scan, by rising precursor m/z, under its own copy of the survey scan.
+                Assert.Equal(new[] { 1, 3, 5 }, data.GetScansByMsLevel(1).Select(s => s.Num));
+                Assert.Equal(new[] { 2, 4, 6 }, data.GetScansByMsLevel(1).Select(s => s.Scans.Single().Num));
+                float[] mz = data.GetScansByMsLevel(2).Select(s => s.PrecursorMz).ToArray();
+                Assert.Equal(mz.OrderBy(m => m), mz);
+                Assert.Equal(3, mz.Distinct().Count());
+                Assert.Same(window, result.GraphView.MdiParent);
+            }
+        }
+
+        [Fact]
+        public void PropertiesAppliedAreReadBackByANewInstance()
+        {
+            GlyProperties properties = new GlyProperties();
+            properties.read();
+            properties.AutosaveTime = 60000;
+            properties.apply(ActionType.ONLYTIME);
+            properties.ConverterTools.Single(t => t.Name == MzXMLConverterFactory.READW).Path = Stub();
+            properties.apply(ActionType.ONLYGRID);
+
+            GlyProperties back = new GlyProperties();
+            back.read();
+
+            Assert.Equal(60000, back.AutosaveTime);
+            Assert.Equal(new[] { "ReAdw " + Stub() + " RAW", "mzWiff mzWiff.exe wiff", "massWolf massWolf.exe folder" },
+                back.ConverterTools.Select(t => t.Name + " " + t.Path + " " + t.FileType));
+            Assert.True(File.Exists(work.FullName + "/data/Glyfin/user_properties.xml"));
+        }
+
+        private static Sample.Sample OpenWindow()
+        {
+            Sample.Sample window = new Sample.Sample();
+            window.Show();
+            return window;
+        }
+
+        private static AnalysisResult[] Results(Sample.Sample window)
+        {
+            return window.GlyTreeView.TreeView1.Nodes.Cast<TreeNode>().Select(n => (AnalysisResult)n.Tag).ToArray();
+        }
+
+        private static IEnumerable<int> Nums(AnalysisResult result)
+        {
+            return result.AnalysisEntry.MsData.GetAllScans().Select(s => s.Num);
+        }
+
+        /// <summary>
+        /// File > Open of the path, while a timer on this thread closes any message box that it
+        /// shows; gives back the text of the last one (null if none came up).
+        /// </summary>
+        private static string Open(Sample.Sample window, string path)
+        {
+            string text = null;
+            using (Timer timer = new Timer() { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        // Mono's message box keeps its text in this field.
+                        text = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance
+                            | System.Reflection.BindingFlags.NonPublic).GetValue(box);
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                window.GlyTreeView.CreateTreeNode(path, new List<GraphView>());
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The stand-in converter in stubs/, found above the test output folder.
+        /// </summary>
+        private static string Stub()
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string stub = Path.Combine(dir.FullName, "stubs", "mzxml-converter");
+                if (File.Exists(stub))
+                {
+                    return stub;
+                }
+            }
+            throw new FileNotFoundException("stubs/mzxml-converter");
+        }
+    }
+}
