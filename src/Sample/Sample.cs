@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Jp.Go.Renlemex.Glyfin.Control;
+using Jp.Go.Renlemex.Glyfin.Graph;
 using Jp.Go.Renlemex.Glyfin.Model;
 
 namespace Jp.Go.Renlemex.Glyfin.Sample
@@ -18,6 +19,12 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
         /// システムデフォルト設定のフォルダ名(プログラムフォルダ内)
         /// </summary>
         internal const string CONFIG_DIR_NAME = "config";
+
+        /// <summary>
+        /// HTMLエクスポートの画像サイズ(px)
+        /// </summary>
+        private const int EXPORT_IMAGE_WIDTH = 800;
+        private const int EXPORT_IMAGE_HEIGHT = 400;
 
         private GlyProperties properties;
         private LicenseManager licenseManager;
@@ -203,6 +210,25 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
             }
         }
 
+        private void exportHtmlMenu_Click(object sender, EventArgs e)
+        {
+            Analysis analysis = glyTreeView.getCurrentAnalysis();
+            if (analysis == null)
+            {
+                MessageBox.Show("Select an analysis to export.", "GlyfinTMS");
+                return;
+            }
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                dialog.Description = "Select the output folder";
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    HtmlExporter exporter = new HtmlExporter(glyTreeView.getCurrentAnalysisResult(), analysis, facade.UserDefaultConfig);
+                    exporter.export(dialog.SelectedPath, EXPORT_IMAGE_WIDTH, EXPORT_IMAGE_HEIGHT, this);
+                }
+            }
+        }
+
         private void propertiesMenu_Click(object sender, EventArgs e)
         {
             PropertiesForm form = new PropertiesForm();
@@ -253,6 +279,7 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
             fileMenu.DropDownItems.Add("Open &Folder...", null, new EventHandler(openFolderMenu_Click));
             fileMenu.DropDownItems.Add("&Save", null, new EventHandler(saveMenu_Click));
             fileMenu.DropDownItems.Add("Save &As...", null, new EventHandler(saveAsMenu_Click));
+            fileMenu.DropDownItems.Add("Export &HTML...", null, new EventHandler(exportHtmlMenu_Click));
             fileMenu.DropDownItems.Add("&Close", null, delegate { glyTreeView.CloseNode(); });
             fileMenu.DropDownItems.Add("-");
             fileMenu.DropDownItems.Add("E&xit", null, delegate { Close(); });

@@ -102,6 +102,29 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
                 back.SugarChains.Select(c => c.Monosaccharides.Count));
         }
 
+        [Fact]
+        public void ExportHtmlWritesThePageTheDataScriptsAndOneSpectrumPerChromatogramPeak()
+        {
+            GlyTreeView tree = window.GlyTreeView;
+            tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            Analysis analysis = tree.getCurrentAnalysis();
+            foreach (AnalysisTask task in analysis.Analyze())
+            {
+                task.Init();
+                task.Execute();
+            }
+            DirectoryInfo output = new DirectoryInfo(Path.Combine(work.FullName, "export"));
+
+            Assert.True(new Graph.HtmlExporter(tree.getCurrentAnalysisResult(), analysis, analysis.Config).export(output.FullName, 400, 200, window));
+
+            Assert.True(File.Exists(Path.Combine(output.FullName, "index.html")));
+            Assert.Contains("var BpcImageSize", File.ReadAllText(Path.Combine(output.FullName, "files", "up-data.js")));
+            Assert.True(File.Exists(Path.Combine(output.FullName, "files", "down-data.js")));
+            // The MS1 chromatogram has a peak for each of the scans 1, 4 and 6.
+            Assert.Equal(new[] { "1.png", "4.png", "6.png", "mzbpc.png" },
+                output.GetDirectories("images")[0].GetFiles().Select(f => f.Name).OrderBy(n => n));
+        }
+
         private static Button FindButton(System.Windows.Forms.Control parent, string text)
         {
             foreach (System.Windows.Forms.Control c in parent.Controls)
