@@ -381,6 +381,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         internal void rawDataMenu_Click(object sender, System.EventArgs e)
         {
+            ((ToolStripDropDown)sender).Close(); // Monoでは開いたままダイアログを出すとメニューが残るため先に閉じる
             if (this.mainForm.IsAnalyzing)
             {
                 System.Windows.Forms.MessageBox.Show("Another analysis is running in the background.", "GlyfinTMS");

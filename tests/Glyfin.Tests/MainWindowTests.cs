@@ -77,7 +77,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
                 }
             };
             ok.Start();
-            tree.rawDataMenu_Click(null, EventArgs.Empty);
+            tree.rawDataMenu_Click(rawDataNode.ContextMenuStrip, EventArgs.Empty);
             Assert.True(window.IsAnalyzing);
             while (window.IsAnalyzing)
             {
