@@ -293,7 +293,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 else if (stringFormat.Alignment == StringAlignment.Far) x -= size.Width;
                 if (stringFormat.LineAlignment == StringAlignment.Center) y -= size.Height / 2;
                 else if (stringFormat.LineAlignment == StringAlignment.Far) y -= size.Height;
-                using (SolidBrush background = new SolidBrush(GraphViewSettings.GRAPH_BACKGROUND))
+                // 半透明で塗り、行間の狭い複数行でも前の行の文字を隠さない
+                using (SolidBrush background = new SolidBrush(Color.FromArgb(160, GraphViewSettings.GRAPH_BACKGROUND)))
                 {
                     g.FillRectangle(background, x, y, size.Width, size.Height);
                 }
