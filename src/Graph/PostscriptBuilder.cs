@@ -13,7 +13,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <summary>文字の大きさ (GraphViewSettings のフォントサイズ)</summary>
         private const int FONT_SIZE = 9;
         /// <summary>DrawCircle の半径</summary>
-        private const int CIRCLE_RADIUS = 4;
+        private const int CIRCLE_RADIUS = 3;
         /// <summary>矢じりの長さと半幅 (MsPanelGroup.DrawArrow と同じ)</summary>
         private const int HEAD_LENGTH = 4;
         private const int HEAD_HALF_WIDTH = 2;
