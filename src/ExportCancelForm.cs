@@ -1,7 +1,7 @@
 /*
  * Shows a small fixed dialog with an "Exporting html files..." label and an Abort button. It has
  * no title-bar close box, so the only control that ends it is Abort, which sets DialogResult to OK
- * and disposes the form.
+ * and so closes the form.
  */
 using System;
 using System.Drawing;
@@ -30,9 +30,6 @@ namespace Jp.Go.Renlemex.Glyfin {
 		/// <param name="e"></param>
 		private void btnAbort_Click(object sender, EventArgs e) {
 			this.DialogResult = DialogResult.OK;
-			// Disposing removes the window at once. The caller then reads DialogResult, which was
-			// set just before, as OK.
-			this.Dispose();
 		}
 
 		protected override void Dispose(bool disposing) {

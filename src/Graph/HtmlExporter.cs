@@ -90,7 +90,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             if (e.Cancelled) {
                 System.IO.Directory.Delete(outputDir, true);
             }
-            this.exportCancelForm.Dispose();
+            this.exportCancelForm.Close();
         }
 
         internal bool export(String outputDir, int imageWidth, int imageHeight, Sample.Sample sb) {
@@ -108,6 +108,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             bw.RunWorkerAsync();
             this.exportCancelForm = new ExportCancelForm();
             this.exportCancelForm.ShowDialog(this.sb);
+            this.exportCancelForm.Dispose();
             if(this.exportCancelForm.DialogResult == DialogResult.OK) {
                 bw.CancelAsync();
                 complete = false;
