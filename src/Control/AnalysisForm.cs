@@ -724,7 +724,6 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             // 
             // anlysisOKButton
             // 
-            this.anlysisOKButton.DialogResult = DialogResult.OK;
             this.anlysisOKButton.Location = new Point(365, 567);
             this.anlysisOKButton.Name = "anlysisOKButton";
             this.anlysisOKButton.Size = new Size(75, 25);

@@ -107,6 +107,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
             if ( System.IO.File.Exists( strFileName ) && strFileName.EndsWith("mzXML")  ) 
             {
+                int nodeCount = TreeView1.Nodes.Count;
                 try 
                 {
                     createTreeNode(strFileName, strFileName, false); 
@@ -123,7 +124,8 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                         message 
                         , strFileName 
                         ,  MessageBoxButtons.OK ,MessageBoxIcon.Hand);
-                    CloseNode();
+                    if (TreeView1.Nodes.Count > nodeCount)
+                        CloseNode();
                 }
             }
             else if (  System.IO.File.Exists( strFileName ) && strFileName.EndsWith("gly")  )
@@ -447,7 +449,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             AnalysisTree tree = (AnalysisTree)analysisNode.Tag;
             
             this.mainForm.AnalysisParameterForm = new AnalysisParameterForm();
-            this.mainForm.AnalysisParameterForm.FileName = analysisNode.TreeView.TopNode.Text;
+            this.mainForm.AnalysisParameterForm.FileName = analysisNode.Parent.Parent.Text;
             this.mainForm.AnalysisParameterForm.Analysis = tree.Analysis;
             this.mainForm.AnalysisParameterForm.init();
             this.mainForm.AnalysisParameterForm.ShowDialog(this.mainForm);

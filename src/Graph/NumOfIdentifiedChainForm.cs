@@ -79,6 +79,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             if (Result != null)
             {
+                decimal typed;
+                if (decimal.TryParse(numResultTop.Text, out typed))
+                {
+                    numResultTop.Value = Math.Max(numResultTop.Minimum, Math.Min(numResultTop.Maximum, typed));
+                }
                 Result.ResultTop = (int)numResultTop.Value;
             }
             DialogResult = DialogResult.OK;
