@@ -445,7 +445,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             //選択保持針を描画
 
 
-            float nowSelectedTime = graphView.GetSelectedScanRetentionTime();
+            float nowSelectedTime = (graphView.GetTypeOfBPCTICGraph() == 2) ? graphView.GetSelectedSelectMSScanRetentionTime() : graphView.GetSelectedScanRetentionTime();
             System.Drawing.Point nowSelectedPoint;
             if (nowSelectedTime >= 0)
             {
