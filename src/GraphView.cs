@@ -538,6 +538,13 @@ namespace Jp.Go.Renlemex.Glyfin
 
           SetScanNum();
           this.InitializeScanIndexes();
+          if (this.typeOfBPCTICGraph == 2)
+          {
+            //クリックしたピークのスキャンまで進める
+            Scan scan = this.analysis.GrapViewInfo.PeakSearchResults[index].Scan;
+            while ((GetCurrentScan(DataSelector.GetScans(this.data, 1, this.indexOfMsLevel1), scan.MsLevel) != scan) && (this.NextScanIndex(1) != 0))
+              ;
+          }
 
           SetOneGraphs();
           DrawAllGraphs(this.bpcTicOneGraphs, this.msOneGraphs);
@@ -584,8 +591,10 @@ namespace Jp.Go.Renlemex.Glyfin
             this.analysis.GrapViewInfo.SelectMSQuery = query;
             this.analysis.GrapViewInfo.PeakSearchResults = selectMSResult;
             this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = 0;
+            this.AnaResult.SelectMSPanelGroupStatus = null;
 
             SetScanNum();
+            this.InitializeScanIndexes();
 
             //graph update
             SetOneGraphs();
@@ -598,8 +607,10 @@ namespace Jp.Go.Renlemex.Glyfin
             this.analysis.GrapViewInfo.SelectMSQuery = query;
             this.analysis.GrapViewInfo.PeakSearchResults = selectMSResult;
             this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = 0;
+            this.AnaResult.SelectMSPanelGroupStatus = null;
 
             SetScanNum();
+            this.InitializeScanIndexes();
 
             //Graph update
             this.bpcTicOneGraphs.RemoveAt(0);
@@ -1628,6 +1639,7 @@ namespace Jp.Go.Renlemex.Glyfin
                 List<Scan> scans = DataSelector.GetScans(this.data, tmpMsLevel, this.indexOfMsLevel1);
                 if (scans == null || scans.Count == 0)
                     return buff.ToString();
+                scans[0] = GetCurrentScan(DataSelector.GetScans(this.data, 1, this.indexOfMsLevel1), tmpMsLevel);//表示中のスキャン
 
                 String filterLine = scans[0].FilterLine;
                 if (filterLine == null || filterLine.Length == 0)

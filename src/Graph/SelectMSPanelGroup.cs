@@ -159,8 +159,6 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 						
                         this.graphView.UpdateIndex(this.clickedID);
 
-						this.graphView.InitializeScanIndexes();
-					
 						// 上下にクリックされたSpectraの位置に移動
 						this.isUpDown = true;
                         this.bpcTicCoords.YU = new Range(this.bpcTicCoords.YU.Min, oldYU); // for indifference
