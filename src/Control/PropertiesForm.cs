@@ -293,6 +293,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             charge2.Checked = userConfig.Procedure.MonosaccharideCharge.Flags[(float)2.0];
             charge3.Checked = userConfig.Procedure.MonosaccharideCharge.Flags[(float)3.0];
             String[] rejectRow = new String[1];
+            rejectListDataGridView.Rows.Clear();
             foreach (ISugarChainFilter filter in userConfig.Procedure.SugarChainFilters)
             {
                 if (filter is MinorCountSugarChainFilter)
@@ -399,7 +400,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         }
         private void setGeneral()
         {
-            this.autesaveNumericUpDown.Value = properties.AutosaveTime;
+            this.autesaveNumericUpDown.Value = properties.AutosaveTime / 60000;
             this.imageMagickPath.Text = this.Properties.ImageMagickPath;
         }
 
@@ -630,7 +631,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         private void GeneralApplyButton_Click(object sender, EventArgs e)
         {
-            properties.AutosaveTime = (int)autesaveNumericUpDown.Value;
+            properties.AutosaveTime = (int)autesaveNumericUpDown.Value * 60000;
             this.Properties.ImageMagickPath = this.imageMagickPath.Text;
             properties.apply(ActionType.ONLYTIME);
         }
@@ -2018,7 +2019,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             // 
             this.autesaveNumericUpDown.Location = new System.Drawing.Point(118, 19);
             this.autesaveNumericUpDown.Maximum = new decimal(new int[] {
-            2100000000,
+            35000,
             0,
             0,
             0});
