@@ -350,6 +350,8 @@ namespace Jp.Go.Renlemex.Glyfin
 
         private static List<int> assignedLevelIndex;
 
+        private List<int> shownMsLevelIndex;
+
         private int maxMsLevel;
         
         private int scanNum;
@@ -364,6 +366,7 @@ namespace Jp.Go.Renlemex.Glyfin
         {
             /*** graph view ***/
             this.KeyUp += new KeyEventHandler(OnKeyUp);
+            this.Activated += new EventHandler(GraphView_Activated);
             this.bpcTicColors = DataSelector.GetBpcTicColors(this.data, INITIAL_MSLEVEL, this.analysis, this.userDefaultConfig);
             this.maxMsLevel = this.data.GetMaxMsLevel();
             this.graphViewSettings = new GraphViewSettings(DEFAULT_GRAPHIC_MODE);
@@ -802,6 +805,7 @@ namespace Jp.Go.Renlemex.Glyfin
         
         private void SetOneGraphs()
         {
+            this.shownMsLevelIndex = msLevelIndex;
             this.bpcTicOneGraphs[0].Set(this.data, this.analysis, this.contextMenuSetting.GetSelIsTic(), this.specifiedMsLevel, this.indexOfMsLevel1, this.usePolarity, this.monosaccharideTypes, this.graphViewSettings);
             for (int i = 1; i < this.maxMsLevel + 1; i++)
                 this.msOneGraphs[i].Set(this.data, this.analysis, i, this.indexOfMsLevel1, this.usePolarity, this.monosaccharideTypes, this.graphViewSettings);
@@ -880,7 +884,7 @@ namespace Jp.Go.Renlemex.Glyfin
             else
             {
                 groupID = GetScanGroupID(this.indexOfMsLevel1, false);
-                if (groupID == -1)
+                if ((flg == 0) && (groupID == -1))
                 {
                     return;
                 }
@@ -916,7 +920,7 @@ namespace Jp.Go.Renlemex.Glyfin
                 selectedMSPeakGroupIndex = GetIdentifiedID(this.indexOfMsLevel1, false);
             }
 
-            if (-1 == selectedMSPeakGroupIndex)
+            if ((flg == 0) && (-1 == selectedMSPeakGroupIndex))
             {
             }
             else
@@ -1009,7 +1013,7 @@ namespace Jp.Go.Renlemex.Glyfin
             else
             {
                 nextGroupID = GetScanGroupID(this.indexOfMsLevel1, true);
-                if (nextGroupID == -1)
+                if ((flg == 0) && (nextGroupID == -1))
                 {
                     return;
                 }
@@ -1092,7 +1096,7 @@ namespace Jp.Go.Renlemex.Glyfin
                 selectedMSPeakGroupIndex = this.GetIdentifiedID(this.indexOfMsLevel1, true);
             }
 
-            if (-1 == selectedMSPeakGroupIndex)
+            if ((flg == 0) && (-1 == selectedMSPeakGroupIndex))
             {
             }
             else
@@ -1286,7 +1290,7 @@ namespace Jp.Go.Renlemex.Glyfin
           }
           else
           {
-            i = msLevelIndexList.IndexOf(msLevelIndex);
+            i = msLevelIndexList.FindIndex(x => x.SequenceEqual(msLevelIndex));
             if (i >= 0)
             {
               i += flg;
@@ -1319,7 +1323,7 @@ namespace Jp.Go.Renlemex.Glyfin
           else
             if ((flg == 1) || (flg == -1))
             {
-              i = msLevelIndexList.IndexOf(msLevelIndex);
+              i = msLevelIndexList.FindIndex(x => x.SequenceEqual(msLevelIndex));
               while (true)
               {
                 i += flg;
@@ -1418,14 +1422,7 @@ namespace Jp.Go.Renlemex.Glyfin
                 }
             }
 
-            if (DataSelector.IsEffective(this.bpcTicOneGraphs[0].GetBpcTic().GetPolarities()[idx], usePolarity))
-            {
-                return idx;
-            }
-            else
-            {
-                return -1;
-            }
+            return -1;
         }
 
         #endregion
@@ -2022,9 +2019,17 @@ namespace Jp.Go.Renlemex.Glyfin
 
         }
 
+        private void GraphView_Activated(object sender, EventArgs e)
+        {
+          msLevelIndex = this.shownMsLevelIndex;
+          this.InitializeScanIndexes();
+          msLevelIndex = this.shownMsLevelIndex;
+        }
+
         internal int ManageMsLevelIndex(int flg)
         {
           int ret = 0;
+          msLevelIndex = new List<int>(msLevelIndex);
           List<Scan> rootScans;
           Scan rootScan;
           rootScans = DataSelector.GetScans(this.data, 1, this.indexOfMsLevel1);
