@@ -270,6 +270,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
                 case 3:     //MSレベル & 極性のメニュー
 
+                    //保存された表示範囲は前のグラフのもの：種別・MSレベル・極性が変わるなら使わない
+                    bool isOtherGraph = state.GetTypeOfBPCTICGraph() != menuItemStateSave.GetTypeOfBPCTICGraph() || state.GetMsLevel() != menuItemStateSave.GetMsLevel() || state.GetUsePolarity() != menuItemStateSave.GetUsePolarity();
                     //Select MSの保存用
                     iCount = 0;
                     menuItemStateSave = state;
@@ -311,6 +313,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             graphView.UpdateBpcTic(state.GetTypeOfBPCTICGraph(), state.GetMsLevel(), state.GetUsePolarity());
                         }
                     }
+                    if (isOtherGraph) graphView.BpcTicOneGraphs[0].GetBpcTicPanelGroup().defaultButton_Click(null, null);
                     break;
             }
             graphView.SaveGraphViewInfo_Sub();
