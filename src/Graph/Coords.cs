@@ -637,7 +637,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             if (valuesR == null || valuesR.Count == 0) return points;
 
             int index = -1;
-            if (DoCollideWithPeak(repIndex))
+            //有効なピークが無ければ(極性で全て除外)、次の有効なピークを探す
+            if (DoCollideWithPeak(repIndex) || !DataSelector.IsEffective(polarities[repIndex], usePolarity))
             {
                 index = GetNextRepresentativePeak(repIndex, isRight);
             }

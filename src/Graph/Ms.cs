@@ -76,6 +76,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         internal List<string> GetInformations()
         {
+            //極性で除いたスキャンの情報は出さない
+            if (msScan == null) return new List<string>();
             return DataSelector.GetMsInformations(data, msLevel, indexOfThisLevel);
         }
 
