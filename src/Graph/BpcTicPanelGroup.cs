@@ -45,8 +45,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             isFocus = false;
 
             //最小化ボタンの生成
+            isMinimizeMode = parentPanel.Height <= 26;
             minimizeButton = new System.Windows.Forms.Button();
-            DoButtonSettings(minimizeButton, 0,0, GraphViewSettings.BUTTON_MINIMIZE, graphView);
+            DoButtonSettings(minimizeButton, 0,0, isMinimizeMode ? GraphViewSettings.BUTTON_MINIMIZE : GraphViewSettings.BUTTON_NOT_MINIMIZE, graphView);
             minimizeButton.Click += new System.EventHandler(minimizeButton_Click);
             parentPanel.Controls.Add(minimizeButton);
 

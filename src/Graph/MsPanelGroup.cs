@@ -91,8 +91,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             pDelGlycoaminosDst = new List<Point>();
             intDelGlycoaminos = new List<int>();
 
+            isMinimizeMode = parentPanel.Height <= 26;
             minimizeButton = new Button();
-            DoButtonSettings(minimizeButton, 0, 0, GraphViewSettings.BUTTON_MINIMIZE, graphView);
+            DoButtonSettings(minimizeButton, 0, 0, isMinimizeMode ? GraphViewSettings.BUTTON_MINIMIZE : GraphViewSettings.BUTTON_NOT_MINIMIZE, graphView);
             minimizeButton.Click += new EventHandler(minimizeButton_Click);
             parentPanel.Controls.Add(minimizeButton);
 
