@@ -1119,10 +1119,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     //クリック記録が外部パネルならばメニュー非表示（ポップアップ表示済み）
                     graphView.OldId = id;
-                    //メニュー非表示を行うためのキー入力
-                    SendKeys.Send("{ESC}");
-                    keybd_event(0x1B, 0, 0, 0);
-                    keybd_event(0x1B, 0, 0x2, 0);
+                    //表示済みのメニューを閉じる(Monoではキー入力で閉じない)
+                    parentPanel.ContextMenuStrip.Close();
                 }
 
             }

@@ -2132,9 +2132,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 if (graphView.OldId != id)
                 {
                     graphView.OldId = id;
-                    System.Windows.Forms.SendKeys.Send("{ESC}");//then To close the cursor menu
-                    keybd_event(27, 0, 0, 0);
-                    keybd_event(27, 0, 2, 0);
+                    parentPanel.ContextMenuStrip.Close();//then To close the cursor menu (Mono ignores the ESC key here)
                 }
             }
         }

@@ -209,11 +209,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 				{
 					// MenuStrip消去
 					this.graphView.OldId = this.id;  
-					// A right drag that started in another panel sends escape both through
-					// SendKeys and keybd_event so no drop-down menu stays open.
-					SendKeys.Send("{ESC}");    
-					PanelGroup.keybd_event(0x1B, 0, 0, 0);
-					PanelGroup.keybd_event(0x1B, 0,	2, 0);
+					// A right drag that started in another panel closes the menu already shown, so
+					// no drop-down menu stays open (Mono does not close it on an escape key).
+					this.parentPanel.ContextMenuStrip.Close();
 				}
 			}
 		}
