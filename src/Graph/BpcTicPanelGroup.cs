@@ -45,8 +45,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             isFocus = false;
 
             //最小化ボタンの生成
+            isMinimizeMode = parentPanel.Height <= 26;
             minimizeButton = new System.Windows.Forms.Button();
-            DoButtonSettings(minimizeButton, 0,0, GraphViewSettings.BUTTON_MINIMIZE, graphView);
+            DoButtonSettings(minimizeButton, 0,0, isMinimizeMode ? GraphViewSettings.BUTTON_MINIMIZE : GraphViewSettings.BUTTON_NOT_MINIMIZE, graphView);
             minimizeButton.Click += new System.EventHandler(minimizeButton_Click);
             parentPanel.Controls.Add(minimizeButton);
 
@@ -1118,10 +1119,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     //クリック記録が外部パネルならばメニュー非表示（ポップアップ表示済み）
                     graphView.OldId = id;
-                    //メニュー非表示を行うためのキー入力
-                    SendKeys.Send("{ESC}");
-                    keybd_event(0x1B, 0, 0, 0);
-                    keybd_event(0x1B, 0, 0x2, 0);
+                    //表示済みのメニューを閉じる(Monoではキー入力で閉じない)
+                    parentPanel.ContextMenuStrip.Close();
                 }
 
             }
