@@ -858,6 +858,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         private void toolStripButtonPreviousGroup_Click(object sender, EventArgs e)
         {
+            this.GraphView_Activated(null, null);
             int groupID = -1;
             int flg = 0;
             flg = this.NextScanIndex(INITIAL_INDEX - 1);
@@ -919,6 +920,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         private void toolStripButtonPreviousSelection_Click(object sender, EventArgs e)
         {
+            this.GraphView_Activated(null, null);
             int selectedMSPeakGroupIndex = -1;
 
             int flg = this.NextSelectedScanIndex(INITIAL_INDEX - 1);
@@ -981,6 +983,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         private void toolStripButtonNextGroup_Click(object sender, EventArgs e)
         {
+            this.GraphView_Activated(null, null);
             int nextGroupID = -1;
 
             int flg = 0;
@@ -1047,6 +1050,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         private void toolStripButtonNextScan_Click(object sender, EventArgs e)
         {
+            this.GraphView_Activated(null, null);
             this.ManageMsLevelIndex(1);
 
             SetScanNum();
@@ -1057,6 +1061,7 @@ namespace Jp.Go.Renlemex.Glyfin
         }
         private void toolStripButtonPreviousScan_Click(object sender, EventArgs e)
         {
+            this.GraphView_Activated(null, null);
             this.ManageMsLevelIndex(INITIAL_INDEX - 1);
 
             SetScanNum();
@@ -1095,6 +1100,7 @@ namespace Jp.Go.Renlemex.Glyfin
         }
         private void toolStripButtonNextSelection_Click(object sender, EventArgs e)
         {
+            this.GraphView_Activated(null, null);
             int selectedMSPeakGroupIndex = -1;
 
             int flg = this.NextSelectedScanIndex(1);
@@ -1726,6 +1732,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         internal void toolStripButtonInfo_Click(object sender, EventArgs e)
         {
+            this.GraphView_Activated(null, null);
             //横断ペインの情報も含めるために、BPCTIC、MS1、MS2の順に表記するかたちにするために一旦StringBuilderを使用。
             StringBuilder buff = new StringBuilder();
             for (int i = 0; i < this.bpcTicOneGraphs.Count; ++i)
@@ -1964,6 +1971,7 @@ namespace Jp.Go.Renlemex.Glyfin
         {
           if ((e.KeyCode != Keys.Left) && (e.KeyCode != Keys.Right))
             return;
+          this.GraphView_Activated(null, null);
 
           if (ModifierKeys != Keys.Control && ModifierKeys != Keys.Shift)
           {
@@ -2031,6 +2039,10 @@ namespace Jp.Go.Renlemex.Glyfin
 
         }
 
+        /// <summary>
+        /// このウィンドウが表示しているスキャンの位置に戻す。
+        /// MonoではMDI子ウィンドウを切り替えてもActivatedが来ないことがあるため、送りやコピーの始めにも呼ぶ
+        /// </summary>
         private void GraphView_Activated(object sender, EventArgs e)
         {
           msLevelIndex = this.shownMsLevelIndex;

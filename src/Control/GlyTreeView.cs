@@ -130,6 +130,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             }
             else if (  System.IO.File.Exists( strFileName ) && strFileName.EndsWith("gly")  )
             {
+                int nodeCount = TreeView1.Nodes.Count;
                 try 
                 {
                     result = new AnalysisResult();
@@ -260,6 +261,8 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                           "can't read " + strFileName + "."
                         , strFileName
                         , MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    if (TreeView1.Nodes.Count > nodeCount)
+                        CloseNode();
                 }
 
             }
@@ -547,6 +550,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             }
 
             analysisFacade.Entries.Remove(result.AnalysisEntry);
+            TreeView1.SelectedNode = tmp; // Monoは選択中のノード自身を削除したときだけ選択を移すため
             tmp.Remove();
             CurrentTreeNode = new TreeNode();
             if (TreeView1.SelectedNode != null)

@@ -1073,7 +1073,6 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
 
                     graphView.SaveGraphViewInfo_Sub();
-                    graphView.InitializeScanIndexes();
                     //連続でクリックしたとき
                     if (pLeftU.X == pOldLeftU.X)
                     {

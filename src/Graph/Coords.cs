@@ -717,7 +717,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             for (int i = 0; i < 2; i++)
             {
                 bool isRight = false;
-                int index = repIndex;
+                //基準のピークが極性で除外されていれば、次の有効なピークから始める
+                int index = DataSelector.IsEffective(polarities[repIndex], usePolarity) ? repIndex : GetNextRepresentativePeak(repIndex, isRight);
                 if (i == 1)
                 {
                     isRight = true;

@@ -2100,9 +2100,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                                     pRightU.X >= pSelectAssignSrc[i].X &&
                                     pRightU.X <= pSelectAssignDst[i].X)
                                 {
-                                    System.Windows.Forms.SendKeys.Send("{ESC}");//then To close the cursor menu
-                                    keybd_event(27, 0, 0, 0);
-                                    keybd_event(27, 0, 2, 0);
+                                    parentPanel.ContextMenuStrip.Close();//then To close the cursor menu (Mono ignores the ESC key here)
                                     fraMenu.Location = new Point(pRightU.X, pRightU.Y + 23);
                                     fraMenu.Visible = true;
                                     return;
@@ -2115,9 +2113,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                                     pRightU.X >= pSelectAssignDst[i].X &&
                                     pRightU.X <= pSelectAssignSrc[i].X)
                                 {
-                                    System.Windows.Forms.SendKeys.Send("{ESC}");//then To close the cursor menu
-                                    keybd_event(27, 0, 0, 0);
-                                    keybd_event(27, 0, 2, 0);
+                                    parentPanel.ContextMenuStrip.Close();//then To close the cursor menu (Mono ignores the ESC key here)
                                     fraMenu.Location = new Point(pRightU.X, pRightU.Y + 23);
                                     fraMenu.Visible = true;
                                     return;

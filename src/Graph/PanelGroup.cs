@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Jp.Go.Renlemex.Glyfin.Graph
@@ -83,21 +82,6 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         protected Point downCoordsPoint;
         protected Point upCoordsPoint;
         #endregion
-
-        [DllImport("user32.dll", EntryPoint = "keybd_event")]
-        private static extern void user32_keybd_event(byte bVk, byte bScan, uint dwFlags, uint dwExtraInfo);
-
-        /// <summary>
-        /// メニューを閉じるためのキー入力
-        /// user32.dllはWindowsにしかないため、それ以外(Mono)では呼び出し元が直前に送るSendKeysに任せる
-        /// </summary>
-        protected static void keybd_event(byte bVk, byte bScan, uint dwFlags, uint dwExtraInfo)
-        {
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
-            {
-                user32_keybd_event(bVk, bScan, dwFlags, dwExtraInfo);
-            }
-        }
 
         internal PanelGroup()
         {

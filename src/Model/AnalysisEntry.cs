@@ -164,8 +164,8 @@ namespace Jp.Go.Renlemex.Glyfin.Model
             {
                 foreach (Scan scn in scans)
                 {
-                    Result res = ana.ValidateResult(scn.Num) ? ana.GetResult(scn.Num) : null;
-                    if (res == null || res.Dels.Count == 0)
+                    Result res = ana.GetResult(scn.Num);
+                    if (res.Dels.Count == 0)
                     {
                         continue;
                     }

@@ -159,7 +159,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 			//"result"の書き出し
 			Result result;
 			foreach (Scan scan in allScans) {
-				result = analysis.ValidateResult(scan.Num) ? analysis.GetResult(scan.Num) : null;
+				result = analysis.GetResult(scan.Num);
 				if (result != null) {
 					this.WriteResult(result, writer, depth);
 				}
@@ -179,9 +179,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 			this.WriteAttribute("width", graphViewInfo.Width.ToString(), writer);
 			writer.WriteLine(">");
 			depth++;
-			if (graphViewInfo.BpcticGraph != null) {
-				this.WriteBPCTICGraph(graphViewInfo.BpcticGraph, writer, depth);
-			}
+			this.WriteBPCTICGraph(graphViewInfo.BpcticGraph, writer, depth);
 			foreach (MsGraph msGraph in graphViewInfo.MsGraphs) {
 				if (msGraph != null) {
 					this.WriteMsGraph(msGraph, writer, depth);

@@ -242,7 +242,7 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
 
         private void autoSaveTimer_Tick(object sender, EventArgs e)
         {
-            if (isAnalyzing)
+            if (isAnalyzing || (AnalysisForm != null && AnalysisForm.Modal))
             {
                 return;
             }

@@ -93,19 +93,6 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
         }
 
         [Fact]
-        public void SavedGlyKeepsAnAnalysisThatHasNoResultsYet()
-        {
-            // As the autosave does while the Add Analysis dialog is open.
-            AnalysisEntry entry = facade.LoadMsData(TestData.WriteMzXml(work));
-            entry.CreateAnalysis();
-            entry.File = new FileInfo(Path.Combine(work.FullName, "sample.gly"));
-            entry.Write();
-
-            Analysis back = Assert.Single(facade.LoadEntry(entry.File).Analysises);
-            Assert.False(back.ValidateResult(1));
-        }
-
-        [Fact]
         public void MzRangeStartConditionKeepsAWideSpectrumAndStopsANarrowOne()
         {
             MsData data = facade.LoadMsData(TestData.WriteMzXml(work)).MsData;

@@ -71,6 +71,34 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
         }
 
         [Fact]
+        public void GlyThatFailsToOpenLeavesNoNodeAndTheNextGlyStillOpens()
+        {
+            string good = Path.Combine(work.FullName, "good.gly");
+            string broken = Path.Combine(work.FullName, "broken.gly");
+            using (Sample.Sample window = OpenWindow())
+            {
+                Assert.Null(Open(window, TestData.WriteMzXml(work).FullName));
+                window.GlyTreeView.SaveAsNode(good);
+                window.GlyTreeView.CloseNode();
+                // Without its results the graph window can't be built, after the file's node was added.
+                XmlDocument doc = new XmlDocument();
+                doc.Load(good);
+                foreach (XmlNode result in doc.GetElementsByTagName("result").Cast<XmlNode>().ToList())
+                {
+                    result.ParentNode.RemoveChild(result);
+                }
+                doc.Save(broken);
+                Assert.Null(Open(window, good));
+                window.GlyTreeView.CloseNode();
+
+                Assert.Equal("can't read " + broken + ".", Open(window, broken));
+                Assert.Empty(Results(window));
+                Assert.Null(Open(window, good));
+                Assert.Equal(good, Assert.Single(Results(window)).ResultFile);
+            }
+        }
+
+        [Fact]
         public void FolderOfSpotFilesIsMergedIntoOneFileInTheTree()
         {
             // One spot file per scan: the MS1 survey scan 1 and the MS2 scans 2, 3 and 5.

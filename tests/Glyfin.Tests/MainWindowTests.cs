@@ -64,15 +64,22 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
             TreeNode rawDataNode = tree.TreeView1.Nodes[0].Nodes[0];
             tree.setSelectedNode(rawDataNode);
+            // The autosave comes due while the parameter dialog is open: it waits until the analysis has run.
+            Timer autosave = (Timer)typeof(Sample.Sample).GetField("autoSaveTimer", System.Reflection.BindingFlags.Instance
+                | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+            autosave.Interval = 50;
+            string autosaved = Path.Combine(work.FullName, "sample.gly");
+            bool savedDuringDialog = false;
 
-            // The OK button of the parameter dialog, pressed as soon as the dialog shows.
-            Timer ok = new Timer() { Interval = 50 };
+            // The OK button of the parameter dialog, pressed after a few autosave intervals.
+            Timer ok = new Timer() { Interval = 300 };
             ok.Tick += delegate
             {
                 AnalysisForm form = Application.OpenForms.OfType<AnalysisForm>().FirstOrDefault();
                 if (form != null)
                 {
                     ok.Stop();
+                    savedDuringDialog = File.Exists(autosaved);
                     FindButton(form, "OK").PerformClick();
                 }
             };
@@ -84,6 +91,8 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
                 Application.DoEvents();
             }
 
+            autosave.Stop();
+            Assert.False(savedDuringDialog);
             TreeNode analysisNode = Assert.Single(rawDataNode.Nodes.Cast<TreeNode>());
             Analysis analysis = ((AnalysisTree)analysisNode.Tag).Analysis;
             Assert.Equal(4, analysis.GetResult(2).SugarChains[0].Monosaccharides.Count);
@@ -123,6 +132,29 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             // The MS1 chromatogram has a peak for each of the scans 1, 4 and 6.
             Assert.Equal(new[] { "1.png", "4.png", "6.png", "mzbpc.png" },
                 output.GetDirectories("images")[0].GetFiles().Select(f => f.Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void EachGraphWindowStepsFromTheScanItShows()
+        {
+            GlyTreeView tree = window.GlyTreeView;
+            tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            tree.CreateTreeNode(TestData.WriteMzXml(work.CreateSubdirectory("second")).FullName, null);
+            GraphView[] graphs = tree.TreeView1.Nodes.Cast<TreeNode>().Select(n => ((AnalysisResult)n.Tag).GraphView).ToArray();
+
+            // Next scan group steps within the group first: the second window goes from #1/#2 by #1/#3
+            // to #4/#5, and the first one then from #1/#2 to #1/#3, not on from where the second one stands.
+            PressRight(graphs[1]);
+            PressRight(graphs[1]);
+            PressRight(graphs[0]);
+
+            Assert.Equal(new[] { 3, 5 }, graphs.Select(g => g.MSOneGraphs[2].SelectedScan.Num));
+        }
+
+        private static void PressRight(GraphView graph)
+        {
+            typeof(GraphView).GetMethod("OnKeyUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic,
+                null, new[] { typeof(object), typeof(KeyEventArgs) }, null).Invoke(graph, new object[] { graph, new KeyEventArgs(Keys.Right) });
         }
 
         private static Button FindButton(System.Windows.Forms.Control parent, string text)
