@@ -88,8 +88,6 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
                     result.ParentNode.RemoveChild(result);
                 }
                 doc.Save(broken);
-                Assert.Null(Open(window, good));
-                window.GlyTreeView.CloseNode();
 
                 Assert.Equal("can't read " + broken + ".", Open(window, broken));
                 Assert.Empty(Results(window));

@@ -64,6 +64,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
             TreeNode rawDataNode = tree.TreeView1.Nodes[0].Nodes[0];
             tree.setSelectedNode(rawDataNode);
+
             // The autosave comes due while the parameter dialog is open: it waits until the analysis has run.
             Timer autosave = (Timer)typeof(Sample.Sample).GetField("autoSaveTimer", System.Reflection.BindingFlags.Instance
                 | System.Reflection.BindingFlags.NonPublic).GetValue(window);
