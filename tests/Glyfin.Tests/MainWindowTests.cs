@@ -77,7 +77,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             ok.Tick += delegate
             {
                 AnalysisForm form = Application.OpenForms.OfType<AnalysisForm>().FirstOrDefault();
-                if (form != null)
+                if (form != null && form.Visible)
                 {
                     ok.Stop();
                     savedDuringDialog = File.Exists(autosaved);
