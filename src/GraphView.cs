@@ -555,6 +555,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         internal void UpdateMsLevel(int msLevel)
         {
+            this.GraphView_Activated(null, null);
             specifiedMsLevel = msLevel;
 
             SetScanNum();
@@ -577,6 +578,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         internal void UpdateBpcTic(int type, int msLevel, int polarity)
         {
+            this.GraphView_Activated(null, null);
             this.typeOfBPCTICGraph = type;
             this.specifiedMsLevel = msLevel;
             this.usePolarity = polarity;
@@ -626,6 +628,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         internal void CreateBpcTic(int type, int msLevel, int polarity)
         {
+            this.GraphView_Activated(null, null);
             this.typeOfBPCTICGraph = type;
             this.specifiedMsLevel = msLevel;
             this.usePolarity = polarity;
@@ -1619,6 +1622,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         internal void clipPlotInformation(int panelNo)
         {
+            this.GraphView_Activated(null, null);
             String inf = this.createInformationString(panelNo);
             Clipboard.SetDataObject(inf);
         }
@@ -2041,7 +2045,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         /// <summary>
         /// このウィンドウが表示しているスキャンの位置に戻す。
-        /// MonoではMDI子ウィンドウを切り替えてもActivatedが来ないことがあるため、送りやコピーの始めにも呼ぶ
+        /// MonoではMDI子ウィンドウを切り替えてもActivatedが来ないことがあるため、送りやコピー、クロマトグラムの種別・MSレベル・極性の変更の始めにも呼ぶ
         /// </summary>
         private void GraphView_Activated(object sender, EventArgs e)
         {

@@ -145,7 +145,10 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
 
             // Next scan group steps within the group first: the second window goes from #1/#2 by #1/#3
             // to #4/#5, and the first one then from #1/#2 to #1/#3, not on from where the second one stands.
+            // A chromatogram MS level change in the first window in between keeps its own #1/#2.
             PressRight(graphs[1]);
+            graphs[0].UpdateMsLevel(graphs[0].SpecifiedMsLevel);
+            Assert.Equal(2, graphs[0].MSOneGraphs[2].SelectedScan.Num);
             PressRight(graphs[1]);
             PressRight(graphs[0]);
 
