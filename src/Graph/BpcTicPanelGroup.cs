@@ -165,8 +165,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         internal void Draw()
         {
+            System.Drawing.Bitmap old = bitmapBase;
             bitmapBase = DrawAll();
             pictBox.Image = bitmapBase;
+            if (old != null)
+                old.Dispose();
         }
 
 
@@ -277,7 +280,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 int counter = 0; float max = 0;
                 for (int i = 0; i < informations.Count; i++) //最大変長文字列を算出
                 {
-                    SizeF size = g.MeasureString(informations[i], new System.Drawing.Font(graphView.GetSettings().GetFontName(), graphView.GetSettings().GetFontSize()));
+                    SizeF size = g.MeasureString(informations[i], font);
                     if (max < size.Width) max = size.Width;
                 }
                 for (int i = 0; i < informations.Count; i++)
@@ -926,6 +929,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 pictBox.Focus();
             }
+            if (bitmapUser != null)
+                bitmapUser.Dispose();
             bitmapUser = new Bitmap(pictBox.Image);
 
             System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmapUser);
@@ -940,7 +945,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 System.Text.StringBuilder tv = new System.Text.StringBuilder();
                 tv.Append(test);
                 if (test2.Count() >= 2)
-                    tv.Clear().Append(NumberUtility.Val2Text(float.Parse(test2[0])) + "E+" + int.Parse(test2[1]));
+                    tv.Clear().Append(NumberUtility.Val2Text(float.Parse(test2[0])) + "E" + int.Parse(test2[1]).ToString("+0;-0"));
                 if (id == 0)
                 {
                     drawString = NumberUtility.RoundOff(v.X*DataSelector.UNIT_SEC_TO_MIN,graphView.GetSettings().GetDigits()).ToString() + "min, " + tv;

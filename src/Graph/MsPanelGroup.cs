@@ -412,7 +412,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     for (int j = 0; j < listDistances.Count; j++)
                     {
                         if (listDistances[j].LineY - 5 < intLineY)
-                            intLineY = (int)listDistances[listDistances.Count - 1].LineY - 5;
+                            intLineY = (int)listDistances[j].LineY - 5;
                     }
                 }
                 else
@@ -546,8 +546,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         }
         internal void Draw()
         {
+            Bitmap old = bitmapBase;
             bitmapBase = DrawAll();
             pictBox.Image = bitmapBase;
+            if (old != null)
+                old.Dispose();
         }
 
 
@@ -651,7 +654,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 float intWidth = 0;
                 for (int i = 0; i < informations.Count; i++)
                 {
-                    var stringSize = g.MeasureString(informations[i], new Font(graphView.GetSettings().GetFontName(), graphView.GetSettings().GetFontSize()));
+                    var stringSize = g.MeasureString(informations[i], font);
                     //右端
                     if (intWidth < stringSize.Width)
                         intWidth = stringSize.Width;
@@ -879,8 +882,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         strFixLevelText = strFix[1].Trim();
                     else
                         strFixLevelText = assignedsFix[j].Name.Trim();
-                    SizeF stringSize = g.MeasureString(strFixLevelText,
-                                new Font(graphView.GetSettings().GetFontName(), graphView.GetSettings().GetFontSize()));
+                    SizeF stringSize = g.MeasureString(strFixLevelText, font);
 
                     int intLeft = 0;
                     if (assigneds != null && assigneds.Count > 0)
@@ -1382,7 +1384,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         btnDel_Click(sender, e);
                 }
             }
-            else if (isAssignMode && (e.KeyCode == Keys.A && e.Control))
+            else if (isAssignMode && (e.KeyCode == Keys.A && e.Control) && MsOneGraph.SelectedScan != null)
             {
                 bool boolIsFlag = false;
 
@@ -1794,6 +1796,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 pictBox.Focus();
             }
 
+            if (bitmapUser != null)
+                bitmapUser.Dispose();
             bitmapUser = new Bitmap(pictBox.Image);
 
             Graphics g = Graphics.FromImage(bitmapUser);
@@ -1814,7 +1818,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 //指数部を表示
                 string strDisplayEswith = strY;
                 if (strYAry.Count() >= 2)
-                    strDisplayEswith = NumberUtility.Val2Text(float.Parse(strYAry[0])) + "E+" + int.Parse(strYAry[1]);
+                    strDisplayEswith = NumberUtility.Val2Text(float.Parse(strYAry[0])) + "E" + int.Parse(strYAry[1]).ToString("+0;-0");
 
 
                 if (id == 0)
@@ -2405,6 +2409,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             dstSelectPeakNum[i] == peak.DstPeakNum &&
                             ySelectPeakNum[i] == peak.LineY)
                         {
+                            boolIsFlag = true;
                             result.PeakDistances.Remove(peak);
                             break;
                         }
@@ -2454,6 +2459,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             fraMenu.Visible = false;
 
+            if (pSelectAssignSrc.Count == 0) return;
 
             bool boolIsFlag;
 

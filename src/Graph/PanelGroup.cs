@@ -40,7 +40,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         protected StringFormat stringFormat;
         protected Pen pen;
-        private Font font;
+        protected Font font;
         private Brush brush;
 
         /// <summary>グラフ本体の画像</summary>
@@ -214,6 +214,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         protected void SetFontBrush(Font font, Brush brush)
         {
+            if (this.font != null && this.font != font)
+                this.font.Dispose();
             this.font = font;
             this.brush = brush;
         }

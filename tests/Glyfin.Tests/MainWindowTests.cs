@@ -173,5 +173,36 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             }
             return null;
         }
+
+        [Fact]
+        public void AssignModeFixAndSelectAllWithNothingSelectedChangeNothing()
+        {
+            // Scan 1 keeps no MS2 scans: the MS2 spectrum of the first group has no scan.
+            FileInfo file = TestData.WriteMzXml(work);
+            File.WriteAllText(file.FullName, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(file.FullName),
+                "<scan num=\"[23]\".*?</scan>\n", "", System.Text.RegularExpressions.RegexOptions.Singleline));
+            window.GlyTreeView.CreateTreeNode(file.FullName, null);
+            GraphView graph = (GraphView)window.MdiChildren.Single();
+            Graph.MsPanelGroup ms1 = graph.MSOneGraphs[1].GetMSPanelGroup(), ms2 = graph.MSOneGraphs[2].GetMSPanelGroup();
+            ms2.IsFocus = true;
+            foreach (Graph.MsPanelGroup panel in new[] { ms1, ms2 })
+            {
+                typeof(Graph.MsPanelGroup).GetMethod("assignButton_Click", System.Reflection.BindingFlags.Instance
+                    | System.Reflection.BindingFlags.NonPublic).Invoke(panel, new object[] { null, EventArgs.Empty });
+            }
+
+            PressKey(ms2, Keys.Control | Keys.A);
+            PressKey(ms2, Keys.F);
+            PressKey(ms1, Keys.F);
+
+            Assert.Empty(graph.Analysis.GetResult(1).Fixs);
+            Assert.NotEqual(IdentifiedType.Fix, graph.Analysis.GetResult(1).ScanGroupInfo.IdentifiedType);
+        }
+
+        private static void PressKey(Graph.MsPanelGroup panel, Keys keys)
+        {
+            typeof(Graph.MsPanelGroup).GetMethod("OnKeyUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(panel, new object[] { panel, new KeyEventArgs(keys) });
+        }
     }
 }
