@@ -161,14 +161,16 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 
         void setDefaultColorsToAnalysisConfig(AnalysisConfig conf)
         {
+            // on the first start there is no user default config yet, so the system default one is searched
+            AnalysisConfig defaultConfig = userDefaultConfig ?? systemDefaultConfig;
             List<MonosaccharideType> monoTypes = conf.MonosaccharideTypeList.Types;
             foreach (MonosaccharideType monoType in monoTypes)
             {
                 // colors has already been setted
                 if (monoType.Colors.Count() > 0) continue;
 
-                // try search specified monoType.Name in this.userDefaultConfig
-                foreach (MonosaccharideType defaultMonoType in userDefaultConfig.MonosaccharideTypeList.Types)
+                // try search specified monoType.Name in defaultConfig
+                foreach (MonosaccharideType defaultMonoType in defaultConfig.MonosaccharideTypeList.Types)
                 {
                     if (defaultMonoType.Name.Equals(monoType.Name))
                     {
@@ -191,8 +193,8 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                 // colors has already been setted
                 if (!aminoType.Color.IsEmpty) continue;
 
-                // try search specified aminoType.Name in this.userDefaultConfig
-                foreach (AminoAcidType defaultAminoType in userDefaultConfig.AminoAcidTypeList.Types)
+                // try search specified aminoType.Name in defaultConfig
+                foreach (AminoAcidType defaultAminoType in defaultConfig.AminoAcidTypeList.Types)
                 {
                     if (defaultAminoType.Name.Equals(aminoType.Name))
                     {
@@ -204,7 +206,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 
             if (null == conf.IdentifiedPeaks)
             {
-                conf.IdentifiedPeaks = userDefaultConfig.IdentifiedPeaks;
+                conf.IdentifiedPeaks = defaultConfig.IdentifiedPeaks;
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace Jp.Go.Renlemex.Glyfin.Model
@@ -12,7 +13,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                 // Monosaccharid type
                 MonosaccharideType type = new MonosaccharideType();
                 type.Name = GetAttribute(reader, "name");
-                type.Mz = float.Parse(GetAttribute(reader, "mz"));
+                type.Mz = float.Parse(GetAttribute(reader, "mz"), CultureInfo.InvariantCulture);
                 type.Major = Boolean.Parse(GetAttribute(reader, "major"));
                 context.Config.MonosaccharideTypeList.AddType(type);
             }
@@ -21,7 +22,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                 // Amino acid type
                 AminoAcidType type = new AminoAcidType();
                 type.Name = GetAttribute(reader, "name");
-                type.Mz = float.Parse(GetAttribute(reader, "mz"));
+                type.Mz = float.Parse(GetAttribute(reader, "mz"), CultureInfo.InvariantCulture);
                 context.Config.AminoAcidTypeList.AddType(type);
             }
             else

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace Jp.Go.Renlemex.Glyfin.Model {
@@ -98,8 +99,8 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 					context.CurrResult.ScanGroupInfo = scanGroupInfo;
 				} else if (reader.LocalName == "sugarChain") {
 					SugarChain sugarChain = new SugarChain();
-					sugarChain.Charge = float.Parse(this.GetAttribute(reader, "charge"));
-					sugarChain.Score = float.Parse(this.GetAttribute(reader, "score"));
+					sugarChain.Charge = float.Parse(this.GetAttribute(reader, "charge"), CultureInfo.InvariantCulture);
+					sugarChain.Score = float.Parse(this.GetAttribute(reader, "score"), CultureInfo.InvariantCulture);
 					context.CurrResult.AddSugarChain(sugarChain);
 					context.CurrSugarChain = sugarChain;
 				} else if (reader.LocalName == "fix") {
@@ -111,8 +112,8 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 					int srcPeakNum = int.Parse(this.GetAttribute(reader, "srcPeakNum"));
 					int dstPeakNum = int.Parse(this.GetAttribute(reader, "dstPeakNum"));
 					string typeName = this.GetAttribute(reader, "typeName");
-					float charge = float.Parse(this.GetAttribute(reader, "charge"));
-					float lineY = float.Parse(this.GetAttribute(reader, "lineY", "0"));
+					float charge = float.Parse(this.GetAttribute(reader, "charge"), CultureInfo.InvariantCulture);
+					float lineY = float.Parse(this.GetAttribute(reader, "lineY", "0"), CultureInfo.InvariantCulture);
 					MonosaccharideType monosaccharideType = context.CurrAnalysis.Config.MonosaccharideTypeList.GetTypeByName(typeName);
 					if (context.InManualAddition) {
 						context.CurrResult.AddMonosaccharide(srcPeakNum, dstPeakNum, monosaccharideType, charge, lineY);
@@ -127,8 +128,8 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 					int srcPeakNum = int.Parse(this.GetAttribute(reader, "srcPeakNum"));
 					int dstPeakNum = int.Parse(this.GetAttribute(reader, "dstPeakNum"));
 					string typeName = this.GetAttribute(reader, "typeName");
-					float lineY = float.Parse(this.GetAttribute(reader, "lineY"));
-					AminoAcidType aminoAcidType = context.UserDefaultConfig.AminoAcidTypeList.GetTypeByName(typeName);
+					float lineY = float.Parse(this.GetAttribute(reader, "lineY"), CultureInfo.InvariantCulture);
+					AminoAcidType aminoAcidType = context.CurrAnalysis.Config.AminoAcidTypeList.GetTypeByName(typeName);
 					if (context.InFix) {
 						AminoAcid aminoAcid = new AminoAcid(srcPeakNum, dstPeakNum, aminoAcidType);
 						aminoAcid.LineY = lineY;
@@ -139,7 +140,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 				} else if (reader.LocalName == "peakDistance") {
 					int srcPeakNum = int.Parse(this.GetAttribute(reader, "srcPeakNum"));
 					int dstPeakNum = int.Parse(this.GetAttribute(reader, "dstPeakNum"));
-					float lineY = float.Parse(this.GetAttribute(reader, "lineY"));
+					float lineY = float.Parse(this.GetAttribute(reader, "lineY"), CultureInfo.InvariantCulture);
 					if (context.InFix) {
 						PeakDistance peakDistance = new PeakDistance(srcPeakNum, dstPeakNum);
 						peakDistance.LineY = lineY;

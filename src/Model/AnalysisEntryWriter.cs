@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Collections.Generic;
 using Jp.Go.Renlemex.Glyfin.Graph;
@@ -10,10 +11,10 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		#region internalメソッド
 
 		internal void Write(AnalysisEntry entry, FileInfo glyFile) {
-			StreamWriter writer = glyFile.CreateText();
-			this.WriteXmlDeclaration(writer);
-			this.WriteEntry(entry, writer, 0);
-			writer.Close();
+			using (StreamWriter writer = glyFile.CreateText()) {
+				this.WriteXmlDeclaration(writer);
+				this.WriteEntry(entry, writer, 0);
+			}
 		}
         #endregion
 
@@ -66,7 +67,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		/// <param name="writer">出力先のStreamWriter</param>
 		private void WriteMsRun(MsData msData, StreamWriter writer, int depth) {
 			this.BeginLine("<msRun", writer, depth);
-			this.WriteAttribute("endTime", "PT" + msData.EndTime + "S", writer);
+			this.WriteAttribute("endTime", "PT" + msData.EndTime.ToString(CultureInfo.InvariantCulture) + "S", writer);
 			writer.WriteLine(">");
 			depth++;
 			foreach (Scan scan in msData.GetScansByMsLevel(1)) {
@@ -93,12 +94,12 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 				scan.FilterLine = DataSelector.GetFilterLineString(scan);
 			}
 			this.WriteAttribute("filterLine", scan.FilterLine, writer);
-			this.WriteAttribute("retentionTime", "PT" + scan.RetentionTime + "S", writer);
-			this.WriteAttribute("lowMz", scan.LowMz.ToString(), writer);
-			this.WriteAttribute("highMz", scan.HighMz.ToString(), writer);
-			this.WriteAttribute("basePeakMz", scan.BasePeakMz.ToString(), writer);
-			this.WriteAttribute("basePeakIntensity", scan.BasePeakIntensity.ToString(), writer);
-			this.WriteAttribute("totIonCurrent", scan.TotIonCurrent.ToString(), writer);
+			this.WriteAttribute("retentionTime", "PT" + scan.RetentionTime.ToString(CultureInfo.InvariantCulture) + "S", writer);
+			this.WriteAttribute("lowMz", scan.LowMz.ToString(CultureInfo.InvariantCulture), writer);
+			this.WriteAttribute("highMz", scan.HighMz.ToString(CultureInfo.InvariantCulture), writer);
+			this.WriteAttribute("basePeakMz", scan.BasePeakMz.ToString(CultureInfo.InvariantCulture), writer);
+			this.WriteAttribute("basePeakIntensity", scan.BasePeakIntensity.ToString(CultureInfo.InvariantCulture), writer);
+			this.WriteAttribute("totIonCurrent", scan.TotIonCurrent.ToString(CultureInfo.InvariantCulture), writer);
 			writer.WriteLine(">");
 			if (scan.MsLevel > 1) {
 				depth++;
@@ -121,9 +122,9 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		/// <param name="writer">出力先のStreamWriter</param>
 		private void WritePrecursorMz(Scan scan, StreamWriter writer, int depth) {
 			this.BeginLine("<precursorMz", writer, depth);
-			this.WriteAttribute("precursorIntensity", scan.PrecursorIntensity.ToString(), writer);
+			this.WriteAttribute("precursorIntensity", scan.PrecursorIntensity.ToString(CultureInfo.InvariantCulture), writer);
 			writer.Write(">");
-			writer.Write(scan.PrecursorMz.ToString());
+			writer.Write(scan.PrecursorMz.ToString(CultureInfo.InvariantCulture));
 			writer.WriteLine("</precursorMz>");
 		}
 
@@ -257,7 +258,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		private void WriteMonosaccharideType(MonosaccharideType type, StreamWriter writer, int depth) {
 			this.BeginLine("<monosaccharideType", writer, depth);
 			this.WriteAttribute("name", type.Name, writer);
-			this.WriteAttribute("mz", type.Mz.ToString(), writer);
+			this.WriteAttribute("mz", type.Mz.ToString(CultureInfo.InvariantCulture), writer);
 			if (type.Major) {
 				this.WriteAttribute("major", "true", writer);
 			} else {
@@ -289,7 +290,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		private void WriteAminoAcidType(AminoAcidType type, StreamWriter writer, int depth) {
 			this.BeginLine("<aminoAcidType", writer, depth);
 			this.WriteAttribute("name", type.Name, writer);
-			this.WriteAttribute("mz", type.Mz.ToString(), writer);
+			this.WriteAttribute("mz", type.Mz.ToString(CultureInfo.InvariantCulture), writer);
 			writer.WriteLine("/>");
 		}
 
@@ -370,8 +371,8 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		/// <param name="writer">出力先のStreamWriter</param>
 		private void WriteSugarChain(SugarChain chain, StreamWriter writer, int depth) {
 			this.BeginLine("<sugarChain", writer, depth);
-			this.WriteAttribute("charge", chain.Charge.ToString(), writer);
-			this.WriteAttribute("score", chain.Score.ToString(), writer);
+			this.WriteAttribute("charge", chain.Charge.ToString(CultureInfo.InvariantCulture), writer);
+			this.WriteAttribute("score", chain.Score.ToString(CultureInfo.InvariantCulture), writer);
 			writer.WriteLine(">");
 			depth++;
 			foreach (Monosaccharide monosaccharide in chain.Monosaccharides) {
@@ -438,10 +439,10 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 			this.WriteAttribute("srcPeakNum", monosaccharide.SrcPeakNum.ToString(), writer);
 			this.WriteAttribute("dstPeakNum", monosaccharide.DstPeakNum.ToString(), writer);
 			this.WriteAttribute("typeName", monosaccharide.Type.Name, writer);
-			this.WriteAttribute("charge", monosaccharide.Charge.ToString(), writer);
+			this.WriteAttribute("charge", monosaccharide.Charge.ToString(CultureInfo.InvariantCulture), writer);
 			if (writeLineY) {
 				//Fix内のMonosaccharideとResult内のManualAdditionsのみwriteLineYをtrueにしている
-				this.WriteAttribute("lineY", monosaccharide.LineY.ToString(), writer);
+				this.WriteAttribute("lineY", monosaccharide.LineY.ToString(CultureInfo.InvariantCulture), writer);
 			}
 			writer.WriteLine("/>");
 		}
@@ -456,7 +457,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 			this.WriteAttribute("srcPeakNum", aminoAcid.SrcPeakNum.ToString(), writer);
 			this.WriteAttribute("dstPeakNum", aminoAcid.DstPeakNum.ToString(), writer);
 			this.WriteAttribute("typeName", aminoAcid.Type.Name, writer);
-			this.WriteAttribute("lineY", aminoAcid.LineY.ToString(), writer);
+			this.WriteAttribute("lineY", aminoAcid.LineY.ToString(CultureInfo.InvariantCulture), writer);
 			writer.WriteLine("/>");
 		}
 
@@ -469,7 +470,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 			this.BeginLine("<peakDistance", writer, depth);
 			this.WriteAttribute("srcPeakNum", peakDistance.SrcPeakNum.ToString(), writer);
 			this.WriteAttribute("dstPeakNum", peakDistance.DstPeakNum.ToString(), writer);
-			this.WriteAttribute("lineY", peakDistance.LineY.ToString(), writer);
+			this.WriteAttribute("lineY", peakDistance.LineY.ToString(CultureInfo.InvariantCulture), writer);
 			writer.WriteLine("/>");
 		}
 		#endregion

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Jp.Go.Renlemex.Glyfin.Model
@@ -70,7 +71,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_TOLERANCE)
             {
-                this.tolerance = float.Parse(value);
+                this.tolerance = float.Parse(value, CultureInfo.InvariantCulture);
             }
             else if (name == PARAM_MIN_LENGTH)
             {
@@ -86,7 +87,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_TOLERANCE)
             {
-                return this.tolerance.ToString();
+                return this.tolerance.ToString(CultureInfo.InvariantCulture);
             }
             else if (name == PARAM_MIN_LENGTH)
             {

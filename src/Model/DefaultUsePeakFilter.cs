@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Jp.Go.Renlemex.Glyfin.Model
@@ -64,7 +65,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_WIDTH)
             {
-                width = float.Parse(value);
+                width = float.Parse(value, CultureInfo.InvariantCulture);
             }
             else if (name == PARAM_MAX_CANDIDATES)
             {
@@ -80,7 +81,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_WIDTH)
             {
-                return width.ToString();
+                return width.ToString(CultureInfo.InvariantCulture);
             }
             else if (name == PARAM_MAX_CANDIDATES)
             {
@@ -155,6 +156,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                             {
                                 CurrPeaks.Add(next);
                                 ++curr;
+                                now = next;
                             }
                             else
                             {

@@ -6,6 +6,7 @@
  * with the same threshold.
  */
 using System.Collections.Generic;
+using System.Globalization;
 
 using Jp.Go.Renlemex.Glyfin.Model;
 
@@ -69,7 +70,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
             {
                 // float.Parse throws on text that is not a number, so a bad value stops the
                 // parameter from being set and min keeps its previous value.
-                this.min = float.Parse(value);
+                this.min = float.Parse(value, CultureInfo.InvariantCulture);
             }
             else
             {
@@ -81,7 +82,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_MIN)
             {
-                return "" + min;
+                return min.ToString(CultureInfo.InvariantCulture);
             }
             else
             {

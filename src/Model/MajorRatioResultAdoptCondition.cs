@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic; 
+using System.Globalization;
 
 namespace Jp.Go.Renlemex.Glyfin.Model
 {
@@ -68,7 +69,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 		{
 			if(name == PARAM_MIN_EXCLUSIVE)
 			{
-				this.minExclusive = float.Parse(value);
+				this.minExclusive = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 			else
 			{
@@ -85,7 +86,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 		{
 			if (name == PARAM_MIN_EXCLUSIVE)
 			{
-				return this.minExclusive + "";
+				return this.minExclusive.ToString(CultureInfo.InvariantCulture);
 			}
 			else
 			{
@@ -101,7 +102,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 		/// <returns>満たしている:True、満たしていない:False</returns>
 		public Boolean Meet(List<SugarChain> sugarChains, Peaks peaks)
 		{
-			return (GetMajorRatio(sugarChains) * 100f >= minExclusive);
+			return (GetMajorRatio(sugarChains) * 100f > minExclusive);
 		}
 
 		/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Drawing;
 
@@ -26,7 +27,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                     {
                         MonosaccharideType type = new MonosaccharideType();
                         type.Name = args[0];
-                        type.Mz = float.Parse(args[1]);
+                        type.Mz = float.Parse(args[1], CultureInfo.InvariantCulture);
                         type.Major = args[2].ToLower() == "major";
                         type.Colors[1.0f] = ColorTranslator.FromHtml(args[3]);
                         type.Colors[2.0f] = ColorTranslator.FromHtml(args[4]);
@@ -65,7 +66,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                     {
                         AminoAcidType type = new AminoAcidType();
                         type.Name = args[0];
-                        type.Mz = float.Parse(args[1]);
+                        type.Mz = float.Parse(args[1], CultureInfo.InvariantCulture);
                         type.Color = ColorTranslator.FromHtml(args[2]);
                         typeList.AddType(type);
                     }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Drawing;
 
@@ -12,26 +13,27 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         /// <param name="file">ファイル</param>
         internal void Write(MonosaccharideTypeList typeList, FileInfo file)
         {
-            StreamWriter writer = file.CreateText();
-            // 順に記録していく
-            foreach (MonosaccharideType type in typeList.Types)
+            using (StreamWriter writer = file.CreateText())
             {
-                writer.Write(type.Name);
-                writer.Write("," + type.Mz);
-                if (type.Major)
+                // 順に記録していく
+                foreach (MonosaccharideType type in typeList.Types)
                 {
-                    writer.Write(",major");
+                    writer.Write(type.Name);
+                    writer.Write("," + type.Mz.ToString(CultureInfo.InvariantCulture));
+                    if (type.Major)
+                    {
+                        writer.Write(",major");
+                    }
+                    else
+                    {
+                        writer.Write(",minor");
+                    }
+                    writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[1.0f]));
+                    writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[2.0f]));
+                    writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[3.0f]));
+                    writer.WriteLine();
                 }
-                else
-                {
-                    writer.Write(",minor");
-                }
-                writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[1.0f]));
-                writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[2.0f]));
-                writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[3.0f]));
-                writer.WriteLine();
             }
-            writer.Close();
         }
 
         /// <summary>
@@ -41,16 +43,17 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         /// <param name="file">ファイル</param>
         internal void WriteAminoAcid(AminoAcidTypeList typeList, FileInfo file)
         {
-            StreamWriter writer = file.CreateText();
-            // 順に記録していく
-            foreach (AminoAcidType type in typeList.Types)
+            using (StreamWriter writer = file.CreateText())
             {
-                writer.Write(type.Name);
-                writer.Write("," + type.Mz);
-                writer.Write("," + ColorTranslator.ToHtml((Color)type.Color));
-                writer.WriteLine();
+                // 順に記録していく
+                foreach (AminoAcidType type in typeList.Types)
+                {
+                    writer.Write(type.Name);
+                    writer.Write("," + type.Mz.ToString(CultureInfo.InvariantCulture));
+                    writer.Write("," + ColorTranslator.ToHtml((Color)type.Color));
+                    writer.WriteLine();
+                }
             }
-            writer.Close();
         }
     }
 }

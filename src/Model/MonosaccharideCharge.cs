@@ -16,7 +16,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 		}
 		internal MonosaccharideCharge()
 		{
-			this.flags = new Dictionary<float, bool>();
+			this.flags = new Dictionary<float, bool>() { { 1, false }, { 2, false }, { 3, false } };
 		}
 		internal void SetParameter(string name, string value)
 		{

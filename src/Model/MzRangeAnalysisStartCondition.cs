@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Jp.Go.Renlemex.Glyfin.Model
 {
@@ -31,7 +32,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_MIN)
             {
-                min = float.Parse(value);
+                min = float.Parse(value, CultureInfo.InvariantCulture);
             }
             else
             {
@@ -43,7 +44,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_MIN)
             {
-                return min.ToString();
+                return min.ToString(CultureInfo.InvariantCulture);
             }
             else
             {

@@ -7,6 +7,7 @@
  */
 using Jp.Go.Renlemex.Glyfin.Model;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Jp.Go.Renlemex.Glyfin.Model
 {
@@ -77,9 +78,9 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_MIN)
             {
-                // float.Parse throws on text that is not a number in the current culture's format,
+                // float.Parse throws on text that is not a number in the invariant culture's format,
                 // leaving min unchanged.
-                min = float.Parse(value);
+                min = float.Parse(value, CultureInfo.InvariantCulture);
             }
             else
             {
@@ -96,7 +97,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (name == PARAM_MIN)
             {
-                return min.ToString();
+                return min.ToString(CultureInfo.InvariantCulture);
             }
             else
             {

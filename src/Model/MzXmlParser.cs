@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 
@@ -7,7 +8,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 {
     class MzXmlParser : XmlParserBase
     {
-        private static Scan             lastScan;       // 最大のMSレベルのスキャンを保持する. 
+        private Scan                    lastScan;       // 最大のMSレベルのスキャンを保持する. 
                                                         // MSレベルが小さい場合は, 兄弟要素を追加する際に親のスキャンを選別する手間が掛かるので, それを回避するためにlastScanを保持しておく.
         private SortedDictionary<int, MsInstrument> hashMsInst; // key:msInstrumentId, value: MsInstrument
 
@@ -21,7 +22,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
             if (reader.LocalName == "msRun")
             {
                 string endTime       = GetAttribute(reader, "endTime", "PT0.0S");
-                context.MsData.EndTime     = float.Parse(endTime.Substring(2, endTime.Length - 3));
+                context.MsData.EndTime     = float.Parse(endTime.Substring(2, endTime.Length - 3), CultureInfo.InvariantCulture);
             }
             else if (reader.LocalName == "msInstrument")
             {
@@ -99,12 +100,12 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                 string retentionTimeStr  
                     = GetAttribute(reader, "retentionTime", "PT0.0S");   
                 retentionTimeStr        = retentionTimeStr.Substring(2, retentionTimeStr.Length - 3);
-                context.CurrentScan.RetentionTime       = float.Parse(retentionTimeStr);
-                context.CurrentScan.LowMz               = float.Parse(GetAttribute(reader, "lowMz", "0.0"));
-                context.CurrentScan.HighMz              = float.Parse(GetAttribute(reader, "highMz", "0.0"));
-                context.CurrentScan.BasePeakMz          = float.Parse(GetAttribute(reader, "basePeakMz"));
-                context.CurrentScan.BasePeakIntensity   = float.Parse(GetAttribute(reader, "basePeakIntensity"));
-                context.CurrentScan.TotIonCurrent       = float.Parse(GetAttribute(reader, "totIonCurrent"));
+                context.CurrentScan.RetentionTime       = float.Parse(retentionTimeStr, CultureInfo.InvariantCulture);
+                context.CurrentScan.LowMz               = float.Parse(GetAttribute(reader, "lowMz", "0.0"), CultureInfo.InvariantCulture);
+                context.CurrentScan.HighMz              = float.Parse(GetAttribute(reader, "highMz", "0.0"), CultureInfo.InvariantCulture);
+                context.CurrentScan.BasePeakMz          = float.Parse(GetAttribute(reader, "basePeakMz"), CultureInfo.InvariantCulture);
+                context.CurrentScan.BasePeakIntensity   = float.Parse(GetAttribute(reader, "basePeakIntensity"), CultureInfo.InvariantCulture);
+                context.CurrentScan.TotIonCurrent       = float.Parse(GetAttribute(reader, "totIonCurrent"), CultureInfo.InvariantCulture);
                 context.CurrentScan.ScanType            = GetAttribute(reader, "scanType", true);
 
                 string cent  = GetAttribute(reader, "centroided", true);
@@ -117,7 +118,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                     context.CurrentScan.Centroided  = centroided;
                 }
 
-                context.CurrentScan.CollisionEnergy     = float.Parse(GetAttribute(reader, "collisionEnergy", "0.00"));
+                context.CurrentScan.CollisionEnergy     = float.Parse(GetAttribute(reader, "collisionEnergy", "0.00"), CultureInfo.InvariantCulture);
 
                 currentMsInstId = int.Parse(GetAttribute(reader, "msInstrumentID", "0"));
                 MsInstrument tempMsInst = getCurrentMsInst(currentMsInstId);
@@ -131,8 +132,8 @@ namespace Jp.Go.Renlemex.Glyfin.Model
             else if (reader.LocalName == "precursorMz")
             {
                 context.CurrentScan.ActivationMethod = GetAttribute(reader, "activationMethod", true);
-                context.CurrentScan.PrecursorIntensity = float.Parse(GetAttribute(reader, "precursorIntensity"));
-                context.CurrentScan.PrecursorMz = float.Parse(ReadString(reader));
+                context.CurrentScan.PrecursorIntensity = float.Parse(GetAttribute(reader, "precursorIntensity"), CultureInfo.InvariantCulture);
+                context.CurrentScan.PrecursorMz = float.Parse(ReadString(reader), CultureInfo.InvariantCulture);
             }
             else if (reader.LocalName == "peaks")
             {

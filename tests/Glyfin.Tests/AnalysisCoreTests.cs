@@ -135,5 +135,73 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             string type = result.ScanGroupInfo == null ? "-" : result.ScanGroupInfo.IdentifiedType.ToString();
             return type + " top" + result.ResultTop + ": " + chains;
         }
+
+        [Fact]
+        public void FirstStartCopesWithASystemConfigThatLacksAColourAndACharge()
+        {
+            DirectoryInfo conf = work.CreateSubdirectory("conf");
+            foreach (FileInfo f in facade.ConfigDir.GetFiles())
+            {
+                f.CopyTo(Path.Combine(conf.FullName, f.Name));
+            }
+            File.AppendAllText(conf.FullName + "/amino_mass_list.csv", "Xaa,100,\n");
+            string xml = conf.FullName + "/identification_config.xml";
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace("<param name=\"3+\" value=\"True\"/>", ""));
+            AnalysisFacade first = new AnalysisFacade() { ConfigDir = conf, UserConfigDir = work.CreateSubdirectory("first") };
+
+            first.LoadConfig();
+
+            Assert.Equal("Xaa", first.UserDefaultConfig.AminoAcidTypeList.Types.Last().Name);
+            Assert.False(first.UserDefaultConfig.Procedure.MonosaccharideCharge.Flags[3f]);
+        }
+
+        [Fact]
+        public void SavedGlyTakesTheAminoAcidTypeOfItsOwnAnalysis()
+        {
+            AnalysisEntry entry = facade.LoadMsData(TestData.WriteMzXml(work));
+            Analysis analysis = Analyze(entry);
+            analysis.GrapViewInfo.BpcticGraph = new BPCTICGraph();
+            analysis.Config.AminoAcidTypeList.GetTypeByName("Gly").Mz = 57.5f;
+            Fix fix = new Fix();
+            fix.AminoAcids.Add(new AminoAcid(0, 1, analysis.Config.AminoAcidTypeList.GetTypeByName("Gly")));
+            analysis.GetResult(2).Fixs.Add(fix);
+            entry.File = new FileInfo(Path.Combine(work.FullName, "amino.gly"));
+            entry.Write();
+
+            AminoAcid back = facade.LoadEntry(entry.File).Analysises[0].GetResult(2).Fixs[0].AminoAcids[0];
+
+            Assert.Equal(57.5f, back.Type.Mz);
+        }
+
+        [Fact]
+        public void CommaDecimalCultureReadsAndWritesTheDotNumbersOfEveryFile()
+        {
+            FileInfo mzXml = TestData.WriteMzXml(work);
+            float precursor = facade.LoadMsData(mzXml).MsData.GetScanByNum(3).PrecursorMz;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                AnalysisFacade de = new AnalysisFacade() { ConfigDir = facade.ConfigDir, UserConfigDir = work.CreateSubdirectory("de") };
+                de.LoadConfig();
+                de.LoadConfig();
+                Assert.Equal(0.5f, ((DefaultSugarChainFinder)de.UserDefaultConfig.Procedure.SugarChainFinder).Tolerance);
+                Assert.Equal(TestData.Hex, de.UserDefaultConfig.MonosaccharideTypeList.GetTypeByName("Hex").Mz);
+
+                AnalysisEntry entry = de.LoadMsData(mzXml);
+                Assert.Equal(precursor, entry.MsData.GetScanByNum(3).PrecursorMz);
+                Analysis analysis = Analyze(entry);
+                analysis.GrapViewInfo.BpcticGraph = new BPCTICGraph();
+                entry.File = new FileInfo(Path.Combine(work.FullName, "de.gly"));
+                entry.Write();
+                AnalysisEntry loaded = de.LoadEntry(entry.File);
+                Assert.Equal(precursor, loaded.MsData.GetScanByNum(3).PrecursorMz, 3);
+                Assert.Equal(TestData.Hex, loaded.Analysises[0].Config.MonosaccharideTypeList.GetTypeByName("Hex").Mz);
+                Assert.Equal(Describe(analysis.GetResult(3)), Describe(loaded.Analysises[0].GetResult(3)));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            }
+        }
     }
 }
