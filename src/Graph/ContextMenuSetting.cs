@@ -283,6 +283,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         //グラフ画面の状態を変更し、再描画 
                         //--------------------------------------------
                         SetState(state);
+                        contextMenuStripSetting.Dispose();
                         contextMenuStripSetting = GetToolStripMenuItems(maxMsLevel);
                         parentPanel.ContextMenuStrip = contextMenuStripSetting;
 
@@ -295,6 +296,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         //グラフ画面の状態を変更し、再描画 
                         //--------------------------------------------
                         SetState(state);
+                        contextMenuStripSetting.Dispose();
                         contextMenuStripSetting = GetToolStripMenuItems(maxMsLevel);
                         parentPanel.ContextMenuStrip = contextMenuStripSetting;
                         graphView.SetTypeOfBPCTICGraph(state.GetTypeOfBPCTICGraph());
@@ -364,6 +366,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 iCount = 0;
 
                 SetState(menuItemStateSave);
+                contextMenuStripSetting.Dispose();
                 contextMenuStripSetting = GetToolStripMenuItems(maxMsLevel);
                 parentPanel.ContextMenuStrip = contextMenuStripSetting;
 
@@ -391,16 +394,16 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
                 if (selectMSForm.DialogResult == DialogResult.OK)
                 {
-                    iCount = iCount + 1;
-
                     PeakSearcher peakSearchter = new PeakSearcher();
                     List<PeakSearchResult> results = peakSearchter.exculte(graphView.MsData, selectMSForm.SelectMSQuery);
                     if (results.Count > 0)
                     {
+                        iCount = iCount + 1;
                         MessageBox.Show("Your search can be matched.", "GlyfinTMS");
 
                         MenuItemState menuItemState = (MenuItemState)(sender as ToolStripMenuItem).Tag;
                         SetState(menuItemState);
+                        contextMenuStripSetting.Dispose();
                         contextMenuStripSetting = GetToolStripMenuItems(maxMsLevel);
                         parentPanel.ContextMenuStrip = contextMenuStripSetting;
 

@@ -731,7 +731,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     int x = (int)Map(xvR, this.xR, xDotRange);
                     int y = (int)Map(yR, this.yR, yDotRange);
 
-                    points.Add(new StringPoint(NumberUtility.RoundOff(Map(xvR - baseXR, this.xR, xU), gvSettings.GetDigits()).ToString(), new Point(x, y)));
+                    points.Add(new StringPoint(NumberUtility.RoundOff(Map(xvR, this.xR, xU) - Map(baseXR, this.xR, xU), gvSettings.GetDigits()).ToString(), new Point(x, y)));
                     index = GetNextRepresentativePeak(index, isRight);
                 }
             }

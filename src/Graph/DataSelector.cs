@@ -293,7 +293,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             var list = new List<string>();
             List<Scan> scans = data.GetScansByMsLevel(1);
-            Scan scan = scans[0];
+            Scan scan = scans != null && scans.Count > 0 ? scans[0] : null;
             var bpi = data.GetMaxBasePeakIntensity(1);
             var bpis = bpi.ToString("E");
             var pis = bpis.Split('E');
@@ -730,9 +730,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             if (A.Type.Name == B.Type.Name)
             {
-                if (overlapNumA == overlapNumB && A.SrcPeakNum < B.SrcPeakNum && B.SrcPeakNum < A.DstPeakNum)
+                if (overlapNumA == overlapNumB && A.SrcPeakNum <= B.SrcPeakNum && B.SrcPeakNum < A.DstPeakNum)
                     return true;
-                else if (overlapNumA == overlapNumB && A.SrcPeakNum < B.DstPeakNum && B.DstPeakNum < A.DstPeakNum)
+                else if (overlapNumA == overlapNumB && B.SrcPeakNum < A.SrcPeakNum && A.SrcPeakNum < B.DstPeakNum)
                     return true;
                 else
                     return false;

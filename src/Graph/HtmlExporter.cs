@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Text;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows.Forms;
 using Jp.Go.Renlemex.Glyfin.Control;
 using Jp.Go.Renlemex.Glyfin.Model;
@@ -39,6 +40,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         private ExportCancelForm exportCancelForm = null;
         private String outputDir;
         private Hashtable mslevel_indexes;
+        private Exception exportError;
 
         internal HtmlExporter(AnalysisResult analysisResult, Analysis analysis, AnalysisConfig userDefaultConfig) {
             this.userDefaultConfig = userDefaultConfig;
@@ -87,6 +89,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         }
 
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+            this.exportError = e.Error;
             if (e.Cancelled) {
                 System.IO.Directory.Delete(outputDir, true);
             }
@@ -113,7 +116,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 bw.CancelAsync();
                 complete = false;
             }
-            return complete;
+            return complete && this.exportError == null;
         }
 
         private void CopyHtmlFiles() {
@@ -168,8 +171,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             //BPCの描画位置領域を保存
             sw.WriteLine("var BpcGraphArea = {x1: " + this.bpcPlotInfo.UpperLeft.X + ", y1: " + this.bpcPlotInfo.UpperLeft.Y + ", x2: " + this.bpcPlotInfo.LowerRight.X + ", y2: " + this.bpcPlotInfo.LowerRight.Y + "};");
             //TIC（BPC）の１ピクセル辺りのX軸（Rt分）、Y軸（Intensity）を保存
-            sw.WriteLine("var BpcRtPerPixel = " + this.bpcPlotInfo.ResolutionX + ";");
-            sw.WriteLine("var BpcBpiPerPixel = " + this.bpcPlotInfo.ResolutionY + ";");
+            sw.WriteLine("var BpcRtPerPixel = " + this.bpcPlotInfo.ResolutionX.ToString(CultureInfo.InvariantCulture) + ";");
+            sw.WriteLine("var BpcBpiPerPixel = " + this.bpcPlotInfo.ResolutionY.ToString(CultureInfo.InvariantCulture) + ";");
             sw.WriteLine("var BpcMsName2Id = new Array();");
             sw.WriteLine("var BpcMsId2Name = new Array();");
             sw.WriteLine("var BpcPeak2MsImage = new Array();");
@@ -212,7 +215,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             if(peaks.Count > count) {
                 j = (int)Math.Ceiling(peaks.Count / count);
             } else if(peaks.Count > 0) {
-                k = (int)Math.Ceiling(count /peaks.Count);
+                k = (int)Math.Floor(count /peaks.Count);
             }
             int start = j;
             StreamWriter sw = System.IO.File.AppendText(this.createOutFileName(UP_DATA_SCRIPT_NAME));
@@ -480,17 +483,17 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 } else {
                     c = ColorTranslator.ToHtml(type.Color);
                 }
-                writer.WriteLine("MwProperty[" + type.Mz+ "] = {name: \"" + type.Name + "\", color: \"" + c + "\"};");
+                writer.WriteLine("MwProperty[" + type.Mz.ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "\", color: \"" + c + "\"};");
             }
         }
 
         private void WriteMonoscacharideMassColor(StreamWriter writer) {
             List<MonosaccharideType> types = analysisResult.AnalysisEntry.ConfigHolder.UserDefaultConfig.MonosaccharideTypeList.Types;
             foreach(MonosaccharideType type in types) {
-                writer.WriteLine("MwProperty[" + type.Mz + "] = {name: \"" + type.Name + "\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[1.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + type.Mz.ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[1.0f]) + "\"};");
 
-                writer.WriteLine("MwProperty[" + (type.Mz/2.0f) + "] = {name: \"" + type.Name + "/2\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[2.0f]) + "\"};");
-                writer.WriteLine("MwProperty[" + (type.Mz/3.0f) + "] = {name: \"" + type.Name + "/3\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[3.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + (type.Mz/2.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/2\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[2.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + (type.Mz/3.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/3\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[3.0f]) + "\"};");
             }
         }
 
@@ -513,7 +516,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     sb.Append("vals[");
                     sb.Append(plot.X);
                     sb.Append("] = ");
-                    sb.Append(plot.MZ);
+                    sb.Append(plot.MZ.ToString(CultureInfo.InvariantCulture));
                     sb.Append(";");
                     sb.Append(Environment.NewLine);
                 }

@@ -86,10 +86,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         internal bool GetIsTic()
         {
-            if (typeOfBPCTICGraph == 0)
-                return false;
-            else
+            if (typeOfBPCTICGraph == 1)
                 return true;
+            else
+                return false;
         }
         /// <summary>
         /// 質量検査器の多段階階層を質問します

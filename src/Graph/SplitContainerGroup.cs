@@ -119,13 +119,13 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             }
             if (id == panels.Count - 1)
             {
-                if (splitContainers[id].FixedPanel == FixedPanel.None || splitContainers[id].FixedPanel != FixedPanel.Panel1)
+                if (splitContainers[id - 1].FixedPanel == FixedPanel.None || splitContainers[id - 1].FixedPanel != FixedPanel.Panel1)
                 {
-                    splitContainers[id].FixedPanel = FixedPanel.Panel2;
+                    splitContainers[id - 1].FixedPanel = FixedPanel.Panel2;
                 }
                 else
                 {
-                    splitContainers[id - 1].FixedPanel = FixedPanel.Panel2;
+                    splitContainers[id - 2].FixedPanel = FixedPanel.Panel2;
                 }
             }
             else
@@ -226,7 +226,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     continue;
                 }
-                int sumMinSize = GetPanelMinSize(panels.Count - 1);
+                int sumMinSize = 0;
                 for(int j = splitContainers.Count - 1; j >= i; j--)
                 {
                     if(j == id)

@@ -155,6 +155,28 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             Assert.Equal(new[] { 3, 5 }, graphs.Select(g => g.MSOneGraphs[2].SelectedScan.Num));
         }
 
+        [Fact]
+        public void ExportHtmlThatFailsIsNotReportedAsComplete()
+        {
+            GlyTreeView tree = window.GlyTreeView;
+            tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            Analysis analysis = tree.getCurrentAnalysis();
+            // The output folder cannot be made: a file of that name is in the way.
+            FileInfo inTheWay = new FileInfo(Path.Combine(work.FullName, "export"));
+            File.WriteAllText(inTheWay.FullName, "");
+
+            Assert.False(new Graph.HtmlExporter(tree.getCurrentAnalysisResult(), analysis, analysis.Config).export(inTheWay.FullName, 400, 200, window));
+        }
+
+        [Fact]
+        public void FixingTheLastPanelFixesIt()
+        {
+            Graph.SplitContainerGroup group = new Graph.SplitContainerGroup(3);
+
+            Assert.True(group.SetPanelFixed(2));
+            Assert.True(group.IsPanelFixed(2));
+        }
+
         private static void PressRight(GraphView graph)
         {
             typeof(GraphView).GetMethod("OnKeyUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic,
