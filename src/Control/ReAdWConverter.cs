@@ -21,8 +21,14 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             info.UseShellExecute    = false;
             info.Arguments          = argument;
 
-            Process process         = Process.Start(info);
-            process.WaitForExit();
+            using (Process process  = Process.Start(info))
+            {
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                {
+                    throw new System.Exception(worker + " exited with code " + process.ExitCode);
+                }
+            }
             
             return mzXMLFilePath;
         }
