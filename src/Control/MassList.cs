@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Jp.Go.Renlemex.Glyfin.Model;
 
@@ -34,14 +35,16 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 if (File.Exists(massListFile))
                 {
                     massData.Clear();
-                    StreamReader reader = new StreamReader(massListFile);
-                    while (reader.Peek() != -1)
+                    using (StreamReader reader = new StreamReader(massListFile))
                     {
-                        string[] read = reader.ReadLine().Split(',');
-						MassItem mass = new MassItem(read[0], read[1], read[2], read[3]);
-						massData.Add(mass);
+                        while (reader.Peek() != -1)
+                        {
+                            string[] read = reader.ReadLine().Split(',');
+                            if (read.Length < 4) continue;
+							MassItem mass = new MassItem() { Type = read[0], Mass = double.Parse(read[1], CultureInfo.InvariantCulture), Color = read[2], Major = read[3] };
+							massData.Add(mass);
+                        }
                     }
-                    reader.Close();
                 }
             }
             catch (IOException)
@@ -56,7 +59,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 			StreamWriter writer = new StreamWriter(massListFile, false);
 			foreach (MassItem mass in massData)
 			{
-				writer.WriteLine(mass.Type + "," + mass.Mass + "," + mass.Color + "," + mass.Major );
+				writer.WriteLine(mass.Type + "," + mass.Mass.ToString(CultureInfo.InvariantCulture) + "," + mass.Color + "," + mass.Major );
 			}
 			writer.Close();
 		}
@@ -83,14 +86,16 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 if (File.Exists(massListFile))
                 {
                     massData.Clear();
-                    StreamReader reader = new StreamReader(massListFile);
-                    while (reader.Peek() != -1)
+                    using (StreamReader reader = new StreamReader(massListFile))
                     {
-                        string[] read = reader.ReadLine().Split(',');
-						MassItem mass = new MassItem(read[0], read[1], read[2], "");
-						massData.Add(mass);
+                        while (reader.Peek() != -1)
+                        {
+                            string[] read = reader.ReadLine().Split(',');
+                            if (read.Length < 3) continue;
+							MassItem mass = new MassItem() { Type = read[0], Mass = double.Parse(read[1], CultureInfo.InvariantCulture), Color = read[2], Major = "" };
+							massData.Add(mass);
+                        }
                     }
-                    reader.Close();
                 }
             }
             catch (IOException)
@@ -105,7 +110,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 			StreamWriter writer = new StreamWriter(massListFile, false);
 			foreach (MassItem mass in massData)
 			{
-				writer.WriteLine(mass.Type + "," + mass.Mass + "," + mass.Color );
+				writer.WriteLine(mass.Type + "," + mass.Mass.ToString(CultureInfo.InvariantCulture) + "," + mass.Color );
 			}
 			writer.Close();
 		}

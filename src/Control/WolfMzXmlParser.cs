@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Jp.Go.Renlemex.Glyfin.Model;
 using System.Xml;
 
@@ -40,16 +41,16 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 context.CurrentScan.Polarity = GetAttribute(reader, "polarity", true);
                 context.CurrentScan.FilterLine = GetAttribute(reader, "filterLine", true);
                 context.CurrentScan.RetentionTime = 0;
-                context.CurrentScan.LowMz = float.Parse(GetAttribute(reader, "lowMz"));
-                context.CurrentScan.HighMz = float.Parse(GetAttribute(reader, "highMz"));
-                context.CurrentScan.BasePeakMz = float.Parse(GetAttribute(reader, "basePeakMz"));
-                context.CurrentScan.BasePeakIntensity = float.Parse(GetAttribute(reader, "basePeakIntensity"));
-                context.CurrentScan.TotIonCurrent = float.Parse(GetAttribute(reader, "totIonCurrent"));
+                context.CurrentScan.LowMz = float.Parse(GetAttribute(reader, "lowMz"), CultureInfo.InvariantCulture);
+                context.CurrentScan.HighMz = float.Parse(GetAttribute(reader, "highMz"), CultureInfo.InvariantCulture);
+                context.CurrentScan.BasePeakMz = float.Parse(GetAttribute(reader, "basePeakMz"), CultureInfo.InvariantCulture);
+                context.CurrentScan.BasePeakIntensity = float.Parse(GetAttribute(reader, "basePeakIntensity"), CultureInfo.InvariantCulture);
+                context.CurrentScan.TotIonCurrent = float.Parse(GetAttribute(reader, "totIonCurrent"), CultureInfo.InvariantCulture);
             }
             else if (reader.LocalName == "precursorMz")
             {
-                context.CurrentScan.PrecursorIntensity = float.Parse(GetAttribute(reader, "precursorIntensity"));
-                context.CurrentScan.PrecursorMz = float.Parse(ReadString(reader));
+                context.CurrentScan.PrecursorIntensity = float.Parse(GetAttribute(reader, "precursorIntensity"), CultureInfo.InvariantCulture);
+                context.CurrentScan.PrecursorMz = float.Parse(ReadString(reader), CultureInfo.InvariantCulture);
             }
             else if (reader.LocalName == "peaks")
             {

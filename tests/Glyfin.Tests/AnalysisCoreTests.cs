@@ -106,6 +106,28 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             Assert.False(condition.Meet(wide));
         }
 
+        [Fact]
+        public void MassListWrittenUnderACommaDecimalCultureReadsBack()
+        {
+            string file = Path.Combine(work.FullName, "mass.csv");
+            Control.MassList list = new Control.MassList();
+            list.MassData.Add(new Control.MassItem() { Type = "Hex", Mass = 162.0528, Color = "#0000FF", Major = "major" });
+            Control.MassList back = new Control.MassList();
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                list.Output(file);
+                back.Read(file);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            }
+
+            Control.MassItem item = Assert.Single(back.MassData);
+            Assert.Equal(new[] { "Hex", "162.0528", "#0000FF", "major" }, new[] { item.Type, item.Mass.ToString(), item.Color, item.Major });
+        }
+
         /// <summary>
         /// Creates an analysis from the user defaults and runs its tasks as the program does.
         /// </summary>
