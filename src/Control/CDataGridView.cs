@@ -74,6 +74,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         protected override void OnEditingControlShowing(System.Windows.Forms.DataGridViewEditingControlShowingEventArgs e)
         {
+            // 編集コントロールは再利用されるので, 前回のハンドラを外してから付ける
+            this.EditingControl.KeyPress -= new System.Windows.Forms.KeyPressEventHandler(EditingControl_KeyPress);
+            this.EditingControl.TextChanged -= new EventHandler(EditingControl_TextChanged);
             this.EditingControl.KeyPress += new System.Windows.Forms.KeyPressEventHandler(EditingControl_KeyPress);
             this.EditingControl.TextChanged += new EventHandler(EditingControl_TextChanged);
             base.OnEditingControlShowing(e);
@@ -155,11 +158,11 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 case 0: // string
                     break;
                 case 1: // int
-                    if (!double.TryParse(sValue, out dvalue)) return false;
+                    if (!int.TryParse(sValue, out int ivalue)) return false;
                     break;
                 case 2: // float
                     if (!double.TryParse(sValue, out dvalue)) return false;
-                    if (dvalue <= 0) return false;
+                    if (dvalue < 0) return false; // "0" は "0.5" などの入力途中
                     break;
                 case 4: // color
                     break;

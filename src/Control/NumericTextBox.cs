@@ -127,9 +127,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 return false;
 
 
+            // "0" may still become "0.5", so only a negative value fails here.
             if (_type == NumericType.POSITIVE)
             {
-                if (value <= 0)
+                if (value < 0)
                     return false;
             }
 
@@ -168,6 +169,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         {
             _mousePos = this.SelectionStart;
             _oldvalue = this.Text;
+            base.OnKeyPress(e);
         }
 
         protected override void OnTextChanged(EventArgs e)
