@@ -79,8 +79,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             }
             XmlDocument doc = new XmlDocument();
             
-            FileStream fs = new FileStream(file, FileMode.Open,FileAccess.Read, FileShare.ReadWrite);
-            doc.Load(fs);
+            using (FileStream fs = new FileStream(file, FileMode.Open,FileAccess.Read, FileShare.ReadWrite))
+            {
+                doc.Load(fs);
+            }
 
             XmlNodeList nlst = doc.GetElementsByTagName("properties");
 
@@ -118,7 +120,6 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 readLicense(licenselst);
             }
             //=================================================== ver.1.1.0
-            fs.Close();
             return isNew;
         }
 
@@ -130,8 +131,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
             XmlDocument doc = new XmlDocument();
             string file = local + Path.DirectorySeparatorChar + dirName + Path.DirectorySeparatorChar + PROPERTIES_File;
-            FileStream fs = new FileStream(file, FileMode.Open,FileAccess.Read, FileShare.ReadWrite);
-            doc.Load(fs);
+            using (FileStream fs = new FileStream(file, FileMode.Open,FileAccess.Read, FileShare.ReadWrite))
+            {
+                doc.Load(fs);
+            }
 
             XmlNodeList nlst = doc.GetElementsByTagName("properties");
 
@@ -162,15 +165,14 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 writeLicense(licenselst);
             }
             //=================================================== ver.1.1.0
-            fs.Flush();
-            fs.Close();
             
-            FileStream wfs = new FileStream(file, FileMode.Open, FileAccess.Write);
-            wfs.SetLength(0);
-            wfs.Seek(0, System.IO.SeekOrigin.Begin);
-            doc.Save(wfs);
-            wfs.Flush();
-            wfs.Close();
+            using (FileStream wfs = new FileStream(file, FileMode.Open, FileAccess.Write))
+            {
+                wfs.SetLength(0);
+                wfs.Seek(0, System.IO.SeekOrigin.Begin);
+                doc.Save(wfs);
+                wfs.Flush();
+            }
             
         }
 
