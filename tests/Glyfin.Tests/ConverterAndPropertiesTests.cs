@@ -156,6 +156,73 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             Assert.True(File.Exists(work.FullName + "/data/Glyfin/user_properties.xml"));
         }
 
+        [Fact]
+        public void RawFileItsConverterFailsOnGivesTheMessageAndNoNode()
+        {
+            string raw = Path.Combine(work.FullName, id + ".RAW");
+            File.WriteAllText(raw, "not converted");
+            // An earlier file of the same name, left where the converter writes.
+            string left = Path.GetTempPath() + id + ".mzXML";
+            File.Copy(TestData.WriteMzXml(work).FullName, left);
+            try
+            {
+                using (Sample.Sample window = OpenWindow())
+                {
+                    window.Properties.ConverterTools.Single(t => t.Name == MzXMLConverterFactory.READW).Path = Stub();
+                    Assert.Equal("can't create mzXML", Open(window, raw));
+                    Assert.Empty(Results(window));
+                }
+            }
+            finally
+            {
+                File.Delete(left);
+            }
+        }
+
+        [Fact]
+        public void SpotFileReadsUnderACommaDecimalCulture()
+        {
+            string spot = Path.Combine(work.FullName, "spot.mzXML");
+            File.WriteAllText(spot, "<mzXML><msRun><scan num=\"2\" msLevel=\"2\" peaksCount=\"0\" lowMz=\"100.5\" highMz=\"2000\""
+                + " basePeakMz=\"689.25\" basePeakIntensity=\"1.5e3\" totIonCurrent=\"3000\"><precursorMz precursorIntensity=\"20.5\">800.75</precursorMz>"
+                + "<peaks></peaks></scan></msRun></mzXML>");
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Scan scan;
+            try
+            {
+                scan = new WolffMzXmlReader().Read(spot).GetAllScans()[0];
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            }
+
+            Assert.Equal(new[] { 100.5f, 689.25f, 1500f, 20.5f, 800.75f },
+                new[] { scan.LowMz, scan.BasePeakMz, scan.BasePeakIntensity, scan.PrecursorIntensity, scan.PrecursorMz });
+        }
+
+        [Fact]
+        public void PositiveFieldsTakeAValueBelowOneTypedFromItsLeadingZero()
+        {
+            using (Form form = new Form())
+            {
+                CDataGridView grid = new CDataGridView() { Format = "0,2,0", Parent = form };
+                grid.Columns.Add("type", "type");
+                grid.Columns.Add("mass", "mass");
+                grid.Columns.Add("major", "major");
+                NumericTextBox box = new NumericTextBox() { Type = NumericType.POSITIVE, Parent = form };
+                form.Show();
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                Assert.True(grid.BeginEdit(false));
+                foreach (char c in "0.5")
+                {
+                    grid.EditingControl.Text += c;
+                    box.Text += c;
+                }
+                Assert.Equal(new[] { "0.5", "0.5" }, new[] { grid.EditingControl.Text, box.Text });
+            }
+        }
+
         private static Sample.Sample OpenWindow()
         {
             Sample.Sample window = new Sample.Sample();
