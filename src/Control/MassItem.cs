@@ -36,9 +36,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
     internal MassItem(string type, string mass, string color, string major)
     {
       this.type = type;
-      // double.Parse uses the current culture and throws on null or non-numeric text, so callers
-      // must pass a parsable number; for example "1234.5" becomes 1234.5.
-      this.mass = double.Parse(mass);
+      // double.Parse reads the mass file's invariant form and throws on null or non-numeric text, so
+      // callers must pass a parsable number; for example "1234.5" becomes 1234.5.
+      this.mass = double.Parse(mass, System.Globalization.CultureInfo.InvariantCulture);
       this.major = major;
       this.color = color;
     }

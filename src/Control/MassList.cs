@@ -41,7 +41,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                         {
                             string[] read = reader.ReadLine().Split(',');
                             if (read.Length < 4) continue;
-							MassItem mass = new MassItem() { Type = read[0], Mass = double.Parse(read[1], CultureInfo.InvariantCulture), Color = read[2], Major = read[3] };
+							MassItem mass = new MassItem(read[0], read[1], read[2], read[3]);
 							massData.Add(mass);
                         }
                     }
@@ -92,7 +92,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                         {
                             string[] read = reader.ReadLine().Split(',');
                             if (read.Length < 3) continue;
-							MassItem mass = new MassItem() { Type = read[0], Mass = double.Parse(read[1], CultureInfo.InvariantCulture), Color = read[2], Major = "" };
+							MassItem mass = new MassItem(read[0], read[1], read[2], "");
 							massData.Add(mass);
                         }
                     }

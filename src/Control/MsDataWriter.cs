@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Jp.Go.Renlemex.Glyfin.Model;
 using System.IO;
+using System.Globalization;
 
 namespace Jp.Go.Renlemex.Glyfin.Control
 {
@@ -47,7 +48,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private void WriteMsRun(MsData msData, StreamWriter writer, int depth)
         {
             BeginLine("<msRun", writer, depth);
-            WriteAttribute("endTime", "PT" + msData.EndTime + "S", writer);
+            WriteAttribute("endTime", "PT" + msData.EndTime.ToString(CultureInfo.InvariantCulture) + "S", writer);
             writer.WriteLine(">");
 
             // MS1のスキャンを取り出して、書き込む。
@@ -79,12 +80,12 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             {
                 WriteAttribute("filterLine", scan.FilterLine, writer);
             }
-            WriteAttribute("retentionTime", "PT" + scan.RetentionTime + "S", writer);
-            WriteAttribute("lowMz", "" + scan.LowMz, writer);
-            WriteAttribute("highMz", "" + scan.HighMz, writer);
-            WriteAttribute("basePeakMz", "" + scan.BasePeakMz, writer);
-            WriteAttribute("basePeakIntensity", "" + scan.BasePeakIntensity, writer);
-            WriteAttribute("totIonCurrent", "" + scan.TotIonCurrent, writer);
+            WriteAttribute("retentionTime", "PT" + scan.RetentionTime.ToString(CultureInfo.InvariantCulture) + "S", writer);
+            WriteAttribute("lowMz", scan.LowMz.ToString(CultureInfo.InvariantCulture), writer);
+            WriteAttribute("highMz", scan.HighMz.ToString(CultureInfo.InvariantCulture), writer);
+            WriteAttribute("basePeakMz", scan.BasePeakMz.ToString(CultureInfo.InvariantCulture), writer);
+            WriteAttribute("basePeakIntensity", scan.BasePeakIntensity.ToString(CultureInfo.InvariantCulture), writer);
+            WriteAttribute("totIonCurrent", scan.TotIonCurrent.ToString(CultureInfo.InvariantCulture), writer);
             writer.WriteLine(">");
 
             if (scan.MsLevel > 1)
@@ -113,9 +114,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private void WritePrecursorMz(Scan scan, StreamWriter writer, int depth)
         {
             BeginLine("<precursorMz", writer, depth);
-            WriteAttribute("precursorIntensity", "" + scan.PrecursorIntensity, writer);
+            WriteAttribute("precursorIntensity", scan.PrecursorIntensity.ToString(CultureInfo.InvariantCulture), writer);
             writer.Write(">");
-            writer.Write("" + scan.PrecursorMz);
+            writer.Write(scan.PrecursorMz.ToString(CultureInfo.InvariantCulture));
             writer.WriteLine("</precursorMz>");
         }
 

@@ -122,7 +122,10 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             }
             using (Sample.Sample window = OpenWindow())
             {
+                // The spot files and the merged file keep their dot decimals under a comma-decimal culture.
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 Assert.Null(Open(window, spots.FullName));
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
                 AnalysisResult result = Assert.Single(Results(window));
                 Assert.Equal(spots.Name, Path.GetFileName(result.RawData.RawDataFile));
@@ -133,6 +136,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
                 float[] mz = data.GetScansByMsLevel(2).Select(s => s.PrecursorMz).ToArray();
                 Assert.Equal(mz.OrderBy(m => m), mz);
                 Assert.Equal(3, mz.Distinct().Count());
+                Assert.All(mz, m => Assert.InRange(m, 900f, 1300f));
                 Assert.Same(window, result.GraphView.MdiParent);
             }
         }
