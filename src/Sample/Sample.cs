@@ -123,12 +123,15 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
         /// <summary>
         /// 解析が終わったノードのグラフを表示します。解析ダイアログがまだ閉じ終わっていなければ
         /// (呼び出し元が解析の状態リストを追加する前なので)、閉じた後に表示します。
+        /// 待つ間はタイマーで見直します (BeginInvoke で投げ続けると Mono ではダイアログのループが終わらない)。
         /// </summary>
         private void calulated(TreeNode node)
         {
             if (AnalysisForm.Modal)
             {
-                BeginInvoke(new Action<TreeNode>(calulated), node);
+                Timer wait = new Timer() { Interval = 50 };
+                wait.Tick += delegate { wait.Dispose(); calulated(node); };
+                wait.Start();
                 return;
             }
             isAnalyzing = false;
