@@ -64,7 +64,7 @@ namespace Jp.Go.Renlemex.Glyfin
             // With step 10, 23 returns 20; -23 gives margin -2 and returns -30, and an exact -20
             // also returns -30.
             int margin = (int)(value / step);
-            if (margin < 0)
+            if (value < 0)
                 return step * (margin - 1);
             else
                 return step * margin;
