@@ -346,9 +346,9 @@ namespace Jp.Go.Renlemex.Glyfin
         
         private static List<int> msLevelIndex;
 
-        private static List<List<int>> msLevelIndexList;
+        private List<List<int>> msLevelIndexList;
 
-        private static List<int> assignedLevelIndex;
+        private List<int> assignedLevelIndex;
 
         private List<int> shownMsLevelIndex;
 
@@ -487,8 +487,8 @@ namespace Jp.Go.Renlemex.Glyfin
             {
               tmpScans = DataSelector.GetScans(this.data, 1, this.indexOfMsLevel1);
               Scan scan = GetCurrentScan(tmpScans, specifiedMsLevel);
-              this.toolStripTextBoxScanNum.Text = scan.Num.ToString();
-              this.scanNum = scan.Num;
+              this.toolStripTextBoxScanNum.Text = (scan == null) ? "-" : scan.Num.ToString();
+              this.scanNum = (scan == null) ? -1 : scan.Num;
             }
             else
             {
@@ -567,6 +567,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         internal void UpdateUsePolarity(int usePolarity)
         {
+            this.GraphView_Activated(null, null);
             this.usePolarity = usePolarity;
 
             SetScanNum();
@@ -820,6 +821,7 @@ namespace Jp.Go.Renlemex.Glyfin
         private void SetOneGraphs()
         {
             this.shownMsLevelIndex = msLevelIndex;
+            SetScanNum();//表示するスキャンの位置が決まってからの番号にする
             this.bpcTicOneGraphs[0].Set(this.data, this.analysis, this.contextMenuSetting.GetSelIsTic(), this.specifiedMsLevel, this.indexOfMsLevel1, this.usePolarity, this.monosaccharideTypes, this.graphViewSettings);
             for (int i = 1; i < this.maxMsLevel + 1; i++)
                 this.msOneGraphs[i].Set(this.data, this.analysis, i, this.indexOfMsLevel1, this.usePolarity, this.monosaccharideTypes, this.graphViewSettings);
@@ -1772,7 +1774,7 @@ namespace Jp.Go.Renlemex.Glyfin
             int treeNodeLevel = this.TreeNodeLevel;
             int indexOfTreeNodeLevel2 = this.IndexOfTreeNodeLevel2;
             if (treeNodeLevel == -1) return;
-            for (int i = 1; i < this.msOneGraphs.Count; i++)
+            for (int i = 0; i < this.msOneGraphs.Count - 1; i++)
             {
               System.Windows.Forms.SplitContainer split = this.GetSplitContainerGroup().SplitContainers[i];
 
@@ -2190,6 +2192,7 @@ namespace Jp.Go.Renlemex.Glyfin
                         else
                         {
                             currentScan = null;
+                            break;
                         }
                     }
                     else

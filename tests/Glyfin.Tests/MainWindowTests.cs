@@ -173,5 +173,45 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             }
             return null;
         }
+
+        [Fact]
+        public void GraphWindowStepsThroughTheChosenScansAndTheMs2ChromatogramGroups()
+        {
+            window.GlyTreeView.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            foreach (AnalysisTask task in window.GlyTreeView.getCurrentAnalysis().Analyze())
+            {
+                task.Init();
+                task.Execute();
+            }
+            GraphView graph = (GraphView)window.MdiChildren.Single();
+            // Shown MS2 scan / scan number box after each step.
+            Func<string, string> step = name =>
+            {
+                typeof(GraphView).GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(graph, new object[] { null, null });
+                return graph.MSOneGraphs[2].SelectedScan.Num + "/" + ((ToolStripTextBox)typeof(GraphView).GetField("toolStripTextBoxScanNum",
+                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(graph)).Text;
+            };
+
+            // Next in selection goes from #1/#2 to #1/#3 in the one group with results; on the MS2
+            // chromatogram the next scan group is #5, and the previous one ends on #3 again.
+            Assert.Equal("3/1", step("toolStripButtonNextSelection_Click"));
+            graph.UpdateMsLevel(2);
+            Assert.Equal(new[] { "5/5", "3/3" }, new[] { step("toolStripButtonNextGroup_Click"), step("toolStripButtonPreviousGroup_Click") });
+        }
+
+        [Fact]
+        public void GraphWindowPutsBackTheSplitterLayoutItSaved()
+        {
+            window.GlyTreeView.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            GraphView graph = (GraphView)window.MdiChildren.Single();
+            SplitContainer chromatogram = graph.GetSplitContainerGroup().SplitContainers[0];
+            int saved = chromatogram.SplitterDistance;
+
+            graph.SaveSplitContainerSize();
+            chromatogram.SplitterDistance = saved / 2;
+
+            Assert.True(graph.SetSplitContainerSize());
+            Assert.InRange(chromatogram.SplitterDistance, saved - 1, saved + 1);
+        }
     }
 }
