@@ -299,7 +299,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             var pis = bpis.Split('E');
             string basePeak = "";
             if (pis.Count() >= 2)
-                basePeak = "Base Peak ML: " + NumberUtility.Val2Text(float.Parse(pis[0])) + "E+" + int.Parse(pis[1]);
+                basePeak = "Base Peak ML: " + NumberUtility.Val2Text(float.Parse(pis[0])) + "E" + int.Parse(pis[1]).ToString("+0;-0");
             else
                 basePeak = "Base Peak ML: " + bpi.ToString("E");
 
@@ -326,7 +326,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 var ticD = data.GetMaxTotIonCurrent(msLevel).ToString("E");
                 var tics = ticD.Split('E');
                 if (tics.Count() >= 2)
-                    tic = "TIC ML: " + NumberUtility.Val2Text(float.Parse(tics[0])) +"E+" + int.Parse(tics[1]);
+                    tic = "TIC ML: " + NumberUtility.Val2Text(float.Parse(tics[0])) +"E" + int.Parse(tics[1]).ToString("+0;-0");
                 else
                     tic = "TIC ML: " + data.GetMaxTotIonCurrent(msLevel).ToString("E");
             }
@@ -486,7 +486,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             var bpis = bpi.Split('E');
             var bpiString = bpi;
             if(bpis.Count() >= 2)
-                bpiString = NumberUtility.Val2Text(float.Parse(bpis[0])) + "E+" + int.Parse(bpis[1]);
+                bpiString = NumberUtility.Val2Text(float.Parse(bpis[0])) + "E" + int.Parse(bpis[1]).ToString("+0;-0");
 
             string filterLine = scan.FilterLine;
             if (filterLine == null)
