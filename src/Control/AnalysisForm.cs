@@ -979,7 +979,6 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 this.DialogResult = DialogResult.None;
                 return;
             }
-            this.DialogResult = DialogResult.OK;
             AnalysisConfig analysisConfig = analysis.Config.Copy();
 
             // Procedure
@@ -1065,7 +1064,18 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                         if(rejectListGridView.Rows[i].Cells[0].Value != null)
                         {
                             string reg = rejectListGridView.Rows[i].Cells[0].Value.ToString();
-                            regexs.Add(new Regex(reg));
+                            try
+                            {
+                                regexs.Add(new Regex(reg));
+                            }
+                            catch (ArgumentException)
+                            {
+                                MessageBox.Show("Please confirm the reject sequences.",
+                                    "GlyfinTMS",
+                                    MessageBoxButtons.OK,
+                                    MessageBoxIcon.Error);
+                                return;
+                            }
                         }
                     }
                 }
@@ -1119,6 +1129,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             analysisConfig.ResultTop = int.Parse(resultTopText.Text);
             analysis.Config = analysisConfig;
 
+            this.DialogResult = DialogResult.OK;
             this.Close();
             mainForm.calulate();
         }

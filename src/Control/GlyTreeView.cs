@@ -269,9 +269,11 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             else
             {// RAW データ　處理 //mzXMLConvert
                 MzXMLConverter converter = factory.create(strFileName);
+                int nodeCount = TreeView1.Nodes.Count;
+                string retFilePath = null;
                 try
                 {
-                    string retFilePath = converter.execute(strFileName);
+                    retFilePath = converter.execute(strFileName);
                     createTreeNode(retFilePath, strFileName,true);//if 処理　　mzXML変更　filepath
                     System.IO.File.Delete(retFilePath);
 
@@ -282,6 +284,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                           "can't create mzXML"
                         , strFileName
                         , MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    if (retFilePath != null)
+                        System.IO.File.Delete(retFilePath);
+                    if (TreeView1.Nodes.Count > nodeCount)
+                        CloseNode();
                 }
             }
         }
@@ -465,7 +471,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private void AnalysisRename(object sender, System.EventArgs e)
         {
             TreeNode analysisNode = this.TreeView1.SelectedNode;
-            TreeNode rawDataNode = analysisNode.Parent;
+            TreeNode rawDataNode = analysisNode?.Parent;
             if (analysisNode != null && analysisNode.Level == 2)
             {
                 treeView1.LabelEdit = true;
@@ -494,11 +500,8 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 if ( analysisNode.Level == 2 )
                 {
                     int idx = analysisNode.Index;
-                    if (idx > 0) //defaultの初期分以外
-                    {
-                        ar.GraphViewStatus.ArrGraphStatusL2.RemoveAt(idx);
-                        ar.GraphViewStatus.ArrBpcTicMenuStatusL2.RemoveAt(idx);
-                    }
+                    ar.GraphViewStatus.ArrGraphStatusL2.RemoveAt(idx);
+                    ar.GraphViewStatus.ArrBpcTicMenuStatusL2.RemoveAt(idx);
                 }
 
                 analysisNode.Remove();                
@@ -872,9 +875,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                     MessageBox.Show("Invalid tree node label.\nThe label cannot be blank", "Node Label Edit");
                     e.Node.BeginEdit();
                 }
-                //ラベル編集の終了
-                treeView1.LabelEdit = false;
             }
+            //ラベル編集の終了
+            treeView1.LabelEdit = false;
         }
 
 
@@ -940,9 +943,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                     MessageBox.Show("Invalid tree node label.\nThe label cannot be blank", "Node Label Edit");
                     e.Node.BeginEdit();
                 }
-                //ラベル編集の終了
-                treeView1.LabelEdit = false;
             }
+            //ラベル編集の終了
+            treeView1.LabelEdit = false;
         }
 
         private bool contains(string glyFile)

@@ -98,7 +98,6 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         {
             isError = false;
 
-            DialogResult = DialogResult.OK;
             identificationApplyButton_Click(sender, e);
             if (isError)
             {
@@ -135,7 +134,14 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
             identificationTypeApplyButton_Click(sender, e);
             rejectListAppyButton_Click(sender, e);
+            if (isError)
+            {
+                DialogResult = DialogResult.None;
+                isError = false;
+                return;
+            }
 
+            DialogResult = DialogResult.OK;
             Close();
 
         }
@@ -616,7 +622,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 			}
 			catch (System.Exception)
 			{
-				f = 0.0f;
+				this.isError = true;
+				MessageBox.Show("Please confirm the cutoff.", "GlyfinTMS",
+					MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
 			}
 			properties.ConverterTools = tools;
             properties.BrukerCutoff = f;
@@ -745,7 +754,17 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                         if (rejectListDataGridView.Rows[i].Cells[0].Value != null)
                         {
                             String r = rejectListDataGridView.Rows[i].Cells[0].Value.ToString();
-                            regex.Add(new Regex(r));
+                            try
+                            {
+                                regex.Add(new Regex(r));
+                            }
+                            catch (ArgumentException)
+                            {
+                                this.isError = true;
+                                MessageBox.Show("Please confirm the reject sequences.", "GlyfinTMS",
+                                             MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                return;
+                            }
                         }
                     }
                 }
@@ -1977,6 +1996,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.GeneralPanel.Controls.Add(this.GeneralApplyButton);
             this.GeneralPanel.Controls.Add(generalRestoreButton);
             this.GeneralPanel.Controls.Add(this.groupBox6);
+            this.GeneralPanel.Controls.Add(this.groupBox8);
             this.GeneralPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.GeneralPanel.Location = new System.Drawing.Point(3, 3);
             this.GeneralPanel.Name = "GeneralPanel";
@@ -2165,7 +2185,6 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             // 
             // propertiesOKButton
             // 
-            this.propertiesOKButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.propertiesOKButton.Location = new System.Drawing.Point(137, 547);
             this.propertiesOKButton.Name = "propertiesOKButton";
             this.propertiesOKButton.Size = new System.Drawing.Size(75, 23);

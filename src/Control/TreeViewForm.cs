@@ -104,6 +104,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             // The node and the model entry already exist before the dialog opens, and ShowDialog
             // blocks this handler until the analysis form closes.
             analysisForm.ShowDialog();
+            analysisForm.Dispose();
         }
 
         /// <summary>
@@ -256,7 +257,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             TreeNode selectedNode = TreeView1.SelectedNode;
 
             // 呼ばれたノードの親を取得
-            TreeNode parentNode = selectedNode.Parent;
+            TreeNode parentNode = selectedNode?.Parent;
 
             // Only analysis nodes at level 2 can be renamed; results and their level 1 nodes are
             // left alone.
@@ -335,7 +336,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             if (e.Label != null)
             {
                 // Label is null when the user cancels the edit, and in that case nothing here
-                // runs.
+                // runs; label editing is still switched off below.
                 if (e.Label.Length > 0)
                 {
                     // Labels containing '@', '.', ',' or '!' are refused; any other non-empty text
@@ -373,9 +374,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                         "Node Label Edit");
                     e.Node.BeginEdit();
                 }
-                //編集作業が終わってしまったので、treeView1の設定を元に戻す
-                treeView1.LabelEdit = false; 
             }
+            //編集作業が終わってしまったので、treeView1の設定を元に戻す
+            treeView1.LabelEdit = false; 
         }
 
         /// <summary>

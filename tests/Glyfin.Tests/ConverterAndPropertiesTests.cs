@@ -213,5 +213,67 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             }
             throw new FileNotFoundException("stubs/mzxml-converter");
         }
+
+        [Fact]
+        public void RawFileThatCantBeShownLeavesNoNode()
+        {
+            // Converted, loaded and put in the tree, but without peaks its graph window can't be built.
+            string raw = Path.Combine(work.FullName, id + ".RAW");
+            File.WriteAllText(raw, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(TestData.WriteMzXml(work).FullName),
+                "(<peaks[^>]*>)[^<]*", "$1"));
+            using (Sample.Sample window = OpenWindow())
+            {
+                window.Properties.ConverterTools.Single(t => t.Name == MzXMLConverterFactory.READW).Path = Stub();
+                Assert.Equal("can't create mzXML", Open(window, raw));
+                Assert.Empty(Results(window));
+            }
+        }
+
+        [Fact]
+        public void PropertiesShowTheImageToolPathAndStayOpenOnABrokenRejectSequence()
+        {
+            using (Sample.Sample window = OpenWindow())
+            {
+                string message = null;
+                bool pathShown = false, stayedOpen = false;
+                Timer closer = new Timer() { Interval = 100 };
+                closer.Tick += delegate
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        message = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance
+                            | System.Reflection.BindingFlags.NonPublic).GetValue(box);
+                        box.Close();
+                    }
+                };
+                // On the General tab the path field is there; OK with an unclosed group in the reject sequences, then Cancel.
+                Timer ok = new Timer() { Interval = 100 };
+                ok.Tick += delegate
+                {
+                    PropertiesForm form = Application.OpenForms.OfType<PropertiesForm>().FirstOrDefault();
+                    if (form != null && form.Visible && message == null)
+                    {
+                        pathShown = form.Controls.Find("GeneralPanel", true).Single().Controls.Find("imageMagickPath", true).Length == 1;
+                        ((DataGridView)form.Controls.Find("rejectListDataGridView", true).Single()).Rows.Add("X(+");
+                        ((Button)form.Controls.Find("propertiesOKButton", true).Single()).PerformClick();
+                    }
+                    else if (form != null && message != null)
+                    {
+                        stayedOpen = form.Visible;
+                        form.Close();
+                    }
+                };
+                closer.Start();
+                ok.Start();
+                typeof(Sample.Sample).GetMethod("propertiesMenu_Click", System.Reflection.BindingFlags.Instance
+                    | System.Reflection.BindingFlags.NonPublic).Invoke(window, new object[] { null, EventArgs.Empty });
+                ok.Stop();
+                closer.Stop();
+
+                Assert.True(pathShown);
+                Assert.Equal("Please confirm the reject sequences.", message);
+                Assert.True(stayedOpen);
+            }
+        }
     }
 }

@@ -173,5 +173,78 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             }
             return null;
         }
+
+        [Fact]
+        public void AddAnalysisWithABrokenRejectSequenceStaysOpenWithAMessage()
+        {
+            GlyTreeView tree = window.GlyTreeView;
+            tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            TreeNode rawDataNode = tree.TreeView1.Nodes[0].Nodes[0];
+            tree.setSelectedNode(rawDataNode);
+            string message = null;
+            bool stayedOpen = false;
+
+            // OK with an unclosed group in the reject sequences, then Cancel; a second timer closes the message.
+            Timer closer = new Timer() { Interval = 100 };
+            closer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    message = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance
+                        | System.Reflection.BindingFlags.NonPublic).GetValue(box);
+                    box.Close();
+                }
+            };
+            Timer ok = new Timer() { Interval = 100 };
+            ok.Tick += delegate
+            {
+                AnalysisForm form = Application.OpenForms.OfType<AnalysisForm>().FirstOrDefault();
+                if (form != null && form.Visible && message == null)
+                {
+                    ((DataGridView)form.Controls.Find("rejectListGridView", true).Single()).Rows.Add("X(+");
+                    FindButton(form, "OK").PerformClick();
+                }
+                else if (form != null && message != null)
+                {
+                    stayedOpen = form.Visible;
+                    form.Close();
+                }
+            };
+            closer.Start();
+            ok.Start();
+            tree.rawDataMenu_Click(rawDataNode.ContextMenuStrip, EventArgs.Empty);
+            ok.Stop();
+            closer.Stop();
+
+            Assert.Equal("Please confirm the reject sequences.", message);
+            Assert.True(stayedOpen);
+            Assert.Empty(rawDataNode.Nodes);
+        }
+
+        [Fact]
+        public void CancelledRenameEndsLabelEditing()
+        {
+            GlyTreeView tree = window.GlyTreeView;
+            tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            Analysis analysis = tree.getCurrentAnalysisResult().AnalysisEntry.CreateAnalysis();
+            analysis.GrapViewInfo = tree.getCurrentAnalysis().GrapViewInfo;
+            foreach (AnalysisTask task in analysis.Analyze())
+            {
+                task.Init();
+                task.Execute();
+            }
+            string gly = Path.Combine(work.FullName, "renamed.gly");
+            tree.SaveAsNode(gly);
+            tree.CloseNode();
+            tree.CreateTreeNode(gly, null);
+            TreeNode analysisNode = tree.TreeView1.Nodes[0].Nodes[0].Nodes[0];
+
+            // Rename, then Escape in the label editor (the tree reports no label): a root node can't be edited afterwards.
+            analysisNode.ContextMenuStrip.Items[0].PerformClick();
+            Assert.True(tree.TreeView1.LabelEdit);
+            tree.afterLabelEdit(tree.TreeView1, new NodeLabelEditEventArgs(analysisNode));
+
+            Assert.False(tree.TreeView1.LabelEdit);
+        }
     }
 }
