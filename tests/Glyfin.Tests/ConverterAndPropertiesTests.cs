@@ -251,19 +251,8 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
         private static string Open(Sample.Sample window, string path)
         {
             string text = null;
-            using (Timer timer = new Timer() { Interval = 100 })
+            using (TestData.CloseMessageBoxes(shown => text = shown))
             {
-                timer.Tick += delegate
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        // Mono's message box keeps its text in this field.
-                        text = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance
-                            | System.Reflection.BindingFlags.NonPublic).GetValue(box);
-                        box.Close();
-                    }
-                };
-                timer.Start();
                 window.GlyTreeView.CreateTreeNode(path, new List<GraphView>());
             }
             return text;
@@ -307,16 +296,6 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             {
                 string message = null;
                 bool pathShown = false, stayedOpen = false;
-                Timer closer = new Timer() { Interval = 100 };
-                closer.Tick += delegate
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        message = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance
-                            | System.Reflection.BindingFlags.NonPublic).GetValue(box);
-                        box.Close();
-                    }
-                };
                 // On the General tab the path field is there; OK with an unclosed group in the reject sequences, then Cancel.
                 Timer ok = new Timer() { Interval = 100 };
                 ok.Tick += delegate
@@ -334,7 +313,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
                         form.Close();
                     }
                 };
-                closer.Start();
+                Timer closer = TestData.CloseMessageBoxes(text => message = text);
                 ok.Start();
                 typeof(Sample.Sample).GetMethod("propertiesMenu_Click", System.Reflection.BindingFlags.Instance
                     | System.Reflection.BindingFlags.NonPublic).Invoke(window, new object[] { null, EventArgs.Empty });

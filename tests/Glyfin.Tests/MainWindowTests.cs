@@ -278,16 +278,6 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             bool stayedOpen = false;
 
             // OK with an unclosed group in the reject sequences, then Cancel; a second timer closes the message.
-            Timer closer = new Timer() { Interval = 100 };
-            closer.Tick += delegate
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    message = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance
-                        | System.Reflection.BindingFlags.NonPublic).GetValue(box);
-                    box.Close();
-                }
-            };
             Timer ok = new Timer() { Interval = 100 };
             ok.Tick += delegate
             {
@@ -303,7 +293,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
                     form.Close();
                 }
             };
-            closer.Start();
+            Timer closer = TestData.CloseMessageBoxes(text => message = text);
             ok.Start();
             tree.rawDataMenu_Click(rawDataNode.ContextMenuStrip, EventArgs.Empty);
             ok.Stop();

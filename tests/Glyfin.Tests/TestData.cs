@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 
 namespace Jp.Go.Renlemex.Glyfin.Tests
 {
@@ -40,6 +42,26 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             FileInfo file = new FileInfo(Path.Combine(dir.FullName, "sample.mzXML"));
             File.WriteAllText(file.FullName, x.ToString());
             return file;
+        }
+
+        /// <summary>
+        /// Starts a timer on this thread that closes each message box that comes up and hands on its
+        /// text (Mono's message box keeps it in the field msgbox_text).
+        /// </summary>
+        internal static Timer CloseMessageBoxes(Action<string> shown)
+        {
+            Timer timer = new Timer() { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    shown((string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance
+                        | System.Reflection.BindingFlags.NonPublic).GetValue(box));
+                    box.Close();
+                }
+            };
+            timer.Start();
+            return timer;
         }
 
         private static float[] Ladder(float start, float charge, params float[] residues)
