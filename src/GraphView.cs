@@ -261,8 +261,8 @@ namespace Jp.Go.Renlemex.Glyfin
             this.analysis = ana;
             this.monosaccharideTypes = DataSelector.GetMonosaccharideTypes(this.analysis);
             this.analysisEntry = analysisEntry;
-            this.analysis.GrapViewInfo.PeakSearchResults = peakSearchResults;
-            this.analysis.GrapViewInfo.SelectMSQuery = query;
+            this.analysis.GraphViewInfo.PeakSearchResults = peakSearchResults;
+            this.analysis.GraphViewInfo.SelectMSQuery = query;
             this.UsePolarity = query.Polarity;
             this.AnaResult.SelectMSPanelGroupStatus = null;
 
@@ -462,7 +462,7 @@ namespace Jp.Go.Renlemex.Glyfin
         {
           if (this.typeOfBPCTICGraph == 2)
           {
-            Scan scan = this.analysis.GrapViewInfo.PeakSearchResults[this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex].Scan;
+            Scan scan = this.analysis.GraphViewInfo.PeakSearchResults[this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex].Scan;
             if (scan.Parent != null)
             {
               for (; scan.Parent != null; scan = scan.Parent)
@@ -532,7 +532,7 @@ namespace Jp.Go.Renlemex.Glyfin
         {
           if (this.typeOfBPCTICGraph == 2)
           {
-            this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = index;
+            this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = index;
           }
           else
           {
@@ -544,7 +544,7 @@ namespace Jp.Go.Renlemex.Glyfin
           if (this.typeOfBPCTICGraph == 2)
           {
             //クリックしたピークのスキャンまで進める
-            Scan scan = this.analysis.GrapViewInfo.PeakSearchResults[index].Scan;
+            Scan scan = this.analysis.GraphViewInfo.PeakSearchResults[index].Scan;
             while ((GetCurrentScan(DataSelector.GetScans(this.data, 1, this.indexOfMsLevel1), scan.MsLevel) != scan) && (this.NextScanIndex(1) != 0))
               ;
           }
@@ -594,9 +594,9 @@ namespace Jp.Go.Renlemex.Glyfin
         internal void UpdateSelectMS(SelectMSQuery query, List<PeakSearchResult> selectMSResult)
         {
             this.typeOfBPCTICGraph = 2;
-            this.analysis.GrapViewInfo.SelectMSQuery = query;
-            this.analysis.GrapViewInfo.PeakSearchResults = selectMSResult;
-            this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = 0;
+            this.analysis.GraphViewInfo.SelectMSQuery = query;
+            this.analysis.GraphViewInfo.PeakSearchResults = selectMSResult;
+            this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = 0;
             this.AnaResult.SelectMSPanelGroupStatus = null;
 
             SetScanNum();
@@ -610,9 +610,9 @@ namespace Jp.Go.Renlemex.Glyfin
         internal void CreateSelectMS(SelectMSQuery query, List<PeakSearchResult> selectMSResult)
         {
             this.typeOfBPCTICGraph = 2;
-            this.analysis.GrapViewInfo.SelectMSQuery = query;
-            this.analysis.GrapViewInfo.PeakSearchResults = selectMSResult;
-            this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = 0;
+            this.analysis.GraphViewInfo.SelectMSQuery = query;
+            this.analysis.GraphViewInfo.PeakSearchResults = selectMSResult;
+            this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = 0;
             this.AnaResult.SelectMSPanelGroupStatus = null;
 
             SetScanNum();
@@ -782,7 +782,7 @@ namespace Jp.Go.Renlemex.Glyfin
 
         internal float GetSelectedSelectMSScanRetentionTime()
         {            
-            return this.analysis.GrapViewInfo.PeakSearchResults[this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex].Scan.RetentionTime;
+            return this.analysis.GraphViewInfo.PeakSearchResults[this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex].Scan.RetentionTime;
         }
 
         internal int GetUsePolarity()
@@ -871,19 +871,19 @@ namespace Jp.Go.Renlemex.Glyfin
             {
                 if (flg == 0)
                 {
-                    int tmpSelectMSPeakIndex = this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex;
+                    int tmpSelectMSPeakIndex = this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex;
                     Scan scan, tmpScan;
                     while (true)
                     {
                         tmpSelectMSPeakIndex--;
                         if (tmpSelectMSPeakIndex < 0)
                         {
-                            tmpSelectMSPeakIndex = this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex;
+                            tmpSelectMSPeakIndex = this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex;
                             break;
                         }
                         else
                         {
-                            scan = this.analysis.GrapViewInfo.PeakSearchResults[tmpSelectMSPeakIndex].Scan;
+                            scan = this.analysis.GraphViewInfo.PeakSearchResults[tmpSelectMSPeakIndex].Scan;
                             while (scan.Parent != null)
                                 scan = scan.Parent;
                             if (this.toolStripTextBoxScanNum.Text != (tmpScan = scan).Num.ToString())
@@ -893,7 +893,7 @@ namespace Jp.Go.Renlemex.Glyfin
                         }
                     }
                     //アナライズ結果に保持しているカレントを設定
-                    this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = tmpSelectMSPeakIndex;
+                    this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = tmpSelectMSPeakIndex;
                     //ここで次のグループに切り替え
                     groupID = tmpSelectMSPeakIndex;
                 }
@@ -948,9 +948,9 @@ namespace Jp.Go.Renlemex.Glyfin
                     if (flg == 0)
                     {
                         //アナライズ結果に保持しているカレントを設定
-                        this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = selectedMSPeakGroupIndex;
+                        this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = selectedMSPeakGroupIndex;
 
-                        Scan scan = this.analysis.GrapViewInfo.PeakSearchResults[this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex].Scan;
+                        Scan scan = this.analysis.GraphViewInfo.PeakSearchResults[this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex].Scan;
                         if (scan.Parent != null)
                         {
                             if (this.toolStripTextBoxScanNum.Text == scan.Parent.Num.ToString())
@@ -966,7 +966,7 @@ namespace Jp.Go.Renlemex.Glyfin
                             return;
                         }
 
-                        this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = selectedMSPeakGroupIndex;
+                        this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = selectedMSPeakGroupIndex;
                     }
                 }
 
@@ -997,7 +997,7 @@ namespace Jp.Go.Renlemex.Glyfin
             {
                 if (flg == 0)
                 {
-                    int tmpSelectMSPeakIndex = this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex;
+                    int tmpSelectMSPeakIndex = this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex;
                     Scan scan = null;
 
                     Scan tmpScan;
@@ -1005,14 +1005,14 @@ namespace Jp.Go.Renlemex.Glyfin
                     while (true)
                     {
                         tmpSelectMSPeakIndex++;
-                        if (tmpSelectMSPeakIndex >= this.analysis.GrapViewInfo.PeakSearchResults.Count)
+                        if (tmpSelectMSPeakIndex >= this.analysis.GraphViewInfo.PeakSearchResults.Count)
                         {
-                            tmpSelectMSPeakIndex = this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex;
+                            tmpSelectMSPeakIndex = this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex;
                             break;
                         }
                         else
                         {
-                            tmpScan = this.analysis.GrapViewInfo.PeakSearchResults[tmpSelectMSPeakIndex].Scan;
+                            tmpScan = this.analysis.GraphViewInfo.PeakSearchResults[tmpSelectMSPeakIndex].Scan;
                             while (tmpScan.Parent != null)
                                 tmpScan = tmpScan.Parent;
                             scan = tmpScan;
@@ -1023,7 +1023,7 @@ namespace Jp.Go.Renlemex.Glyfin
                         }
                     }
                     //アナライズ結果に保持しているカレントを設定
-                    this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = tmpSelectMSPeakIndex;
+                    this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = tmpSelectMSPeakIndex;
 
                     //ここで次のグループに切り替え
                     nextGroupID = tmpSelectMSPeakIndex;
@@ -1077,7 +1077,7 @@ namespace Jp.Go.Renlemex.Glyfin
         }
         private int GetNextPeakIndex(int current_index, bool isNext)
         {
-            int nPeakIndex = this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex;
+            int nPeakIndex = this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex;
 
             Scan scan, tmpScan;
             while (true)
@@ -1087,11 +1087,11 @@ namespace Jp.Go.Renlemex.Glyfin
                 else
                     nPeakIndex--;
 
-                if (nPeakIndex >= this.analysis.GrapViewInfo.PeakSearchResults.Count)
+                if (nPeakIndex >= this.analysis.GraphViewInfo.PeakSearchResults.Count)
                     break;
                 else
                 {
-                    scan = this.analysis.GrapViewInfo.PeakSearchResults[nPeakIndex].Scan;
+                    scan = this.analysis.GraphViewInfo.PeakSearchResults[nPeakIndex].Scan;
                     while (scan.Parent != null)
                         scan = scan.Parent;
                     tmpScan = scan;
@@ -1128,9 +1128,9 @@ namespace Jp.Go.Renlemex.Glyfin
                     if (flg == 0)
                     {
                         //アナライズ結果に保持しているカレントを設定
-                        this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = selectedMSPeakGroupIndex;
+                        this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = selectedMSPeakGroupIndex;
 
-                        Scan scan = this.analysis.GrapViewInfo.PeakSearchResults[this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex].Scan;
+                        Scan scan = this.analysis.GraphViewInfo.PeakSearchResults[this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex].Scan;
                         if (scan.Parent != null)
                         {
                             if (this.toolStripTextBoxScanNum.Text == scan.Parent.Num.ToString())
@@ -1146,7 +1146,7 @@ namespace Jp.Go.Renlemex.Glyfin
                             return;
                         }
 
-                        this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex = selectedMSPeakGroupIndex;
+                        this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex = selectedMSPeakGroupIndex;
                     }
                 }
 
@@ -1368,15 +1368,15 @@ namespace Jp.Go.Renlemex.Glyfin
 
         private int GetSelectMSIdentifiedID(bool isNext)
         {
-            int tmpSelectMSPeakIndex = this.analysis.GrapViewInfo.SelectedSelectMSPeakIndex;
+            int tmpSelectMSPeakIndex = this.analysis.GraphViewInfo.SelectedSelectMSPeakIndex;
 
-            Scan rootScan = this.analysis.GrapViewInfo.PeakSearchResults[tmpSelectMSPeakIndex].Scan.GetGroupRoot();
+            Scan rootScan = this.analysis.GraphViewInfo.PeakSearchResults[tmpSelectMSPeakIndex].Scan.GetGroupRoot();
 
             while (true)
             {
                 if (isNext == true)
                 {
-                    if ((this.analysis.GrapViewInfo.PeakSearchResults.Count - 1) <= tmpSelectMSPeakIndex)
+                    if ((this.analysis.GraphViewInfo.PeakSearchResults.Count - 1) <= tmpSelectMSPeakIndex)
                         return -1;//インデックスの最終判定
                     else
                         tmpSelectMSPeakIndex++;
@@ -1389,7 +1389,7 @@ namespace Jp.Go.Renlemex.Glyfin
                         tmpSelectMSPeakIndex--;//インデックスの最終判定
                 }
 
-                PeakSearchResult result = this.analysis.GrapViewInfo.PeakSearchResults[tmpSelectMSPeakIndex];
+                PeakSearchResult result = this.analysis.GraphViewInfo.PeakSearchResults[tmpSelectMSPeakIndex];
                 Scan tmpScan = result.Scan.GetGroupRoot();
 
                 if (tmpScan.Num == rootScan.Num)
@@ -1871,31 +1871,31 @@ namespace Jp.Go.Renlemex.Glyfin
 
         internal void SetSelectMSQuery(SelectMSQuery query)
         {
-            this.analysis.GrapViewInfo.SelectMSQuery = query;
+            this.analysis.GraphViewInfo.SelectMSQuery = query;
         }
 
         internal SelectMSQuery GetSelectMSQuery()
         {
-            return this.analysis.GrapViewInfo.SelectMSQuery;
+            return this.analysis.GraphViewInfo.SelectMSQuery;
         }
 
         internal void SaveGraphViewInfo()
         {
             if (flagSetting) return;
             if (this.analysis == null) return;
-            if (this.analysis.GrapViewInfo == null)
-                this.analysis.GrapViewInfo = new GraphViewInfo();
+            if (this.analysis.GraphViewInfo == null)
+                this.analysis.GraphViewInfo = new GraphViewInfo();
 
-            if (this.analysis.GrapViewInfo.BpcticGraph == null)//初回対応
-                this.analysis.GrapViewInfo.BpcticGraph = new BPCTICGraph();
-            this.analysis.GrapViewInfo.BpcticGraph.Height = this.bpcTicHeight;
+            if (this.analysis.GraphViewInfo.BpcticGraph == null)//初回対応
+                this.analysis.GraphViewInfo.BpcticGraph = new BPCTICGraph();
+            this.analysis.GraphViewInfo.BpcticGraph.Height = this.bpcTicHeight;
 
             this.SaveGraphViewInfo_Sub();
 
-            if (this.analysis.GrapViewInfo.MsGraphs == null)//初回対応
-                this.analysis.GrapViewInfo.MsGraphs = new List<MsGraph>();
+            if (this.analysis.GraphViewInfo.MsGraphs == null)//初回対応
+                this.analysis.GraphViewInfo.MsGraphs = new List<MsGraph>();
 
-            this.analysis.GrapViewInfo.MsGraphs.Clear();
+            this.analysis.GraphViewInfo.MsGraphs.Clear();
             if (this.msOneGraphs != null && this.msOneGraphs.Count > 1)
             {
                 for (int i = 1; i < msOneGraphs.Count; ++i)
@@ -1904,22 +1904,22 @@ namespace Jp.Go.Renlemex.Glyfin
                     msGraph.Height = this.msOneGraphs[i].GetMSPanelGroup().GetHeight();
                     msGraph.Level = i;
 
-                    this.analysis.GrapViewInfo.MsGraphs.Add(msGraph);
+                    this.analysis.GraphViewInfo.MsGraphs.Add(msGraph);
                 }
             }
-            this.analysis.GrapViewInfo.Height = this.Height;
-            this.analysis.GrapViewInfo.Width = this.Width;
+            this.analysis.GraphViewInfo.Height = this.Height;
+            this.analysis.GraphViewInfo.Width = this.Width;
         }
 
         internal void SaveGraphViewInfo_Sub()
         {
-            if (this.analysis == null || this.analysis.GrapViewInfo == null || this.analysis.GrapViewInfo.BpcticGraph == null)//初回対応
+            if (this.analysis == null || this.analysis.GraphViewInfo == null || this.analysis.GraphViewInfo.BpcticGraph == null)//初回対応
                 return;
 
-            this.analysis.GrapViewInfo.BpcticGraph.Type = this.typeOfBPCTICGraph;
-            this.analysis.GrapViewInfo.BpcticGraph.Polarity = this.usePolarity;
-            this.analysis.GrapViewInfo.BpcticGraph.IndexOfMsLevel1 = this.indexOfMsLevel1;
-            this.analysis.GrapViewInfo.BpcticGraph.SpecifiedMsLevel = this.specifiedMsLevel;
+            this.analysis.GraphViewInfo.BpcticGraph.Type = this.typeOfBPCTICGraph;
+            this.analysis.GraphViewInfo.BpcticGraph.Polarity = this.usePolarity;
+            this.analysis.GraphViewInfo.BpcticGraph.IndexOfMsLevel1 = this.indexOfMsLevel1;
+            this.analysis.GraphViewInfo.BpcticGraph.SpecifiedMsLevel = this.specifiedMsLevel;
         }
 
         internal void SetGraphViewInfo(Analysis ana)
@@ -1931,18 +1931,18 @@ namespace Jp.Go.Renlemex.Glyfin
         internal void SetGraphViewInfo()
         {
           flagSetting = true;
-            if (this.analysis.GrapViewInfo.Height == 0 ||
-              this.analysis.GrapViewInfo.BpcticGraph.SpecifiedMsLevel == 0)
+            if (this.analysis.GraphViewInfo.Height == 0 ||
+              this.analysis.GraphViewInfo.BpcticGraph.SpecifiedMsLevel == 0)
             {
                 flagSetting = false;
                 return;
             }
 
-            if (this.analysis.GrapViewInfo.BpcticGraph.Type == 2)
+            if (this.analysis.GraphViewInfo.BpcticGraph.Type == 2)
             {
-                if (this.analysis.GrapViewInfo.PeakSearchResults != null && this.analysis.GrapViewInfo.PeakSearchResults.Count > 0)
+                if (this.analysis.GraphViewInfo.PeakSearchResults != null && this.analysis.GraphViewInfo.PeakSearchResults.Count > 0)
                 {
-                    this.typeOfBPCTICGraph = this.analysis.GrapViewInfo.BpcticGraph.Type;
+                    this.typeOfBPCTICGraph = this.analysis.GraphViewInfo.BpcticGraph.Type;
                 }
                 else
                 {
@@ -1951,25 +1951,25 @@ namespace Jp.Go.Renlemex.Glyfin
             }
             else
             {
-                this.typeOfBPCTICGraph = this.analysis.GrapViewInfo.BpcticGraph.Type;
+                this.typeOfBPCTICGraph = this.analysis.GraphViewInfo.BpcticGraph.Type;
             }
-            this.bpcTicHeight = this.analysis.GrapViewInfo.BpcticGraph.Height;
-            this.usePolarity = this.analysis.GrapViewInfo.BpcticGraph.Polarity;
-            this.indexOfMsLevel1 = this.analysis.GrapViewInfo.BpcticGraph.IndexOfMsLevel1;
-            this.specifiedMsLevel = this.analysis.GrapViewInfo.BpcticGraph.SpecifiedMsLevel;
+            this.bpcTicHeight = this.analysis.GraphViewInfo.BpcticGraph.Height;
+            this.usePolarity = this.analysis.GraphViewInfo.BpcticGraph.Polarity;
+            this.indexOfMsLevel1 = this.analysis.GraphViewInfo.BpcticGraph.IndexOfMsLevel1;
+            this.specifiedMsLevel = this.analysis.GraphViewInfo.BpcticGraph.SpecifiedMsLevel;
 
             if (this.msHeights == null)
                 this.msHeights = new List<int>();
 
             this.msHeights.Clear();
-            for (int i = 0; i < this.analysis.GrapViewInfo.MsGraphs.Count; i++)
+            for (int i = 0; i < this.analysis.GraphViewInfo.MsGraphs.Count; i++)
             {
-                MsGraph msGraph = this.analysis.GrapViewInfo.MsGraphs[i];
+                MsGraph msGraph = this.analysis.GraphViewInfo.MsGraphs[i];
                 this.msHeights.Add(msGraph.Height);
             }
 
-            this.Height = this.analysis.GrapViewInfo.Height;
-            this.Width = this.analysis.GrapViewInfo.Width;
+            this.Height = this.analysis.GraphViewInfo.Height;
+            this.Width = this.analysis.GraphViewInfo.Width;
             flagSetting = false;
         }
 

@@ -704,17 +704,17 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             MsData msdata = ar.AnalysisEntry.MsData;
             
             setNewGraphView();             
-            ar.GraphView.Height = analysis.GrapViewInfo.Height;
-            ar.GraphView.Width = analysis.GrapViewInfo.Width;
-            ar.GraphView.IndexOfMsLevel1 = analysis.GrapViewInfo.BpcticGraph.IndexOfMsLevel1;
-            ar.GraphView.SpecifiedMsLevel = analysis.GrapViewInfo.BpcticGraph.SpecifiedMsLevel;
-            ar.GraphView.UsePolarity = analysis.GrapViewInfo.BpcticGraph.Polarity;
-            ar.GraphView.SetBPCTICGraphHeight(analysis.GrapViewInfo.BpcticGraph.Height);
-            ar.GraphView.SetTypeOfBPCTICGraph(analysis.GrapViewInfo.BpcticGraph.Type);
+            ar.GraphView.Height = analysis.GraphViewInfo.Height;
+            ar.GraphView.Width = analysis.GraphViewInfo.Width;
+            ar.GraphView.IndexOfMsLevel1 = analysis.GraphViewInfo.BpcticGraph.IndexOfMsLevel1;
+            ar.GraphView.SpecifiedMsLevel = analysis.GraphViewInfo.BpcticGraph.SpecifiedMsLevel;
+            ar.GraphView.UsePolarity = analysis.GraphViewInfo.BpcticGraph.Polarity;
+            ar.GraphView.SetBPCTICGraphHeight(analysis.GraphViewInfo.BpcticGraph.Height);
+            ar.GraphView.SetTypeOfBPCTICGraph(analysis.GraphViewInfo.BpcticGraph.Type);
             List<int> height = new List<int>();
-            for (int i = 0; i < analysis.GrapViewInfo.MsGraphs.Count; i++)
+            for (int i = 0; i < analysis.GraphViewInfo.MsGraphs.Count; i++)
             {
-                height.Add(analysis.GrapViewInfo.MsGraphs[i].Height);
+                height.Add(analysis.GraphViewInfo.MsGraphs[i].Height);
             }
             ar.GraphView.SetMSGraphsHeight(height);
             ar.GraphView.CreateGraphView((Form)mainForm, analysis, msdata,  ar.AnalysisEntry, analysisFacade.UserDefaultConfig);            
@@ -785,7 +785,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             {
                 AnalysisTree tree = null;
                 tree = (AnalysisTree)currentTreeNode.Tag;
-                tree.Analysis.GrapViewInfo = CreateCurrentGrapViewInfo();
+                tree.Analysis.GraphViewInfo = CreateCurrentGrapViewInfo();
             }
 
             currentTreeNode.BackColor = nodeBackGroudColor;
@@ -836,9 +836,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 ilevel++;
             }
 
-            info.SelectMSQuery = result.GraphView.Analysis.GrapViewInfo.SelectMSQuery;
-            info.PeakSearchResults = result.GraphView.Analysis.GrapViewInfo.PeakSearchResults;
-            info.SelectedSelectMSPeakIndex = result.GraphView.Analysis.GrapViewInfo.SelectedSelectMSPeakIndex;
+            info.SelectMSQuery = result.GraphView.Analysis.GraphViewInfo.SelectMSQuery;
+            info.PeakSearchResults = result.GraphView.Analysis.GraphViewInfo.PeakSearchResults;
+            info.SelectedSelectMSPeakIndex = result.GraphView.Analysis.GraphViewInfo.SelectedSelectMSPeakIndex;
             info.BpcticGraph = bpctic;
             info.MsGraphs = mslist;
             return info;

@@ -380,9 +380,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             }
             else
             {
-                if (graphView.Analysis.GrapViewInfo.SelectMSQuery != null)
+                if (graphView.Analysis.GraphViewInfo.SelectMSQuery != null)
                 {
-                    selectMSForm.SelectMSQuery = new SelectMSQuery(graphView.Analysis.GrapViewInfo.SelectMSQuery);
+                    selectMSForm.SelectMSQuery = new SelectMSQuery(graphView.Analysis.GraphViewInfo.SelectMSQuery);
                 }
                 else
                 {

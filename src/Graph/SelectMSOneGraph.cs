@@ -21,7 +21,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         internal override void Set(MsData data, Analysis analysis, bool isTic, int msLevel, int indexOfMsLevel1, int usePolarity,
             List<MonosaccharideType> monosaccharideTypes, GraphViewSettings graphViewSettings)
         {
-            Set(data, analysis, isTic, msLevel, indexOfMsLevel1, usePolarity, monosaccharideTypes, graphViewSettings, analysis.GrapViewInfo.SelectMSQuery, analysis.GrapViewInfo.PeakSearchResults);
+            Set(data, analysis, isTic, msLevel, indexOfMsLevel1, usePolarity, monosaccharideTypes, graphViewSettings, analysis.GraphViewInfo.SelectMSQuery, analysis.GraphViewInfo.PeakSearchResults);
         }
 
         internal virtual void Set(MsData data, Analysis analysis, bool isTic, int msLevel,

@@ -58,7 +58,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 			set {config = value;}
 		}
 
-		internal GraphViewInfo GrapViewInfo {
+		internal GraphViewInfo GraphViewInfo {
 			get { return graphViewInfo; }
 			set {graphViewInfo = value; }
 		}

@@ -57,7 +57,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 					GraphViewInfo graphViewInfo = new GraphViewInfo();
 					graphViewInfo.Height = int.Parse(this.GetAttribute(reader, "height"));
 					graphViewInfo.Width = int.Parse(this.GetAttribute(reader, "width"));
-					context.CurrAnalysis.GrapViewInfo = graphViewInfo;
+					context.CurrAnalysis.GraphViewInfo = graphViewInfo;
 				} else if (reader.LocalName == "bpcticGraph") {
 					BPCTICGraph bpcticGraph = new BPCTICGraph();
 					bpcticGraph.Height = int.Parse(this.GetAttribute(reader, "height"));
@@ -65,12 +65,12 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 					bpcticGraph.SpecifiedMsLevel = int.Parse(this.GetAttribute(reader, "specifiedMsLevel"));
 					bpcticGraph.Polarity = int.Parse(this.GetAttribute(reader, "polarity"));
 					bpcticGraph.Type = int.Parse(this.GetAttribute(reader, "type"));
-					context.CurrAnalysis.GrapViewInfo.BpcticGraph = bpcticGraph;
+					context.CurrAnalysis.GraphViewInfo.BpcticGraph = bpcticGraph;
 				} else if (reader.LocalName == "msGraph") {
 					MsGraph msGraph = new MsGraph();
 					msGraph.Level = int.Parse(this.GetAttribute(reader, "level"));
 					msGraph.Height = int.Parse(this.GetAttribute(reader, "height"));
-					context.CurrAnalysis.GrapViewInfo.AddMsGraph(msGraph);
+					context.CurrAnalysis.GraphViewInfo.AddMsGraph(msGraph);
 				} else if (reader.LocalName == "result") {
 					Result result = new Result();
 					int scanNum = int.Parse(this.GetAttribute(reader, "scanNum"));

@@ -152,7 +152,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 			depth++;
 
 			//"graphViewInfo"の書き出し
-			this.WriteGraphViewInfo(analysis.GrapViewInfo, writer, depth);
+			this.WriteGraphViewInfo(analysis.GraphViewInfo, writer, depth);
 
 			//"analysisConfig"の書き出し
 			this.WriteAnalysisConfig(analysis.Config, writer, depth);

@@ -76,7 +76,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             AnalysisEntry entry = facade.LoadMsData(TestData.WriteMzXml(work));
             Analysis analysis = Analyze(entry);
             // The graph view fills this in before any save (GraphView.SaveGraphViewInfo).
-            analysis.GrapViewInfo.BpcticGraph = new BPCTICGraph();
+            analysis.GraphViewInfo.BpcticGraph = new BPCTICGraph();
             entry.RawDataName = "sample.mzXML";
             entry.File = new FileInfo(Path.Combine(work.FullName, "sample.gly"));
             entry.Write();
@@ -182,7 +182,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
         {
             AnalysisEntry entry = facade.LoadMsData(TestData.WriteMzXml(work));
             Analysis analysis = Analyze(entry);
-            analysis.GrapViewInfo.BpcticGraph = new BPCTICGraph();
+            analysis.GraphViewInfo.BpcticGraph = new BPCTICGraph();
             analysis.Config.AminoAcidTypeList.GetTypeByName("Gly").Mz = 57.5f;
             Fix fix = new Fix();
             fix.AminoAcids.Add(new AminoAcid(0, 1, analysis.Config.AminoAcidTypeList.GetTypeByName("Gly")));
@@ -212,7 +212,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
                 AnalysisEntry entry = de.LoadMsData(mzXml);
                 Assert.Equal(precursor, entry.MsData.GetScanByNum(3).PrecursorMz);
                 Analysis analysis = Analyze(entry);
-                analysis.GrapViewInfo.BpcticGraph = new BPCTICGraph();
+                analysis.GraphViewInfo.BpcticGraph = new BPCTICGraph();
                 entry.File = new FileInfo(Path.Combine(work.FullName, "de.gly"));
                 entry.Write();
                 AnalysisEntry loaded = de.LoadEntry(entry.File);

@@ -310,7 +310,7 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
             GlyTreeView tree = window.GlyTreeView;
             tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
             Analysis analysis = tree.getCurrentAnalysisResult().AnalysisEntry.CreateAnalysis();
-            analysis.GrapViewInfo = tree.getCurrentAnalysis().GrapViewInfo;
+            analysis.GraphViewInfo = tree.getCurrentAnalysis().GraphViewInfo;
             foreach (AnalysisTask task in analysis.Analyze())
             {
                 task.Init();
