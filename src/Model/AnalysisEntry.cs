@@ -115,15 +115,15 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 
         internal Analysis CreateAnalysis()
         {
-            Analysis i = new Analysis(this.msData);
+            Analysis analysis = new Analysis(this.msData);
 
-            i.Name = "analysis" + this.analysises.Count;
-            i.Config = this.configHolder.UserDefaultConfig.Copy();
+            analysis.Name = "analysis" + this.analysises.Count;
+            analysis.Config = this.configHolder.UserDefaultConfig.Copy();
 
 
-            this.analysises.Add(i);
+            this.analysises.Add(analysis);
             this.dirty = true;
-            return i;
+            return analysis;
         }
 
         internal Analysis CreateAnalysis(TreeNode selectedNode)

@@ -6,14 +6,14 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 
 		#region フィールド
 
-		private AnalysisFacade facede;
+		private AnalysisFacade facade;
         #endregion
 
 		#region friendプロパティ
 
-		internal AnalysisFacade Facede {
-			get { return this.facede; }
-			set { this.facede = value; }
+		internal AnalysisFacade Facade {
+			get { return this.facade; }
+			set { this.facade = value; }
 		}
         #endregion
 
@@ -27,7 +27,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		internal AnalysisEntry Read(FileInfo file) {
 			AnalysisEntryReaderContext context = new AnalysisEntryReaderContext();
 			context.Init();
-			context.UserDefaultConfig = this.facede.UserDefaultConfig;
+			context.UserDefaultConfig = this.facade.UserDefaultConfig;
 			AnalysisEntryParser parser = new AnalysisEntryParser();
 			XmlTextReader reader = null;
 			try {

@@ -12,7 +12,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		private bool inManualAddition;
 		private bool inFix;
 		private Fix currFix;
-		private AnalysisConfig userDefaultConfing;
+		private AnalysisConfig userDefaultConfig;
         #endregion
 
 		#region プロパティ
@@ -62,8 +62,8 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		}
 
 		internal AnalysisConfig UserDefaultConfig {
-			get { return this.userDefaultConfing; }
-			set { this.userDefaultConfing = value; }
+			get { return this.userDefaultConfig; }
+			set { this.userDefaultConfig = value; }
 		}
         #endregion
 

@@ -61,7 +61,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 		internal AnalysisEntry LoadEntry(FileInfo glyFile)
 		{
 			AnalysisEntryReader reader = new AnalysisEntryReader();
-			reader.Facede = this;
+			reader.Facade = this;
 			AnalysisEntry entry = reader.Read(glyFile);
 			this.AddEntry(entry);
 			return entry;

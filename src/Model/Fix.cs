@@ -6,21 +6,21 @@ namespace Jp.Go.Renlemex.Glyfin.Model
     {
         internal Fix()
         {
-            monoscaccharides = new List<Monosaccharide>();
+            monosaccharides = new List<Monosaccharide>();
             aminoAcids = new List<AminoAcid>();
             peakDistances = new List<PeakDistance>();
         }
         /// <summary>
         /// Fixにふくまれる単糖情報
         /// </summary>
-        private List<Monosaccharide> monoscaccharides;
+        private List<Monosaccharide> monosaccharides;
 
         /// <summary>
         /// Fixにふくまれる単糖情報を取得または設定する
         /// </summary>
         internal List<Monosaccharide> Monosaccharides {
-            get { return monoscaccharides; }
-            set { monoscaccharides = value;  }
+            get { return monosaccharides; }
+            set { monosaccharides = value;  }
             }
 
         /// <summary>
