@@ -11,8 +11,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 
         private string GetLogString(Scan scan, string st)
         {
-            string logString = "[" + GetCurrentLogTime() + "] LV." + scan.MsLevel + " (" + scan.Num + ") " + st;
-            return logString;
+            return "[" + GetCurrentLogTime() + "] LV." + scan.MsLevel + " (" + scan.Num + ") " + st;
         }
 
         private string GetCurrentLogTime()

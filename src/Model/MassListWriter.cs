@@ -28,9 +28,9 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                     {
                         writer.Write(",minor");
                     }
-                    writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[1.0f]));
-                    writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[2.0f]));
-                    writer.Write("," + ColorTranslator.ToHtml((Color)type.Colors[3.0f]));
+                    writer.Write("," + ColorTranslator.ToHtml(type.Colors[1.0f]));
+                    writer.Write("," + ColorTranslator.ToHtml(type.Colors[2.0f]));
+                    writer.Write("," + ColorTranslator.ToHtml(type.Colors[3.0f]));
                     writer.WriteLine();
                 }
             }
@@ -50,7 +50,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                 {
                     writer.Write(type.Name);
                     writer.Write("," + type.Mz.ToString(CultureInfo.InvariantCulture));
-                    writer.Write("," + ColorTranslator.ToHtml((Color)type.Color));
+                    writer.Write("," + ColorTranslator.ToHtml(type.Color));
                     writer.WriteLine();
                 }
             }

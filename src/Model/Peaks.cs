@@ -229,8 +229,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
             int counter = 0;
             foreach (float value in values)
             {
-                float vv = (float)value;
-                byte[] dataByte = BitConverter.GetBytes(vv);
+                byte[] dataByte = BitConverter.GetBytes(value);
                 int dataInt = BitConverter.ToInt32(dataByte, 0);
                 string hexString = dataInt.ToString("X8");
                 for (int i = 0; i < 4; i++)
