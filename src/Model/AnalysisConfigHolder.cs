@@ -179,7 +179,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
                     }
                 }
 
-                // !colors has already been setted && !specified monoType.Name is not in defalutConfig 
+                // !colors has already been setted && !specified monoType.Name is not in defaultConfig 
                 if (monoType.Colors.Count == 0)
                 {
                     monoType.SetDefaultColors();

@@ -10,7 +10,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
         {
             if (reader.LocalName == "monosaccharideType")
             {
-                // Monosaccharid type
+                // Monosaccharide type
                 MonosaccharideType type = new MonosaccharideType();
                 type.Name = GetAttribute(reader, "name");
                 type.Mz = float.Parse(GetAttribute(reader, "mz"), CultureInfo.InvariantCulture);

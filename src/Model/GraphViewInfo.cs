@@ -29,7 +29,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		// 選択ms結果
 		private List<PeakSearchResult> peakSearchResults;
 
-		// 選択したSelextMSピークインデックス
+		// 選択したSelectMSピークインデックス
 		private int selectedSelectMSPeakIndex;
 		
 		// コンストラクタ（GraphViewInfo）
@@ -86,7 +86,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model {
 		}
 		
 
-		// 選択したSelextMSピークインデックス
+		// 選択したSelectMSピークインデックス
 		internal int SelectedSelectMSPeakIndex {
 			get {return selectedSelectMSPeakIndex;}
 			set {selectedSelectMSPeakIndex = value;}

@@ -122,7 +122,7 @@ namespace Jp.Go.Renlemex.Glyfin.Model
 
         }
 
-        // pericursor-spectrumリンクを作る
+        // precursor-spectrumリンクを作る
         internal void Setup()
         {
 
