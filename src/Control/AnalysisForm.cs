@@ -1131,7 +1131,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
             this.DialogResult = DialogResult.OK;
             this.Close();
-            mainForm.calulate();
+            mainForm.calculate();
         }
 
         private void defUsePeakFilterWidthText_TextChanged(object sender, EventArgs e)

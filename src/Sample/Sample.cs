@@ -93,7 +93,7 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
         /// <summary>
         /// 解析ダイアログで設定された解析をバックグラウンドで実行します。
         /// </summary>
-        internal void calulate()
+        internal void calculate()
         {
             Analysis analysis = AnalysisForm.Analysis;
             TreeNode node = glyTreeView.CurrentTreeNode;
@@ -115,7 +115,7 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
                 {
                     Program.ShowErrorMessage(e.Error, "Analysis failed");
                 }
-                calulated(node);
+                calculated(node);
             };
             bw.RunWorkerAsync();
         }
@@ -125,12 +125,12 @@ namespace Jp.Go.Renlemex.Glyfin.Sample
         /// (呼び出し元が解析の状態リストを追加する前なので)、閉じた後に表示します。
         /// 待つ間はタイマーで見直します (BeginInvoke で投げ続けると Mono ではダイアログのループが終わらない)。
         /// </summary>
-        private void calulated(TreeNode node)
+        private void calculated(TreeNode node)
         {
             if (AnalysisForm.Modal)
             {
                 Timer wait = new Timer() { Interval = 50 };
-                wait.Tick += delegate { wait.Dispose(); calulated(node); };
+                wait.Tick += delegate { wait.Dispose(); calculated(node); };
                 wait.Start();
                 return;
             }
