@@ -2066,17 +2066,17 @@ namespace Jp.Go.Renlemex.Glyfin
           int msLevel;
           if ((flg == INITIAL_INDEX) || (flg == INITIAL_INDEX + 9))
           {
-            bool zero1;
+            bool hasBranches;
             if (flg == INITIAL_INDEX + 9)
             {
-              zero1 = false;
+              hasBranches = false;
               rootScan = rootScans[0];
               for (msLevel = 1; msLevel < msLevelIndex.Count; ++msLevel)
               {
                 if (rootScan != null)
                 {
                   if (rootScan.Scans.Count > 1)
-                    zero1 = true;
+                    hasBranches = true;
                   if (msLevel + 1 < msLevelIndex.Count)
                   {
                     msLevelIndex[msLevel + 1] = (rootScan.Scans.Count > 0 ? rootScan.Scans.Count - 1 : -1);
@@ -2086,26 +2086,26 @@ namespace Jp.Go.Renlemex.Glyfin
                 else
                   msLevelIndex[msLevel] = -1;
               }
-              msLevelIndex[0] = (zero1 == true ? 0 : -1);
+              msLevelIndex[0] = (hasBranches == true ? 0 : -1);
               msLevelIndex[1] = 0;
             }
             else
             {
-              zero1 = false;
+              hasBranches = false;
               rootScan = rootScans[0];
               for (msLevel = 1; msLevel < msLevelIndex.Count; ++msLevel)
               {
                 if (rootScan != null)
                 {
                   if (rootScan.Scans.Count > 1)
-                    zero1 = true;
+                    hasBranches = true;
                   msLevelIndex[msLevel] = 0;
                   rootScan = (rootScan.Scans.Count == 0) ? null : rootScan.Scans[0];
                 }
                 else
                   msLevelIndex[msLevel] = -1;
               }
-              msLevelIndex[0] = (zero1 == true ? 0 : -1);
+              msLevelIndex[0] = (hasBranches == true ? 0 : -1);
             }
           }
           else
