@@ -17,7 +17,7 @@ using Jp.Go.Renlemex.Glyfin.Sample;
 namespace Jp.Go.Renlemex.Glyfin
 {
     /// <summary>
-    /// Class that displays a MS graph graph view
+    /// Class that displays a MS graph view
     /// </summary>
     internal partial class GraphView : Form
     {
@@ -47,7 +47,7 @@ namespace Jp.Go.Renlemex.Glyfin
         internal int TreeNodeLevel { get; set; }
 
         /// <summary>
-        /// Index of regime level 2
+        /// Index of tree node level 2
         /// </summary>
         internal int IndexOfTreeNodeLevel2 { get; set; }
 
@@ -97,12 +97,12 @@ namespace Jp.Go.Renlemex.Glyfin
         private string DEFAULT_GRAPHIC_MODE = GraphViewSettings.WUXGA;
 
         /// <summary>
-        /// Index of grading default display level MS
+        /// Index of graph default display level MS
         /// </summary>
         const int INITIAL_MSLEVEL = 1;
 
         /// <summary>
-        /// Index of grading default display
+        /// Index of graph default display
         /// </summary>
         const int INITIAL_INDEX = 0;
 
@@ -359,7 +359,7 @@ namespace Jp.Go.Renlemex.Glyfin
         private AnalysisEntry analysisEntry;
 
         /// <summary>
-        /// Create graceview
+        /// Create GraphView
         /// </summary>
         /// <param name="parent"></param>
         private void CreateGraphView(Form parent)
@@ -505,7 +505,7 @@ namespace Jp.Go.Renlemex.Glyfin
         #region - Methods for updating GraphView - 
         
         /// <summary>
-        /// Getter method for planned number of stages of the plot
+        /// Getter method for maximum MS level of the plot
         /// </summary>
         internal int GetMaxMsLevel()
         {
@@ -521,7 +521,7 @@ namespace Jp.Go.Renlemex.Glyfin
         }
 
         /// <summary>
-        /// Gatter method for graph type
+        /// Getter method for graph type
         /// </summary>
         internal GraphViewSettings GetSettings()
         {
