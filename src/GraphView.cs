@@ -1486,7 +1486,7 @@ namespace Jp.Go.Renlemex.Glyfin
             {
                 if (panelNo == 0)//TYPE_BPCTIC
                 {
-                    BpcTicOneGraph bpcTicOneGraph = (BpcTicOneGraph)this.bpcTicOneGraphs[panelNo];
+                    BpcTicOneGraph bpcTicOneGraph = this.bpcTicOneGraphs[panelNo];
                     image = bpcTicOneGraph.GetBpcTicPanelGroup().GetPlotAsBitmapForExport();
                 }
                 else
@@ -1501,7 +1501,7 @@ namespace Jp.Go.Renlemex.Glyfin
                 PostscriptBuilder psBuilder = null;
                 if (panelNo == 0)//TYPE_BPCTIC
                 {
-                    BpcTicOneGraph bpcTicOneGraph = (BpcTicOneGraph)this.bpcTicOneGraphs[panelNo];
+                    BpcTicOneGraph bpcTicOneGraph = this.bpcTicOneGraphs[panelNo];
                     psBuilder = bpcTicOneGraph.GetBpcTicPanelGroup().GetPlotAsPSForExport();
                 }
                 else
