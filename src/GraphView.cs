@@ -1625,8 +1625,7 @@ namespace Jp.Go.Renlemex.Glyfin
         internal void clipPlotInformation(int panelNo)
         {
             this.GraphView_Activated(null, null);
-            String inf = this.createInformationString(panelNo);
-            Clipboard.SetDataObject(inf);
+            Clipboard.SetDataObject(this.createInformationString(panelNo));
         }
         private String createInformationString(int panelNo)
         {
@@ -1697,8 +1696,7 @@ namespace Jp.Go.Renlemex.Glyfin
                 // Export BPC/TIC Graph as PostScript
                 case 2:
                 {
-                    PostscriptBuilder psb = CreateCombinedPS();
-                    saveAsPostscript(path, psb);
+                    saveAsPostscript(path, CreateCombinedPS());
                     break;
                 }
             }

@@ -32,8 +32,7 @@ namespace Jp.Go.Renlemex.Glyfin
         internal static float RoundOff(float fValue, int iDigits)
         {
             //数値を丸める
-            decimal dDecimal = (decimal)fValue;
-            double db = System.Decimal.ToDouble(dDecimal);
+            double db = System.Decimal.ToDouble((decimal)fValue);
             double dblPot = Math.Pow(10, iDigits);
 
             // Truncates toward zero: 1.239 at 2 digits gives floor(123.9)/100 = 1.23, and -1.239
@@ -135,8 +134,7 @@ namespace Jp.Go.Renlemex.Glyfin
         {
             // Counts minimum steps across the range: 350 with step 10 gives 35.
             float minStep = NumberUtility.GetMinStep(range);
-    	    int maxLabel  = (int)(range / minStep);
-    	    return maxLabel;
+    	    return (int)(range / minStep);
         }
 
         internal static string Val2Text(float val)
