@@ -122,8 +122,8 @@ namespace Jp.Go.Renlemex.Glyfin
         internal GraphView()
         {
             InitializeComponent();
-            this.Width = 950;
-            this.Height = 960;
+            this.Width = GraphViewSettings.WIDTH;
+            this.Height = GraphViewSettings.HEIGHT;
             this.msHeights = new List<int>();
             bpcTicHeight = 0;
             focusPanelId = -1;
@@ -740,13 +740,13 @@ namespace Jp.Go.Renlemex.Glyfin
                 this.msOneGraphs[i].GetMSPanelGroup().SetIsMinimizeMode(false);
                 this.msOneGraphs[i].GetMSPanelGroup().defaultButton_Click(null, null);
             }
-            if (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height > 960)
+            if (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height > GraphViewSettings.HEIGHT)
             {
-                this.Size = new Size(950, 960 + (this.bpcTicOneGraphs.Count + this.msOneGraphs.Count) * 2); 
+                this.Size = new Size(GraphViewSettings.WIDTH, GraphViewSettings.HEIGHT + (this.bpcTicOneGraphs.Count + this.msOneGraphs.Count) * 2); 
             }
             else
             {
-                this.Size = new Size(950, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height + (this.bpcTicOneGraphs.Count + this.msOneGraphs.Count) * 2);
+                this.Size = new Size(GraphViewSettings.WIDTH, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height + (this.bpcTicOneGraphs.Count + this.msOneGraphs.Count) * 2);
             }
              
             this.SetNotMinimizedGraphSameSize();
