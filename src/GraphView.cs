@@ -17,7 +17,7 @@ using Jp.Go.Renlemex.Glyfin.Sample;
 namespace Jp.Go.Renlemex.Glyfin
 {
     /// <summary>
-    /// Class that displays a MS graph graph view
+    /// Class that displays a MS graph view
     /// </summary>
     internal partial class GraphView : Form
     {
@@ -47,7 +47,7 @@ namespace Jp.Go.Renlemex.Glyfin
         internal int TreeNodeLevel { get; set; }
 
         /// <summary>
-        /// Index of regime level 2
+        /// Index of tree node level 2
         /// </summary>
         internal int IndexOfTreeNodeLevel2 { get; set; }
 
@@ -97,12 +97,12 @@ namespace Jp.Go.Renlemex.Glyfin
         private string DEFAULT_GRAPHIC_MODE = GraphViewSettings.WUXGA;
 
         /// <summary>
-        /// Index of grading default display level MS
+        /// Index of graph default display level MS
         /// </summary>
         const int INITIAL_MSLEVEL = 1;
 
         /// <summary>
-        /// Index of grading default display
+        /// Index of graph default display
         /// </summary>
         const int INITIAL_INDEX = 0;
 
@@ -122,8 +122,8 @@ namespace Jp.Go.Renlemex.Glyfin
         internal GraphView()
         {
             InitializeComponent();
-            this.Width = 950;
-            this.Height = 960;
+            this.Width = GraphViewSettings.WIDTH;
+            this.Height = GraphViewSettings.HEIGHT;
             this.msHeights = new List<int>();
             bpcTicHeight = 0;
             focusPanelId = -1;
@@ -359,7 +359,7 @@ namespace Jp.Go.Renlemex.Glyfin
         private AnalysisEntry analysisEntry;
 
         /// <summary>
-        /// Create graceview
+        /// Create GraphView
         /// </summary>
         /// <param name="parent"></param>
         private void CreateGraphView(Form parent)
@@ -505,7 +505,7 @@ namespace Jp.Go.Renlemex.Glyfin
         #region - Methods for updating GraphView - 
         
         /// <summary>
-        /// Getter method for planned number of stages of the plot
+        /// Getter method for maximum MS level of the plot
         /// </summary>
         internal int GetMaxMsLevel()
         {
@@ -521,7 +521,7 @@ namespace Jp.Go.Renlemex.Glyfin
         }
 
         /// <summary>
-        /// Gatter method for graph type
+        /// Getter method for graph type
         /// </summary>
         internal GraphViewSettings GetSettings()
         {
@@ -740,13 +740,13 @@ namespace Jp.Go.Renlemex.Glyfin
                 this.msOneGraphs[i].GetMSPanelGroup().SetIsMinimizeMode(false);
                 this.msOneGraphs[i].GetMSPanelGroup().defaultButton_Click(null, null);
             }
-            if (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height > 960)
+            if (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height > GraphViewSettings.HEIGHT)
             {
-                this.Size = new Size(950, 960 + (this.bpcTicOneGraphs.Count + this.msOneGraphs.Count) * 2); 
+                this.Size = new Size(GraphViewSettings.WIDTH, GraphViewSettings.HEIGHT + (this.bpcTicOneGraphs.Count + this.msOneGraphs.Count) * 2); 
             }
             else
             {
-                this.Size = new Size(950, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height + (this.bpcTicOneGraphs.Count + this.msOneGraphs.Count) * 2);
+                this.Size = new Size(GraphViewSettings.WIDTH, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height + (this.bpcTicOneGraphs.Count + this.msOneGraphs.Count) * 2);
             }
              
             this.SetNotMinimizedGraphSameSize();
@@ -1486,7 +1486,7 @@ namespace Jp.Go.Renlemex.Glyfin
             {
                 if (panelNo == 0)//TYPE_BPCTIC
                 {
-                    BpcTicOneGraph bpcTicOneGraph = (BpcTicOneGraph)this.bpcTicOneGraphs[panelNo];
+                    BpcTicOneGraph bpcTicOneGraph = this.bpcTicOneGraphs[panelNo];
                     image = bpcTicOneGraph.GetBpcTicPanelGroup().GetPlotAsBitmapForExport();
                 }
                 else
@@ -1501,7 +1501,7 @@ namespace Jp.Go.Renlemex.Glyfin
                 PostscriptBuilder psBuilder = null;
                 if (panelNo == 0)//TYPE_BPCTIC
                 {
-                    BpcTicOneGraph bpcTicOneGraph = (BpcTicOneGraph)this.bpcTicOneGraphs[panelNo];
+                    BpcTicOneGraph bpcTicOneGraph = this.bpcTicOneGraphs[panelNo];
                     psBuilder = bpcTicOneGraph.GetBpcTicPanelGroup().GetPlotAsPSForExport();
                 }
                 else
@@ -1625,8 +1625,7 @@ namespace Jp.Go.Renlemex.Glyfin
         internal void clipPlotInformation(int panelNo)
         {
             this.GraphView_Activated(null, null);
-            String inf = this.createInformationString(panelNo);
-            Clipboard.SetDataObject(inf);
+            Clipboard.SetDataObject(this.createInformationString(panelNo));
         }
         private String createInformationString(int panelNo)
         {
@@ -1697,8 +1696,7 @@ namespace Jp.Go.Renlemex.Glyfin
                 // Export BPC/TIC Graph as PostScript
                 case 2:
                 {
-                    PostscriptBuilder psb = CreateCombinedPS();
-                    saveAsPostscript(path, psb);
+                    saveAsPostscript(path, CreateCombinedPS());
                     break;
                 }
             }
@@ -2066,17 +2064,17 @@ namespace Jp.Go.Renlemex.Glyfin
           int msLevel;
           if ((flg == INITIAL_INDEX) || (flg == INITIAL_INDEX + 9))
           {
-            bool zero1;
+            bool hasBranches;
             if (flg == INITIAL_INDEX + 9)
             {
-              zero1 = false;
+              hasBranches = false;
               rootScan = rootScans[0];
               for (msLevel = 1; msLevel < msLevelIndex.Count; ++msLevel)
               {
                 if (rootScan != null)
                 {
                   if (rootScan.Scans.Count > 1)
-                    zero1 = true;
+                    hasBranches = true;
                   if (msLevel + 1 < msLevelIndex.Count)
                   {
                     msLevelIndex[msLevel + 1] = (rootScan.Scans.Count > 0 ? rootScan.Scans.Count - 1 : -1);
@@ -2086,26 +2084,26 @@ namespace Jp.Go.Renlemex.Glyfin
                 else
                   msLevelIndex[msLevel] = -1;
               }
-              msLevelIndex[0] = (zero1 == true ? 0 : -1);
+              msLevelIndex[0] = (hasBranches == true ? 0 : -1);
               msLevelIndex[1] = 0;
             }
             else
             {
-              zero1 = false;
+              hasBranches = false;
               rootScan = rootScans[0];
               for (msLevel = 1; msLevel < msLevelIndex.Count; ++msLevel)
               {
                 if (rootScan != null)
                 {
                   if (rootScan.Scans.Count > 1)
-                    zero1 = true;
+                    hasBranches = true;
                   msLevelIndex[msLevel] = 0;
                   rootScan = (rootScan.Scans.Count == 0) ? null : rootScan.Scans[0];
                 }
                 else
                   msLevelIndex[msLevel] = -1;
               }
-              msLevelIndex[0] = (zero1 == true ? 0 : -1);
+              msLevelIndex[0] = (hasBranches == true ? 0 : -1);
             }
           }
           else
