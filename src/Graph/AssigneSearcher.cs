@@ -50,7 +50,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
 
 
-                AminoAcidType aminT = findAminoAcide(diff);
+                AminoAcidType aminT = findAminoAcid(diff);
                 if (aminT != null)
                 {
                     type = aminT.Name;
@@ -136,7 +136,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             return null;
         }
 
-        internal AminoAcidType findAminoAcide(float diff)
+        internal AminoAcidType findAminoAcid(float diff)
         {
             float tolerance = ((DefaultSugarChainFinder)anaConfig.Procedure.SugarChainFinder).Tolerance;
 

@@ -98,7 +98,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             bpcTicCoords.DotSize = GetCoordsSize();
             //一つ前のグラフが選択状態なら状態を継承
             int treeNodeLevel = graphView.TreeNodeLevel;
-            int idxOfTreeNodeLeval2 = graphView.IndexOfTreeNodeLevel2;
+            int idxOfTreeNodeLevel2 = graphView.IndexOfTreeNodeLevel2;
             int idOneGraph = BpcTicOneGraph.IdOneGraph;
             Range selectedXR = null; Range selectedYR = null;
             Range selectedXU = null; Range selectedYU = null;
@@ -117,11 +117,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 else if (treeNodeLevel == 2)
                 {
 
-                    selectedXR = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLeval2][idOneGraph].XR;
-                    selectedYR = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLeval2][idOneGraph].YR;
-                    selectedXU = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLeval2][idOneGraph].XU;
-                    selectedYU = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLeval2][idOneGraph].YU;
-                    selectedIntensityLevel = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLeval2][idOneGraph].IntensityLevel;
+                    selectedXR = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLevel2][idOneGraph].XR;
+                    selectedYR = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLevel2][idOneGraph].YR;
+                    selectedXU = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLevel2][idOneGraph].XU;
+                    selectedYU = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLevel2][idOneGraph].YU;
+                    selectedIntensityLevel = graphView.AnaResult.GraphViewStatus.ArrGraphStatusL2[idxOfTreeNodeLevel2][idOneGraph].IntensityLevel;
 
                 }
             }
@@ -433,7 +433,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     {
                         p = SetInFrame(values[i]);
                         q = SetInFrame(new System.Drawing.Point(p.X, graphView.GetSettings().GetTop() + bpcTicCoords.DotSize.Height));
-                        if (bpcTicCoords.IndexPrecusorMz == i)
+                        if (bpcTicCoords.IndexPrecursorMz == i)
                             psb.SetPen(System.Drawing.Color.Blue, 1, System.Drawing.Drawing2D.DashStyle.Solid);
                         else
                             psb.SetPen(colors[i], 1, System.Drawing.Drawing2D.DashStyle.Solid);
@@ -492,7 +492,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     {  
                         System.Drawing.Point tmp = SetInFrame(values[i]); System.Drawing.Point under;
                         under = SetInFrame(new System.Drawing.Point(tmp.X, graphView.GetSettings().GetTop() + bpcTicCoords.DotSize.Height));
-                        if (bpcTicCoords.IndexPrecusorMz == i)
+                        if (bpcTicCoords.IndexPrecursorMz == i)
                             SetPen(System.Drawing.Color.Blue, 1, System.Drawing.Drawing2D.DashStyle.Solid); 
                         else
                             SetPen(colors[i], 1, System.Drawing.Drawing2D.DashStyle.Solid);

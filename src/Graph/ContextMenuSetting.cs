@@ -394,8 +394,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
                 if (selectMSForm.DialogResult == DialogResult.OK)
                 {
-                    PeakSearcher peakSearchter = new PeakSearcher();
-                    List<PeakSearchResult> results = peakSearchter.exculte(graphView.MsData, selectMSForm.SelectMSQuery);
+                    PeakSearcher peakSearcher = new PeakSearcher();
+                    List<PeakSearchResult> results = peakSearcher.execute(graphView.MsData, selectMSForm.SelectMSQuery);
                     if (results.Count > 0)
                     {
                         iCount = iCount + 1;

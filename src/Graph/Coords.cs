@@ -132,7 +132,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <summary>
         /// Index of the precursor m/z among the visible points
         /// </summary>
-        protected int indexPrecusorMz = -1;
+        protected int indexPrecursorMz = -1;
 
         /// <summary>
         /// Intensity levels of the Y-axis
@@ -165,15 +165,15 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             }
         }
 
-        internal int IndexPrecusorMz
+        internal int IndexPrecursorMz
         {
             set
             {
-                this.indexPrecusorMz = value;
+                this.indexPrecursorMz = value;
             }
             get
             {
-                return this.indexPrecusorMz;
+                return this.indexPrecursorMz;
             }
         }
         internal Range XU
@@ -473,7 +473,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             if (valuesR == null || valuesR.Count == 0) return null;
             List<Point> dots = new List<Point>();
             bool isDetect = false;
-            indexPrecusorMz = -1;
+            indexPrecursorMz = -1;
             for (int i = 0; i < valuesR.Count; i++)
             {
                 Tuple t = valuesR[i];
@@ -493,7 +493,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     dots.Add(new Point(x, y));
                     if (msScan != null && msScan.Scans.Count > 0 && msScan.Scans[0].PrecursorMz == t.X)
                     {
-                        indexPrecusorMz = dots.Count - 1;
+                        indexPrecursorMz = dots.Count - 1;
                     }
                 }
                 else continue;
@@ -803,7 +803,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             return GetScales(yU, true, yScaleMax);
         }
-        internal List<Point> GetScales(Range R, bool isVirtical, float scaleMax)
+        internal List<Point> GetScales(Range R, bool isVertical, float scaleMax)
         {
             List<Point> points = new List<Point>();
             float dis = NumberUtility.GetMinStep(R.Max - R.Min);
@@ -811,7 +811,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             if (dis == 0 || Single.IsInfinity(dis) || 0.0001 > dis) return points;
 
             Range range;
-            if (isVirtical)
+            if (isVertical)
             {
                 range = yDotRange;
             }
@@ -825,7 +825,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             while (IsIn(scale, R) && scale <= scaleMax)
             {
                 int pos = (int)Map(scale, R, range);
-                if (isVirtical)
+                if (isVertical)
                 {
                     points.Add(new Point(0, pos));
                 }
@@ -855,7 +855,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             return GetScaleTexts(yU, true, yScaleMax);
         }
-        internal List<StringPoint> GetScaleTexts(Range R, bool isVirtical, float scaleMax)
+        internal List<StringPoint> GetScaleTexts(Range R, bool isVertical, float scaleMax)
         {
             List<StringPoint> points = new List<StringPoint>();
             float dis = NumberUtility.GetMinStep(R.Max - R.Min);
@@ -866,7 +866,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
             int steps;
             Range range;
-            if (isVirtical)
+            if (isVertical)
             {
                 int fontSize = gvSettings.GetFontSize();
                 fontSize = (int)Math.Ceiling(fontSize * 1.4m);
@@ -887,7 +887,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 int pos = (int)Map(scale, R, range);
                 if (count % steps == 0)
                 {
-                    if (isVirtical)
+                    if (isVertical)
                     {
                         points.Add(new StringPoint(NumberUtility.RoundOff(scale, gvSettings.GetDigits()).ToString(), new Point(0, pos)));
                     }

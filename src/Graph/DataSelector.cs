@@ -619,7 +619,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             return levels;
         }
 
-        internal static int GetNumOfIdetifiedChainedLevel(int rank)
+        internal static int GetNumOfIdentifiedChainedLevel(int rank)
         {
             return SCORE_HIGHEST_LEVEL - (rank-1) * SCORE_ONE_LEVEL;
         }

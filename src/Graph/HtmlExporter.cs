@@ -162,7 +162,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             status.IsMs = false;
             status.IsTic = false;
             status.MsLevel = 1;
-            status.IndexOfMsLevle1 = 0;
+            status.IndexOfMsLevel1 = 0;
             status.UsePolarity = 2;
             this.bpcPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + BPC_IMAGE_NAME);
             StreamWriter sw = System.IO.File.AppendText(this.createOutFileName(UP_DATA_SCRIPT_NAME));
@@ -187,7 +187,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             status.IsMs = false;
             status.IsTic = true;
             status.MsLevel = 1;
-            status.IndexOfMsLevle1 = 1;
+            status.IndexOfMsLevel1 = 1;
             status.UsePolarity = 2;
             this.ticPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + TIC_IMAGE_NAME);
             StreamWriter sw = System.IO.File.AppendText(this.createOutFileName(UP_DATA_SCRIPT_NAME));
@@ -246,7 +246,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 this.lastMSScanNum = status.ScanNo;
                 String imagename = status.ScanNo + ".png";
                 status.UsePolarity = 2;
-                status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
+                status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
                 this.msPlotInfos.Add(status.ScanNo, this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + imagename));
                 //ピーク解析結果ノードファイル保存部作成
                 this.AddIdentifiedScanNum(p.Scan.Num);
@@ -282,7 +282,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 status.Scan = p.Scan;
                 this.lastMSScanNum = status.ScanNo;
                 String imagename = status.ScanNo + ".png";
-                status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
+                status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
                 this.msPlotInfos.Add(status.ScanNo, this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + imagename));
                 //ピーク解析結果ノードファイル保存部作成
                 this.AddIdentifiedScanNum(p.Scan.Num);
@@ -352,7 +352,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             status.IsMs = false;
             status.IsTic = false;
             status.MsLevel = 1;
-            status.IndexOfMsLevle1 = 1;
+            status.IndexOfMsLevel1 = 1;
             status.UsePolarity = 2;
             this.bpcPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + BPC_IMAGE_NAME);
 
@@ -360,7 +360,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             status.IsMs = false;
             status.IsTic = true;
             status.MsLevel = 100;
-            status.IndexOfMsLevle1 = 1;
+            status.IndexOfMsLevel1 = 1;
             status.UsePolarity = 2;
             this.ticPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + TIC_IMAGE_NAME);
 
@@ -376,8 +376,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     status.IsMs = true;
                     status.IsTic = false;
                     status.MsLevel = i;
-                    status.IndexOfMsLevle1 = DataSelector.GetIndexOfMsLevel1(this.analysisResult.AnalysisEntry.MsData, status.MsLevel, j);
-                    List<Scan> scans = DataSelector.GetScans(this.analysisResult.AnalysisEntry.MsData, status.MsLevel, status.IndexOfMsLevle1);
+                    status.IndexOfMsLevel1 = DataSelector.GetIndexOfMsLevel1(this.analysisResult.AnalysisEntry.MsData, status.MsLevel, j);
+                    List<Scan> scans = DataSelector.GetScans(this.analysisResult.AnalysisEntry.MsData, status.MsLevel, status.IndexOfMsLevel1);
                     if(scans == null || scans.Count == 0) {
                         continue;
                     }
@@ -385,7 +385,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     status.ScanNo = scans[0].Num;
                     this.lastMSScanNum = status.ScanNo;
                     String imagename = status.ScanNo + ".png";
-                    status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
+                    status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
                     this.msPlotInfos.Add(scans[0].Num, this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + imagename));
                 }
             }
@@ -462,7 +462,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             sw.WriteLine("var MsImageSize = {width: " + this.imageWidth + ", height: " + this.imageHeight + "};");
             sw.WriteLine("var MwProperty = new Array();");
             this.WriteAminoMassColor(sw);
-            this.WriteMonoscacharideMassColor(sw);
+            this.WriteMonosaccharideMassColor(sw);
             sw.WriteLine();
             if(this.msPlotInfos.Count > 0) {
                 PlotInfos mss = (PlotInfos)this.msPlotInfos[this.lastMSScanNum];
@@ -487,7 +487,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             }
         }
 
-        private void WriteMonoscacharideMassColor(StreamWriter writer) {
+        private void WriteMonosaccharideMassColor(StreamWriter writer) {
             List<MonosaccharideType> types = analysisResult.AnalysisEntry.ConfigHolder.UserDefaultConfig.MonosaccharideTypeList.Types;
             foreach(MonosaccharideType type in types) {
                 writer.WriteLine("MwProperty[" + type.Mz.ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[1.0f]) + "\"};");

@@ -37,7 +37,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <summary>
         /// 値の探索されたポジション
         /// </summary>
-        private Tuple precusor;
+        private Tuple precursor;
         /// <summary>
         /// 前駆体の描画ポジション
         /// </summary>
@@ -69,8 +69,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             dotInColors = new List<Color>();
             bool notInFirst = false;
             // 値の探索
-            indexPrecusorMz = -1;
-            CheckPrecusor();
+            indexPrecursorMz = -1;
+            CheckPrecursor();
             for (int index = 0; index < valuesR.Count; index++)
             {
                 Tuple tup = valuesR[index];
@@ -101,11 +101,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     dotValues.Add(new Point(dX, dY));
                     Color color = Color.Black;
                     // 前駆体かどうかを決定
-                    if (precusor != null)
+                    if (precursor != null)
                     {
                         if (isPrecursor(tup.X))
                         {
-                            indexPrecusorMz = index;
+                            indexPrecursorMz = index;
                             color = Color.Blue;
                         }
                     }
@@ -146,10 +146,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <summary>
         /// 前駆体をチェック
         /// </summary>
-        protected void CheckPrecusor()
+        protected void CheckPrecursor()
         {
             Scan scan = msScan;
-            precusor = null;
+            precursor = null;
             while (true)
             {
                 if (scan.Parent == null)
@@ -162,7 +162,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             scan = GraphView.GetCurrentScan(ss, msScan.MsLevel + 1);
             if (scan != null)
             {
-                precusor = new Tuple(scan.PrecursorMz, scan.PrecursorIntensity);
+                precursor = new Tuple(scan.PrecursorMz, scan.PrecursorIntensity);
             }
         }
         /// <summary>
@@ -172,7 +172,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <returns></returns>
         private bool isPrecursor(float mz)
         {
-            if (Math.Abs(mz - precusor.X) < 0.01)
+            if (Math.Abs(mz - precursor.X) < 0.01)
             {
                 return true;
             }

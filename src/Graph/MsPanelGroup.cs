@@ -163,7 +163,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// </summary>
         /// <param name="num"></param>
         /// <returns></returns>
-        private List<List<Point>> getDelGlycominosByScanNum(int num)
+        private List<List<Point>> getDelGlycoaminosByScanNum(int num)
         {
             List<List<Point>> ret = null;
 
@@ -283,12 +283,12 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
             glycoaminos = GetMonosaccharidesFromCoords(msCoords.GetInDotMonosaccharides());
 
-            List<List<Point>> tempDelGlycoamisnos;
+            List<List<Point>> tempDelGlycoaminos;
             if (MsOneGraph.SelectedScan != null)
             {
-                tempDelGlycoamisnos = getDelGlycominosByScanNum(MsOneGraph.SelectedScan.Num);
-                pDelGlycoaminosSrc = tempDelGlycoamisnos[0];
-                pDelGlycoaminosDst = tempDelGlycoamisnos[1];
+                tempDelGlycoaminos = getDelGlycoaminosByScanNum(MsOneGraph.SelectedScan.Num);
+                pDelGlycoaminosSrc = tempDelGlycoaminos[0];
+                pDelGlycoaminosDst = tempDelGlycoaminos[1];
             }
 
             if (pDelGlycoaminosSrc != null && glycoaminos != null)
@@ -708,10 +708,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     #region Level
                     Result result = graphView.Analysis.GetResult(MsOneGraph.SelectedScan.Num);
-                    int intMinResu = result.ResultTop;
+                    int intMinResult = result.ResultTop;
                     int intSrcOld = 0;
-                    int intGloup = -1;
-                    int intChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(intMinResu);
+                    int intGroup = -1;
+                    int intChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(intMinResult);
                     int intOld = 0;
                     int intCount = 0;
                     for (int i = 0; i < glycoaminos.Count; i++)
@@ -798,7 +798,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 Result result = graphView.Analysis.GetResult(MsOneGraph.SelectedScan.Num);
 
                 int minResult = result.ResultTop;
-                int intChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(minResult);
+                int intChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(minResult);
                 for (int intCount = 0; intCount < pSelectAssignSrc.Count; intCount++)
                 {
                     bool boolIsFlag = false;
@@ -1064,10 +1064,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     #region Level
                     Result result = graphView.Analysis.GetResult(MsOneGraph.SelectedScan.Num);
-                    int intMinResu = result.ResultTop;
+                    int intMinResult = result.ResultTop;
                     int intSrcOld = 0;
-                    int intGloup = -1;
-                    int intChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(intMinResu);
+                    int intGroup = -1;
+                    int intChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(intMinResult);
                     for (int i = 0; i < glycoaminos.Count; i++)
                     {
                         if (glycoaminos[i] == null)
@@ -2235,7 +2235,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 int intSelectStartPeakNum = -1;
                 int intSelectEndPeakNum = 0;
                 
-                int intChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(intMinresult);
+                int intChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(intMinresult);
                 for (int i = 0; i < glycoaminos.Count; i++)
                 {
                     //最小レベルより大きい場合|すべてのレベルで選択できる
@@ -2431,9 +2431,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             intDelGlycoaminos.Add(j);
 
                             #region 削除された座標を保持する
-                            var tempDelGlycoamisnos = getDelGlycominosByScanNum(MsOneGraph.SelectedScan.Num);
-                            pDelGlycoaminosSrc = tempDelGlycoamisnos[0];
-                            pDelGlycoaminosDst = tempDelGlycoamisnos[1];
+                            var tempDelGlycoaminos = getDelGlycoaminosByScanNum(MsOneGraph.SelectedScan.Num);
+                            pDelGlycoaminosSrc = tempDelGlycoaminos[0];
+                            pDelGlycoaminosDst = tempDelGlycoaminos[1];
                             pDelGlycoaminosSrc.Add(pSelectAssignSrc[i]);
                             pDelGlycoaminosDst.Add(pSelectAssignDst[i]);
                             #endregion
@@ -2630,9 +2630,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             glycoaminos.RemoveAt(j);
                             intDelGlycoaminos.Add(j);
                             #region 削除された座標を保持する
-                            var tempDelGlycoamisnos = getDelGlycominosByScanNum(MsOneGraph.SelectedScan.Num);
-                            pDelGlycoaminosSrc = tempDelGlycoamisnos[0];
-                            pDelGlycoaminosDst = tempDelGlycoamisnos[1];
+                            var tempDelGlycoaminos = getDelGlycoaminosByScanNum(MsOneGraph.SelectedScan.Num);
+                            pDelGlycoaminosSrc = tempDelGlycoaminos[0];
+                            pDelGlycoaminosDst = tempDelGlycoaminos[1];
                             pDelGlycoaminosSrc.Add(pSelectAssignSrc[i]);
                             pDelGlycoaminosDst.Add(pSelectAssignDst[i]);
                             #endregion

@@ -16,7 +16,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
         }
 
-        internal List<PeakSearchResult> exculte(MsData msData, SelectMSQuery query)
+        internal List<PeakSearchResult> execute(MsData msData, SelectMSQuery query)
         {
             List<PeakSearchResult> peakSearchResult = new List<PeakSearchResult>();
             List<PeakSearchResult> peakSearchResultTmp;

@@ -75,7 +75,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             // 書き出し用の座標は MS1 の BpcTic から横軸を取る (BpcExportCoords のスキャンも MS1)
             BpcTic bpcTic = new BpcTic(this.analysis.MsData, null, this.analysis, 1, this.status.IsTic,
-                                       this.status.IndexOfMsLevle1, this.status.UsePolarity, this.config);
+                                       this.status.IndexOfMsLevel1, this.status.UsePolarity, this.config);
             BpcExportCoords coords;
             if (this.status.IsTic)
             {

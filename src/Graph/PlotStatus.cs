@@ -42,7 +42,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             get { return this.msLevel; }
             set { this.msLevel = value; }
         }
-        internal int IndexOfMsLevle1
+        internal int IndexOfMsLevel1
         {
             get { return this.indexOfMsLevel1; }
             set { this.indexOfMsLevel1 = value; }

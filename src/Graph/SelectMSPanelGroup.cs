@@ -47,10 +47,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     Point p1 = SetInFrame(values[i]);
                     Point p2 = SetInFrame(new Point(p1.X, graphView.GetSettings().GetTop() + this.bpcTicCoords.DotSize.Height));
 
-                    // The peak at index IndexPrecusorMz is drawn blue; the others use colors,
+                    // The peak at index IndexPrecursorMz is drawn blue; the others use colors,
                     // which SetData fills in parallel with values, so both lists must keep the
                     // same order and count.
-                    if(this.bpcTicCoords.IndexPrecusorMz == i)
+                    if(this.bpcTicCoords.IndexPrecursorMz == i)
                         SetPen(Color.Blue, 1, DashStyle.Solid);
                     else
                         SetPen(colors[i], 1, DashStyle.Solid);
