@@ -14,12 +14,12 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         public const int ExportMinHeight = 160;
         protected BpcTicCoords bpcTicCoords;
         protected int clickedID=-1;
-        private BpcTicOneGraph f;
+        private BpcTicOneGraph bpcTicOneGraph;
 
         internal BpcTicOneGraph BpcTicOneGraph
         {
-          get { return f; }
-          set { f = value; }
+          get { return bpcTicOneGraph; }
+          set { bpcTicOneGraph = value; }
         }
  
 

@@ -551,7 +551,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         internal List<string> GetInDotPolarities()
         {
             if (valuesR == null || valuesR.Count == 0) return null;
-            List<string> polaroties = new List<string>();
+            List<string> inDotPolarities = new List<string>();
             bool isDetect = false;
             for (int i = 0; i < valuesR.Count; i++)
             {
@@ -569,16 +569,16 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     if (polarities == null)
                     {
-                        polaroties.Add("");
+                        inDotPolarities.Add("");
                     }
                     else
                     {
-                        polaroties.Add(polarities[i]);
+                        inDotPolarities.Add(polarities[i]);
                     }
                 }
                 else continue;
             }
-            return polaroties;
+            return inDotPolarities;
         }
 
         /// <summary>

@@ -12,14 +12,14 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         internal int IdOneGraph
         {
-            get { return this.i; }
-            set { this.i = value; }
+            get { return this.idOneGraph; }
+            set { this.idOneGraph = value; }
         }
 
         /// <summary>
         /// id
         /// </summary>
-        private int i;
+        private int idOneGraph;
 
         protected Scan selectedScan;
         internal Scan SelectedScan

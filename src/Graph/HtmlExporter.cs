@@ -504,14 +504,14 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             writer.WriteLine("}");
             writer.WriteLine();
             foreach(DictionaryEntry de in this.msPlotInfos) {
-                PlotInfos mii = (PlotInfos)de.Value;
-                if(mii.PlotData == null) {
+                PlotInfos plotInfo = (PlotInfos)de.Value;
+                if(plotInfo.PlotData == null) {
                     continue;
                 }
-                writer.WriteLine("function getPeakPixel2Mz_" + mii.Status.ScanNo + "() {");
+                writer.WriteLine("function getPeakPixel2Mz_" + plotInfo.Status.ScanNo + "() {");
                 writer.WriteLine("\tvar vals = new Array();");
                 StringBuilder sb = new StringBuilder();
-                foreach(PlotValue plot in mii.PlotData) {
+                foreach(PlotValue plot in plotInfo.PlotData) {
                     sb.Append("\t");
                     sb.Append("vals[");
                     sb.Append(plot.X);

@@ -38,7 +38,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         private GroupBox fraMenu;
         private Button btnDel;
-        private Button btnFlx;
+        private Button btnFix;
 
         private GroupBox fraAssign;
         private ComboBox cboAssign;
@@ -57,11 +57,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         private Dictionary<int, List<List<Point>>> arSelectedAssign;
         private Dictionary<int, List<List<Point>>> arDelGlycoaminos;
-        private MsOneGraph bg;
+        private MsOneGraph msOneGraph;
         public MsOneGraph MsOneGraph
         {
-            get { return bg; }
-            set { bg = value; }
+            get { return msOneGraph; }
+            set { msOneGraph = value; }
         }
         internal MsPanelGroup(Glyfin.GraphView graphView, int id) : base()
         {
@@ -2294,11 +2294,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             fraMenu = new GroupBox();
             btnDel = new Button();
-            btnFlx = new Button();
+            btnFix = new Button();
 
             #region [fraMenu]
             fraMenu.SuspendLayout();
-            fraMenu.Controls.Add(btnFlx);
+            fraMenu.Controls.Add(btnFix);
             fraMenu.Location = new Point(0, 0);
             fraMenu.Name = "fraMenu";
             fraMenu.Size = new Size(90, 23);
@@ -2312,15 +2312,15 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             #endregion [fraMenu]
 
             #region [btnFix]
-            btnFlx.FlatStyle = FlatStyle.Popup;
-            btnFlx.Location = new Point(0, 0);
-            btnFlx.Name = "btnFix";
-            btnFlx.Size = new Size(90, 23);
-            btnFlx.TabIndex = 1;
-            btnFlx.Text = GraphViewSettings.BUTTON_FIX;
-            btnFlx.UseVisualStyleBackColor = true;
-            btnFlx.Click += new EventHandler(btnFix_Click);
-            fraMenu.Controls.Add(btnFlx);
+            btnFix.FlatStyle = FlatStyle.Popup;
+            btnFix.Location = new Point(0, 0);
+            btnFix.Name = "btnFix";
+            btnFix.Size = new Size(90, 23);
+            btnFix.TabIndex = 1;
+            btnFix.Text = GraphViewSettings.BUTTON_FIX;
+            btnFix.UseVisualStyleBackColor = true;
+            btnFix.Click += new EventHandler(btnFix_Click);
+            fraMenu.Controls.Add(btnFix);
             #endregion [btnFix]
         }
 

@@ -53,20 +53,20 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     Result r = analysis.GetResult(scan.Num);
                     if (r != null && r.ScanGroupInfo != null)
                     {
-                        IdentifiedType iit = r.ScanGroupInfo.IdentifiedType;
-                        if (iit == IdentifiedType.AllLevel)
+                        IdentifiedType identifiedType = r.ScanGroupInfo.IdentifiedType;
+                        if (identifiedType == IdentifiedType.AllLevel)
                         {
                             result.Add(userDefaultConfig.IdentifiedPeaks.AllLevelColor);
                         }
-                        else if (iit == IdentifiedType.Continuity)
+                        else if (identifiedType == IdentifiedType.Continuity)
                         {
                             result.Add(userDefaultConfig.IdentifiedPeaks.ContinuityColor);
                         }
-                        else if (iit == IdentifiedType.Discontinuity)
+                        else if (identifiedType == IdentifiedType.Discontinuity)
                         {
                             result.Add(userDefaultConfig.IdentifiedPeaks.DiscontinuityColor);
                         }
-                        else if(iit == IdentifiedType.Fix)
+                        else if(identifiedType == IdentifiedType.Fix)
                         {
                             result.Add(userDefaultConfig.IdentifiedPeaks.FixColor);
                         }

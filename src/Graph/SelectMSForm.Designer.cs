@@ -24,9 +24,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SelectMSForm));
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
-            this.radPolary2 = new System.Windows.Forms.RadioButton();
-            this.radPolary1 = new System.Windows.Forms.RadioButton();
-            this.radPolary0 = new System.Windows.Forms.RadioButton();
+            this.radPolarity2 = new System.Windows.Forms.RadioButton();
+            this.radPolarity1 = new System.Windows.Forms.RadioButton();
+            this.radPolarity0 = new System.Windows.Forms.RadioButton();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.chkMS4 = new System.Windows.Forms.CheckBox();
             this.chkMS3 = new System.Windows.Forms.CheckBox();
@@ -62,9 +62,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             // 
             // groupBox3
             // 
-            this.groupBox3.Controls.Add(this.radPolary2);
-            this.groupBox3.Controls.Add(this.radPolary1);
-            this.groupBox3.Controls.Add(this.radPolary0);
+            this.groupBox3.Controls.Add(this.radPolarity2);
+            this.groupBox3.Controls.Add(this.radPolarity1);
+            this.groupBox3.Controls.Add(this.radPolarity0);
             this.groupBox3.Location = new System.Drawing.Point(42, 165);
             this.groupBox3.Name = "groupBox3";
             this.groupBox3.Size = new System.Drawing.Size(182, 47);
@@ -74,35 +74,35 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             // 
             // radPolary2
             // 
-            this.radPolary2.AutoSize = true;
-            this.radPolary2.Checked = true;
-            this.radPolary2.Location = new System.Drawing.Point(131, 19);
-            this.radPolary2.Name = "radPolary2";
-            this.radPolary2.Size = new System.Drawing.Size(35, 15);
-            this.radPolary2.TabIndex = 2;
-            this.radPolary2.TabStop = true;
-            this.radPolary2.Text = "±";
-            this.radPolary2.UseVisualStyleBackColor = true;
+            this.radPolarity2.AutoSize = true;
+            this.radPolarity2.Checked = true;
+            this.radPolarity2.Location = new System.Drawing.Point(131, 19);
+            this.radPolarity2.Name = "radPolary2";
+            this.radPolarity2.Size = new System.Drawing.Size(35, 15);
+            this.radPolarity2.TabIndex = 2;
+            this.radPolarity2.TabStop = true;
+            this.radPolarity2.Text = "±";
+            this.radPolarity2.UseVisualStyleBackColor = true;
             // 
             // radPolary1
             // 
-            this.radPolary1.AutoSize = true;
-            this.radPolary1.Location = new System.Drawing.Point(79, 18);
-            this.radPolary1.Name = "radPolary1";
-            this.radPolary1.Size = new System.Drawing.Size(29, 15);
-            this.radPolary1.TabIndex = 1;
-            this.radPolary1.Text = "-";
-            this.radPolary1.UseVisualStyleBackColor = true;
+            this.radPolarity1.AutoSize = true;
+            this.radPolarity1.Location = new System.Drawing.Point(79, 18);
+            this.radPolarity1.Name = "radPolary1";
+            this.radPolarity1.Size = new System.Drawing.Size(29, 15);
+            this.radPolarity1.TabIndex = 1;
+            this.radPolarity1.Text = "-";
+            this.radPolarity1.UseVisualStyleBackColor = true;
             // 
             // radPolary0
             // 
-            this.radPolary0.AutoSize = true;
-            this.radPolary0.Location = new System.Drawing.Point(22, 18);
-            this.radPolary0.Name = "radPolary0";
-            this.radPolary0.Size = new System.Drawing.Size(29, 15);
-            this.radPolary0.TabIndex = 0;
-            this.radPolary0.Text = "+";
-            this.radPolary0.UseVisualStyleBackColor = true;
+            this.radPolarity0.AutoSize = true;
+            this.radPolarity0.Location = new System.Drawing.Point(22, 18);
+            this.radPolarity0.Name = "radPolary0";
+            this.radPolarity0.Size = new System.Drawing.Size(29, 15);
+            this.radPolarity0.TabIndex = 0;
+            this.radPolarity0.Text = "+";
+            this.radPolarity0.UseVisualStyleBackColor = true;
             // 
             // groupBox2
             // 
@@ -271,14 +271,14 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         private Jp.Go.Renlemex.Glyfin.Control.NumericTextBox txtFromMz;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.GroupBox groupBox3;
-        private System.Windows.Forms.RadioButton radPolary0;
+        private System.Windows.Forms.RadioButton radPolarity0;
         private System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.CheckBox chkMS4;
         private System.Windows.Forms.CheckBox chkMS3;
         private System.Windows.Forms.CheckBox chkMS2;
         private System.Windows.Forms.CheckBox chkMS1;
-        private System.Windows.Forms.RadioButton radPolary2;
-        private System.Windows.Forms.RadioButton radPolary1;
+        private System.Windows.Forms.RadioButton radPolarity2;
+        private System.Windows.Forms.RadioButton radPolarity1;
         private System.Windows.Forms.Button button1;
         private System.Windows.Forms.Button button2;
 

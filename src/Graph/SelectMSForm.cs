@@ -78,11 +78,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 selectMSQuery.MsLevels[3] = 0;
 
             // Polarity codes: 0 is +, 1 is - and 2 is ±, matching the radio button suffixes.
-            if (radPolary0.Checked)
+            if (radPolarity0.Checked)
                 selectMSQuery.Polarity = 0;
-            else if(radPolary1.Checked)
+            else if(radPolarity1.Checked)
                 selectMSQuery.Polarity = 1;
-            else if(radPolary2.Checked)
+            else if(radPolarity2.Checked)
                 selectMSQuery.Polarity = 2;
 
             this.Close();
@@ -134,13 +134,13 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     chkMS4.Checked = false;
 
                 if (selectMSQuery.Polarity == 0)
-                    radPolary0.Checked = true;
+                    radPolarity0.Checked = true;
 
                 if (selectMSQuery.Polarity == 1)
-                    radPolary1.Checked = true;
+                    radPolarity1.Checked = true;
 
                 if (selectMSQuery.Polarity == 2)
-                    radPolary2.Checked = true;
+                    radPolarity2.Checked = true;
             }
         }
 
@@ -166,7 +166,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 return false;
 
             }
-            else if (!radPolary0.Checked && !radPolary1.Checked && !radPolary2.Checked)
+            else if (!radPolarity0.Checked && !radPolarity1.Checked && !radPolarity2.Checked)
             {
                 MessageBox.Show("Polarity is invalid value .It cannot be Blank!", "GlyfinTMS", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
