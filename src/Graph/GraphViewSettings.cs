@@ -94,7 +94,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         private string fontName;
 
         /// <summary>
-        /// GgraphViewSettingsのクラスをインスタンス化する
+        /// GraphViewSettingsのクラスをインスタンス化する
         /// </summary>
         /// <param name="mode">表示モード：WUXGA</param>
         internal GraphViewSettings(string mode)
