@@ -490,10 +490,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         private void WriteMonosaccharideMassColor(StreamWriter writer) {
             List<MonosaccharideType> types = analysisResult.AnalysisEntry.ConfigHolder.UserDefaultConfig.MonosaccharideTypeList.Types;
             foreach(MonosaccharideType type in types) {
-                writer.WriteLine("MwProperty[" + type.Mz.ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[1.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + type.Mz.ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "\", color: \"" + ColorTranslator.ToHtml(type.Colors[1.0f]) + "\"};");
 
-                writer.WriteLine("MwProperty[" + (type.Mz/2.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/2\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[2.0f]) + "\"};");
-                writer.WriteLine("MwProperty[" + (type.Mz/3.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/3\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[3.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + (type.Mz/2.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/2\", color: \"" + ColorTranslator.ToHtml(type.Colors[2.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + (type.Mz/3.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/3\", color: \"" + ColorTranslator.ToHtml(type.Colors[3.0f]) + "\"};");
             }
         }
 

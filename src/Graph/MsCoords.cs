@@ -225,8 +225,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     xye = new Tuple(Map(xye.X, xU, xDotRange), Map(level, yDefaultU, yDotRange));
                 }
                 Point s = new Point((int)xys.X, (int)xys.Y);
-                Point e = new Point((int)xye.X, (int)s.Y);
-                Point p = new Point((int)((xys.X + xye.X) * 0.5f), (int)s.Y);
+                Point e = new Point((int)xye.X, s.Y);
+                Point p = new Point((int)((xys.X + xye.X) * 0.5f), s.Y);
                 StringPoints sp = new StringPoints(monosaccharidesName[index], monosaccharideColor[index],
                     p, s, e);
                 sp.Assign = monosaccharides[index];
@@ -277,7 +277,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     xye = new Tuple(Map(xye.X, xU, xDotRange), Map(level, yDefaultU, yDotRange));
                 }
                 Point s = new Point((int)xys.X, (int)xys.Y);
-                Point e = new Point((int)xye.X, (int)s.Y);
+                Point e = new Point((int)xye.X, s.Y);
                 list.Add(new StringPoints(assigneds[index].Name, Color.Red, e, s, e));
             }
             return list;
@@ -333,7 +333,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     xye = new Tuple(Map(xye.X, xU, xDotRange), Map(level, yDefaultU, yDotRange));
                 }
                 Point s = new Point((int)xys.X, (int)xys.Y);
-                Point e = new Point((int)xye.X, (int)s.Y);
+                Point e = new Point((int)xye.X, s.Y);
                 Color color = Color.Blue;
                 string diff = null;
                 if(assign is Monosaccharide)

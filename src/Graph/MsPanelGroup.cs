@@ -325,7 +325,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     foreach (Monosaccharide manual in result.ManualAdditions)
                     {
                         Monosaccharide md = manual;
-                        listDistances.Add((PeakDistance)md);
+                        listDistances.Add(md);
                     }
                 }
 
@@ -335,7 +335,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                     {
                         AminoAcid am = manual;
-                        listDistances.Add((PeakDistance)am);
+                        listDistances.Add(am);
                     }
                 }
 
@@ -383,7 +383,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             foreach (Monosaccharide manual in result.Fixs[j].Monosaccharides)
                             {
                                 Monosaccharide md = manual;
-                                listDistances.Add((PeakDistance)md);
+                                listDistances.Add(md);
                             }
                         }
 
@@ -393,7 +393,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             foreach (AminoAcid manual in result.Fixs[j].AminoAcids)
                             {
                                 AminoAcid am = manual;
-                                listDistances.Add((PeakDistance)am);
+                                listDistances.Add(am);
                             }
                         }
 
@@ -1418,7 +1418,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (Monosaccharide manual in result.ManualAdditions)
                     {
-                        listDistances.Add((PeakDistance)manual);
+                        listDistances.Add(manual);
                     }
                 }
 
@@ -1426,7 +1426,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                     {
-                        listDistances.Add((PeakDistance)manual);
+                        listDistances.Add(manual);
                     }
                 }
 
@@ -2163,14 +2163,14 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (Monosaccharide manual in result.ManualAdditions)
                     {
-                        listDistances.Add((PeakDistance)manual);
+                        listDistances.Add(manual);
                     }
                 }
                 if (result.ManualAminoAcidAdditions != null)
                 {
                     foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                     {
-                        listDistances.Add((PeakDistance)manual);
+                        listDistances.Add(manual);
                     }
                 }
                 if (result.PeakDistances != null)
@@ -2346,7 +2346,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 foreach (Monosaccharide manual in result.ManualAdditions)
                 {
                     Monosaccharide md = manual;
-                    listDistances.Add((PeakDistance)md);
+                    listDistances.Add(md);
                 }
             }
 
@@ -2356,7 +2356,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                 {
                     AminoAcid am = manual;
-                    listDistances.Add((PeakDistance)am);
+                    listDistances.Add(am);
                 }
             }
 
@@ -2403,7 +2403,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     }
                     else
                     {
-                        var peak = (PeakDistance)peakAll;
+                        var peak = peakAll;
                         //位置が同じの場合
                         if (srcSelectPeakNum[i] == peak.SrcPeakNum &&
                             dstSelectPeakNum[i] == peak.DstPeakNum &&
@@ -2472,7 +2472,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 foreach (Monosaccharide manual in result.ManualAdditions)
                 {
                     Monosaccharide md = manual;
-                    listDistances.Add((PeakDistance)md);
+                    listDistances.Add(md);
                 }
             }
 
@@ -2482,7 +2482,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                 {
                     AminoAcid am = manual;
-                    listDistances.Add((PeakDistance)am);
+                    listDistances.Add(am);
                 }
             }
 
@@ -2570,7 +2570,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             ySelectPeakNum[i] == peak.LineY)
                         {
                             var last = new Monosaccharide(peak.SrcPeakNum, peak.DstPeakNum,
-                                (MonosaccharideType)peak.Type.Copy(), peak.Charge);
+                                peak.Type.Copy(), peak.Charge);
                             last.LineY = ySelectPeakNumTemp[i];
                             modify.Monosaccharides.Add(last);
 
@@ -2597,7 +2597,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     }
                     else
                     {
-                        var peak = (PeakDistance)peakAll;
+                        var peak = peakAll;
                         //位置が同じの場合
                         if (srcSelectPeakNum[i] == peak.SrcPeakNum &&
                             dstSelectPeakNum[i] == peak.DstPeakNum &&
