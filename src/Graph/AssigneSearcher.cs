@@ -82,24 +82,21 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 float diffMax = t.Mz + tolerance;
                 if (diff >= diffMin && diff <= diffMax)
                 {//１価
-                    Monosaccharide mono = new Monosaccharide(src, dest, t, 1);
-                    result.Add(mono);
+                    result.Add(new Monosaccharide(src, dest, t, 1));
                 }
 
                 diffMin = t.Mz / 2 - tolerance;
                 diffMax = t.Mz / 2 + tolerance;
                 if (diff >= diffMin && diff <= diffMax)
                 {//２価
-                    Monosaccharide mono = new Monosaccharide(src, dest, t, 2);
-                    result.Add(mono);
+                    result.Add(new Monosaccharide(src, dest, t, 2));
                 }
 
                 diffMin = t.Mz / 3 - tolerance;
                 diffMax = t.Mz / 3 + tolerance;
                 if (diff >= diffMin && diff <= diffMax)
                 {//３価
-                    Monosaccharide mono = new Monosaccharide(src, dest, t, 3);
-                    result.Add(mono);
+                    result.Add(new Monosaccharide(src, dest, t, 3));
                 }
             }
 
@@ -110,8 +107,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 float diffMax = aaT.Mz + tolerance;
                 if (diff >= diffMin && diff <= diffMax)
                 {
-                    AminoAcid mono = new AminoAcid(src, dest, aaT);
-                    result.Add(mono);
+                    result.Add(new AminoAcid(src, dest, aaT));
                 }
             }
 

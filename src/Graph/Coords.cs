@@ -258,8 +258,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             float pX = Map(-0.5f + p.X, xDotRange, xR);
             float rX = Map(1.5f + p.X, xDotRange, xR);
-            List<int> IDs = GetTupleIDs(pX, rX);
-            return GetMaxPeak(IDs);
+            return GetMaxPeak(GetTupleIDs(pX, rX));
         }
 
         /// <summary>
@@ -953,8 +952,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             Range xB = new Range(LBB.X, RUB.X);
             Range yB = new Range(LBB.Y, RUB.Y);
-            Tuple t = new Tuple(pointA.X, pointA.Y);
-            return Coords.DoCollideWithPoint(t, xB, yB);
+            return Coords.DoCollideWithPoint(new Tuple(pointA.X, pointA.Y), xB, yB);
         }
 
         private static bool DoCollideWithPoint(Tuple pointA, Range xB, Range yB)

@@ -319,8 +319,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 for(int i = 0; i < this.identifiedPeaks.Count; i++) {
                     ips[i] = this.identifiedPeaks[i].ToString();
                 }
-                string ipStr = string.Join(",", ips);
-                sw.Write(ipStr);
+                sw.Write(string.Join(",", ips));
             }
             sw.WriteLine(");");
             sw.WriteLine();
@@ -527,8 +526,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         }
 
         private String createOutFileName(String filename) {
-            String outFileName = outputDir + Path.DirectorySeparatorChar + FILE_SUB_DIR_NAME + Path.DirectorySeparatorChar + filename;
-            return outFileName;
+            return outputDir + Path.DirectorySeparatorChar + FILE_SUB_DIR_NAME + Path.DirectorySeparatorChar + filename;
         }
     }
 }

@@ -158,8 +158,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 }
                 scan = scan.Parent;
             }
-            List<Scan> ss = new List<Scan>() { scan };
-            scan = GraphView.GetCurrentScan(ss, msScan.MsLevel + 1);
+            scan = GraphView.GetCurrentScan(new List<Scan>() { scan }, msScan.MsLevel + 1);
             if (scan != null)
             {
                 precursor = new Tuple(scan.PrecursorMz, scan.PrecursorIntensity);

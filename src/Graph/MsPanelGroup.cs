@@ -324,8 +324,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (Monosaccharide manual in result.ManualAdditions)
                     {
-                        Monosaccharide md = manual;
-                        listDistances.Add(md);
+                        listDistances.Add(manual);
                     }
                 }
 
@@ -334,8 +333,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                     {
-                        AminoAcid am = manual;
-                        listDistances.Add(am);
+                        listDistances.Add(manual);
                     }
                 }
 
@@ -382,8 +380,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         {
                             foreach (Monosaccharide manual in result.Fixs[j].Monosaccharides)
                             {
-                                Monosaccharide md = manual;
-                                listDistances.Add(md);
+                                listDistances.Add(manual);
                             }
                         }
 
@@ -392,8 +389,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         {
                             foreach (AminoAcid manual in result.Fixs[j].AminoAcids)
                             {
-                                AminoAcid am = manual;
-                                listDistances.Add(am);
+                                listDistances.Add(manual);
                             }
                         }
 
@@ -1223,19 +1219,16 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         }
         internal Point FromCoords(Point cP)
         {
-            Point p = new Point(graphView.GetSettings().GetLeft() + cP.X, graphView.GetSettings().GetTop() + msCoords.DotSize.Height - cP.Y);
-            return p;
+            return new Point(graphView.GetSettings().GetLeft() + cP.X, graphView.GetSettings().GetTop() + msCoords.DotSize.Height - cP.Y);
         }
         internal Point FromCoordsX(Point cP)
         {
             int intTop = graphView.GetSettings().GetTop();
-            Point p = new Point(graphView.GetSettings().GetLeft() + cP.X, intTop + msCoords.DotSize.Height - cP.Y);
-            return p;
+            return new Point(graphView.GetSettings().GetLeft() + cP.X, intTop + msCoords.DotSize.Height - cP.Y);
         }
         internal Point ToCoords(Point p)
         {
-            Point cP = new Point(p.X - graphView.GetSettings().GetLeft(), graphView.GetSettings().GetTop() + msCoords.DotSize.Height - p.Y);
-            return cP;
+            return new Point(p.X - graphView.GetSettings().GetLeft(), graphView.GetSettings().GetTop() + msCoords.DotSize.Height - p.Y);
         }
         internal List<Point> GetFromCoords(List<Point> coordsPoints)
         {
@@ -1298,8 +1291,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 intY = graphView.GetSettings().GetTop() + msCoords.DotSize.Height;
             }
 
-            Point pp = new Point(intX, intY);
-            return pp;
+            return new Point(intX, intY);
         }
 
         private void UpIntensity()
@@ -1406,8 +1398,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         srcSelectPeakNum.Add(id.Assign.SrcPeakNum);
                         dstSelectPeakNum.Add(id.Assign.DstPeakNum);
 
-                        float ysrc = SetAssignLevel(new Point(id.Src.X, id.Src.Y));
-                        ySelectPeakNum.Add(ysrc);
+                        ySelectPeakNum.Add(SetAssignLevel(new Point(id.Src.X, id.Src.Y)));
                     }
                     boolIsFlag = true;
                 }
@@ -2145,9 +2136,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             float intCoef = intFrame / l;
 
             int r = p.Y - graphView.GetSettings().GetTop() - intAssignTop;
-            float y = l - r / intCoef;
 
-            return y;
+            return l - r / intCoef;
         }
 
         private void SetSelectAssigned(Point pClick)
@@ -2345,8 +2335,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 foreach (Monosaccharide manual in result.ManualAdditions)
                 {
-                    Monosaccharide md = manual;
-                    listDistances.Add(md);
+                    listDistances.Add(manual);
                 }
             }
 
@@ -2355,8 +2344,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                 {
-                    AminoAcid am = manual;
-                    listDistances.Add(am);
+                    listDistances.Add(manual);
                 }
             }
 
@@ -2471,8 +2459,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 foreach (Monosaccharide manual in result.ManualAdditions)
                 {
-                    Monosaccharide md = manual;
-                    listDistances.Add(md);
+                    listDistances.Add(manual);
                 }
             }
 
@@ -2481,8 +2468,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                 {
-                    AminoAcid am = manual;
-                    listDistances.Add(am);
+                    listDistances.Add(manual);
                 }
             }
 
