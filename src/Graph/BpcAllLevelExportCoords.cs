@@ -46,7 +46,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 				}
 				wideY = new Range(0, max);
 			}
-			this.yDefaultR = this.yR = Coords.MoreUpperSpace(wideY, 20.0f);
+			this.yDefaultR = this.yR = Coords.MoreUpperSpace(wideY, MORE_UPPER_SPACE_PERCENT);
 		}
 
 		protected override void initScans()

@@ -358,7 +358,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             status = new PlotStatus();
             status.IsMs = false;
             status.IsTic = true;
-            status.MsLevel = 100;
+            status.MsLevel = PlotStatus.LEVEL_ALL;
             status.IndexOfMsLevel1 = 1;
             status.UsePolarity = 2;
             this.ticPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + TIC_IMAGE_NAME);

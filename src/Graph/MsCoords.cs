@@ -420,9 +420,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             usePolarity = ms.GetUsePolarity();
 
             xDefaultR = xR = ms.GetXR();
-            yDefaultR = yR = MoreUpperSpace(ms.GetYR(), 20.0f);
+            yDefaultR = yR = MoreUpperSpace(ms.GetYR(), MORE_UPPER_SPACE_PERCENT);
             xDefaultU = xU = ms.GetXU();
-            yDefaultU = yU = MoreUpperSpace(ms.GetYU(), 20.0f);
+            yDefaultU = yU = MoreUpperSpace(ms.GetYU(), MORE_UPPER_SPACE_PERCENT);
             yScaleMax = ms.GetYU().Max;
             SetMonosaccharides(monosaccharides);
             this.monosaccharideLevels = monosaccharideLevels;

@@ -62,7 +62,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 				}
 				wideY = new Range(0, max);
 			}
-			this.yDefaultR = this.yR = Coords.MoreUpperSpace(wideY, 20.0f);
+			this.yDefaultR = this.yR = Coords.MoreUpperSpace(wideY, MORE_UPPER_SPACE_PERCENT);
 		}
 
 		protected virtual void initxyU()
@@ -71,7 +71,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 					this.BpcTic.GetXR().Min * DataSelector.UNIT_SEC_TO_MIN,
 					this.BpcTic.GetXR().Max * DataSelector.UNIT_SEC_TO_MIN );
 
-			this.yDefaultU = this.yU = Coords.MoreUpperSpace(this.bpcTic.GetYU(), 20.0f);
+			this.yDefaultU = this.yU = Coords.MoreUpperSpace(this.bpcTic.GetYU(), MORE_UPPER_SPACE_PERCENT);
 		}
 
 		/// <summary>
