@@ -132,7 +132,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <summary>
         /// Index of the precursor m/z among the visible points
         /// </summary>
-        protected int indexPrecusorMz = -1;
+        protected int indexPrecursorMz = -1;
 
         /// <summary>
         /// Intensity levels of the Y-axis
@@ -165,15 +165,15 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             }
         }
 
-        internal int IndexPrecusorMz
+        internal int IndexPrecursorMz
         {
             set
             {
-                this.indexPrecusorMz = value;
+                this.indexPrecursorMz = value;
             }
             get
             {
-                return this.indexPrecusorMz;
+                return this.indexPrecursorMz;
             }
         }
         internal Range XU
@@ -258,8 +258,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             float pX = Map(-0.5f + p.X, xDotRange, xR);
             float rX = Map(1.5f + p.X, xDotRange, xR);
-            List<int> IDs = GetTupleIDs(pX, rX);
-            return GetMaxPeak(IDs);
+            return GetMaxPeak(GetTupleIDs(pX, rX));
         }
 
         /// <summary>
@@ -473,7 +472,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             if (valuesR == null || valuesR.Count == 0) return null;
             List<Point> dots = new List<Point>();
             bool isDetect = false;
-            indexPrecusorMz = -1;
+            indexPrecursorMz = -1;
             for (int i = 0; i < valuesR.Count; i++)
             {
                 Tuple t = valuesR[i];
@@ -493,7 +492,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     dots.Add(new Point(x, y));
                     if (msScan != null && msScan.Scans.Count > 0 && msScan.Scans[0].PrecursorMz == t.X)
                     {
-                        indexPrecusorMz = dots.Count - 1;
+                        indexPrecursorMz = dots.Count - 1;
                     }
                 }
                 else continue;
@@ -551,7 +550,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         internal List<string> GetInDotPolarities()
         {
             if (valuesR == null || valuesR.Count == 0) return null;
-            List<string> polaroties = new List<string>();
+            List<string> inDotPolarities = new List<string>();
             bool isDetect = false;
             for (int i = 0; i < valuesR.Count; i++)
             {
@@ -569,16 +568,16 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     if (polarities == null)
                     {
-                        polaroties.Add("");
+                        inDotPolarities.Add("");
                     }
                     else
                     {
-                        polaroties.Add(polarities[i]);
+                        inDotPolarities.Add(polarities[i]);
                     }
                 }
                 else continue;
             }
-            return polaroties;
+            return inDotPolarities;
         }
 
         /// <summary>
@@ -803,7 +802,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             return GetScales(yU, true, yScaleMax);
         }
-        internal List<Point> GetScales(Range R, bool isVirtical, float scaleMax)
+        internal List<Point> GetScales(Range R, bool isVertical, float scaleMax)
         {
             List<Point> points = new List<Point>();
             float dis = NumberUtility.GetMinStep(R.Max - R.Min);
@@ -811,7 +810,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             if (dis == 0 || Single.IsInfinity(dis) || 0.0001 > dis) return points;
 
             Range range;
-            if (isVirtical)
+            if (isVertical)
             {
                 range = yDotRange;
             }
@@ -825,7 +824,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             while (IsIn(scale, R) && scale <= scaleMax)
             {
                 int pos = (int)Map(scale, R, range);
-                if (isVirtical)
+                if (isVertical)
                 {
                     points.Add(new Point(0, pos));
                 }
@@ -855,7 +854,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             return GetScaleTexts(yU, true, yScaleMax);
         }
-        internal List<StringPoint> GetScaleTexts(Range R, bool isVirtical, float scaleMax)
+        internal List<StringPoint> GetScaleTexts(Range R, bool isVertical, float scaleMax)
         {
             List<StringPoint> points = new List<StringPoint>();
             float dis = NumberUtility.GetMinStep(R.Max - R.Min);
@@ -866,7 +865,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
             int steps;
             Range range;
-            if (isVirtical)
+            if (isVertical)
             {
                 int fontSize = gvSettings.GetFontSize();
                 fontSize = (int)Math.Ceiling(fontSize * 1.4m);
@@ -887,7 +886,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 int pos = (int)Map(scale, R, range);
                 if (count % steps == 0)
                 {
-                    if (isVirtical)
+                    if (isVertical)
                     {
                         points.Add(new StringPoint(NumberUtility.RoundOff(scale, gvSettings.GetDigits()).ToString(), new Point(0, pos)));
                     }
@@ -953,8 +952,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             Range xB = new Range(LBB.X, RUB.X);
             Range yB = new Range(LBB.Y, RUB.Y);
-            Tuple t = new Tuple(pointA.X, pointA.Y);
-            return Coords.DoCollideWithPoint(t, xB, yB);
+            return Coords.DoCollideWithPoint(new Tuple(pointA.X, pointA.Y), xB, yB);
         }
 
         private static bool DoCollideWithPoint(Tuple pointA, Range xB, Range yB)

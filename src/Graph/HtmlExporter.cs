@@ -162,7 +162,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             status.IsMs = false;
             status.IsTic = false;
             status.MsLevel = 1;
-            status.IndexOfMsLevle1 = 0;
+            status.IndexOfMsLevel1 = 0;
             status.UsePolarity = 2;
             this.bpcPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + BPC_IMAGE_NAME);
             StreamWriter sw = System.IO.File.AppendText(this.createOutFileName(UP_DATA_SCRIPT_NAME));
@@ -187,7 +187,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             status.IsMs = false;
             status.IsTic = true;
             status.MsLevel = 1;
-            status.IndexOfMsLevle1 = 1;
+            status.IndexOfMsLevel1 = 1;
             status.UsePolarity = 2;
             this.ticPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + TIC_IMAGE_NAME);
             StreamWriter sw = System.IO.File.AppendText(this.createOutFileName(UP_DATA_SCRIPT_NAME));
@@ -246,7 +246,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 this.lastMSScanNum = status.ScanNo;
                 String imagename = status.ScanNo + ".png";
                 status.UsePolarity = 2;
-                status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
+                status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
                 this.msPlotInfos.Add(status.ScanNo, this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + imagename));
                 //ピーク解析結果ノードファイル保存部作成
                 this.AddIdentifiedScanNum(p.Scan.Num);
@@ -282,7 +282,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 status.Scan = p.Scan;
                 this.lastMSScanNum = status.ScanNo;
                 String imagename = status.ScanNo + ".png";
-                status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
+                status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
                 this.msPlotInfos.Add(status.ScanNo, this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + imagename));
                 //ピーク解析結果ノードファイル保存部作成
                 this.AddIdentifiedScanNum(p.Scan.Num);
@@ -319,8 +319,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 for(int i = 0; i < this.identifiedPeaks.Count; i++) {
                     ips[i] = this.identifiedPeaks[i].ToString();
                 }
-                string ipStr = string.Join(",", ips);
-                sw.Write(ipStr);
+                sw.Write(string.Join(",", ips));
             }
             sw.WriteLine(");");
             sw.WriteLine();
@@ -352,15 +351,15 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             status.IsMs = false;
             status.IsTic = false;
             status.MsLevel = 1;
-            status.IndexOfMsLevle1 = 1;
+            status.IndexOfMsLevel1 = 1;
             status.UsePolarity = 2;
             this.bpcPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + BPC_IMAGE_NAME);
 
             status = new PlotStatus();
             status.IsMs = false;
             status.IsTic = true;
-            status.MsLevel = 100;
-            status.IndexOfMsLevle1 = 1;
+            status.MsLevel = PlotStatus.LEVEL_ALL;
+            status.IndexOfMsLevel1 = 1;
             status.UsePolarity = 2;
             this.ticPlotInfo = this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + TIC_IMAGE_NAME);
 
@@ -376,8 +375,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     status.IsMs = true;
                     status.IsTic = false;
                     status.MsLevel = i;
-                    status.IndexOfMsLevle1 = DataSelector.GetIndexOfMsLevel1(this.analysisResult.AnalysisEntry.MsData, status.MsLevel, j);
-                    List<Scan> scans = DataSelector.GetScans(this.analysisResult.AnalysisEntry.MsData, status.MsLevel, status.IndexOfMsLevle1);
+                    status.IndexOfMsLevel1 = DataSelector.GetIndexOfMsLevel1(this.analysisResult.AnalysisEntry.MsData, status.MsLevel, j);
+                    List<Scan> scans = DataSelector.GetScans(this.analysisResult.AnalysisEntry.MsData, status.MsLevel, status.IndexOfMsLevel1);
                     if(scans == null || scans.Count == 0) {
                         continue;
                     }
@@ -385,7 +384,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     status.ScanNo = scans[0].Num;
                     this.lastMSScanNum = status.ScanNo;
                     String imagename = status.ScanNo + ".png";
-                    status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
+                    status.NumOfIdentifiedChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(this.analysis.GetResult(status.ScanNo).ResultTop);
                     this.msPlotInfos.Add(scans[0].Num, this.saveImage(status, this.outputDir + Path.DirectorySeparatorChar + IMAGE_SUB_DIR_NAME + Path.DirectorySeparatorChar + imagename));
                 }
             }
@@ -462,7 +461,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             sw.WriteLine("var MsImageSize = {width: " + this.imageWidth + ", height: " + this.imageHeight + "};");
             sw.WriteLine("var MwProperty = new Array();");
             this.WriteAminoMassColor(sw);
-            this.WriteMonoscacharideMassColor(sw);
+            this.WriteMonosaccharideMassColor(sw);
             sw.WriteLine();
             if(this.msPlotInfos.Count > 0) {
                 PlotInfos mss = (PlotInfos)this.msPlotInfos[this.lastMSScanNum];
@@ -487,13 +486,13 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             }
         }
 
-        private void WriteMonoscacharideMassColor(StreamWriter writer) {
+        private void WriteMonosaccharideMassColor(StreamWriter writer) {
             List<MonosaccharideType> types = analysisResult.AnalysisEntry.ConfigHolder.UserDefaultConfig.MonosaccharideTypeList.Types;
             foreach(MonosaccharideType type in types) {
-                writer.WriteLine("MwProperty[" + type.Mz.ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[1.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + type.Mz.ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "\", color: \"" + ColorTranslator.ToHtml(type.Colors[1.0f]) + "\"};");
 
-                writer.WriteLine("MwProperty[" + (type.Mz/2.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/2\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[2.0f]) + "\"};");
-                writer.WriteLine("MwProperty[" + (type.Mz/3.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/3\", color: \"" + ColorTranslator.ToHtml((Color)type.Colors[3.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + (type.Mz/2.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/2\", color: \"" + ColorTranslator.ToHtml(type.Colors[2.0f]) + "\"};");
+                writer.WriteLine("MwProperty[" + (type.Mz/3.0f).ToString(CultureInfo.InvariantCulture) + "] = {name: \"" + type.Name + "/3\", color: \"" + ColorTranslator.ToHtml(type.Colors[3.0f]) + "\"};");
             }
         }
 
@@ -504,14 +503,14 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             writer.WriteLine("}");
             writer.WriteLine();
             foreach(DictionaryEntry de in this.msPlotInfos) {
-                PlotInfos mii = (PlotInfos)de.Value;
-                if(mii.PlotData == null) {
+                PlotInfos plotInfo = (PlotInfos)de.Value;
+                if(plotInfo.PlotData == null) {
                     continue;
                 }
-                writer.WriteLine("function getPeakPixel2Mz_" + mii.Status.ScanNo + "() {");
+                writer.WriteLine("function getPeakPixel2Mz_" + plotInfo.Status.ScanNo + "() {");
                 writer.WriteLine("\tvar vals = new Array();");
                 StringBuilder sb = new StringBuilder();
-                foreach(PlotValue plot in mii.PlotData) {
+                foreach(PlotValue plot in plotInfo.PlotData) {
                     sb.Append("\t");
                     sb.Append("vals[");
                     sb.Append(plot.X);
@@ -527,8 +526,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         }
 
         private String createOutFileName(String filename) {
-            String outFileName = outputDir + Path.DirectorySeparatorChar + FILE_SUB_DIR_NAME + Path.DirectorySeparatorChar + filename;
-            return outFileName;
+            return outputDir + Path.DirectorySeparatorChar + FILE_SUB_DIR_NAME + Path.DirectorySeparatorChar + filename;
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <summary>
         /// 値の探索されたポジション
         /// </summary>
-        private Tuple precusor;
+        private Tuple precursor;
         /// <summary>
         /// 前駆体の描画ポジション
         /// </summary>
@@ -69,8 +69,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             dotInColors = new List<Color>();
             bool notInFirst = false;
             // 値の探索
-            indexPrecusorMz = -1;
-            CheckPrecusor();
+            indexPrecursorMz = -1;
+            CheckPrecursor();
             for (int index = 0; index < valuesR.Count; index++)
             {
                 Tuple tup = valuesR[index];
@@ -101,11 +101,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     dotValues.Add(new Point(dX, dY));
                     Color color = Color.Black;
                     // 前駆体かどうかを決定
-                    if (precusor != null)
+                    if (precursor != null)
                     {
                         if (isPrecursor(tup.X))
                         {
-                            indexPrecusorMz = index;
+                            indexPrecursorMz = index;
                             color = Color.Blue;
                         }
                     }
@@ -146,10 +146,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <summary>
         /// 前駆体をチェック
         /// </summary>
-        protected void CheckPrecusor()
+        protected void CheckPrecursor()
         {
             Scan scan = msScan;
-            precusor = null;
+            precursor = null;
             while (true)
             {
                 if (scan.Parent == null)
@@ -158,11 +158,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 }
                 scan = scan.Parent;
             }
-            List<Scan> ss = new List<Scan>() { scan };
-            scan = GraphView.GetCurrentScan(ss, msScan.MsLevel + 1);
+            scan = GraphView.GetCurrentScan(new List<Scan>() { scan }, msScan.MsLevel + 1);
             if (scan != null)
             {
-                precusor = new Tuple(scan.PrecursorMz, scan.PrecursorIntensity);
+                precursor = new Tuple(scan.PrecursorMz, scan.PrecursorIntensity);
             }
         }
         /// <summary>
@@ -172,7 +171,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// <returns></returns>
         private bool isPrecursor(float mz)
         {
-            if (Math.Abs(mz - precusor.X) < 0.01)
+            if (Math.Abs(mz - precursor.X) < 0.01)
             {
                 return true;
             }
@@ -225,8 +224,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     xye = new Tuple(Map(xye.X, xU, xDotRange), Map(level, yDefaultU, yDotRange));
                 }
                 Point s = new Point((int)xys.X, (int)xys.Y);
-                Point e = new Point((int)xye.X, (int)s.Y);
-                Point p = new Point((int)((xys.X + xye.X) * 0.5f), (int)s.Y);
+                Point e = new Point((int)xye.X, s.Y);
+                Point p = new Point((int)((xys.X + xye.X) * 0.5f), s.Y);
                 StringPoints sp = new StringPoints(monosaccharidesName[index], monosaccharideColor[index],
                     p, s, e);
                 sp.Assign = monosaccharides[index];
@@ -277,7 +276,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     xye = new Tuple(Map(xye.X, xU, xDotRange), Map(level, yDefaultU, yDotRange));
                 }
                 Point s = new Point((int)xys.X, (int)xys.Y);
-                Point e = new Point((int)xye.X, (int)s.Y);
+                Point e = new Point((int)xye.X, s.Y);
                 list.Add(new StringPoints(assigneds[index].Name, Color.Red, e, s, e));
             }
             return list;
@@ -333,7 +332,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     xye = new Tuple(Map(xye.X, xU, xDotRange), Map(level, yDefaultU, yDotRange));
                 }
                 Point s = new Point((int)xys.X, (int)xys.Y);
-                Point e = new Point((int)xye.X, (int)s.Y);
+                Point e = new Point((int)xye.X, s.Y);
                 Color color = Color.Blue;
                 string diff = null;
                 if(assign is Monosaccharide)
@@ -421,9 +420,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             usePolarity = ms.GetUsePolarity();
 
             xDefaultR = xR = ms.GetXR();
-            yDefaultR = yR = MoreUpperSpace(ms.GetYR(), 20.0f);
+            yDefaultR = yR = MoreUpperSpace(ms.GetYR(), MORE_UPPER_SPACE_PERCENT);
             xDefaultU = xU = ms.GetXU();
-            yDefaultU = yU = MoreUpperSpace(ms.GetYU(), 20.0f);
+            yDefaultU = yU = MoreUpperSpace(ms.GetYU(), MORE_UPPER_SPACE_PERCENT);
             yScaleMax = ms.GetYU().Max;
             SetMonosaccharides(monosaccharides);
             this.monosaccharideLevels = monosaccharideLevels;

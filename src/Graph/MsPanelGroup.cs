@@ -38,7 +38,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         private GroupBox fraMenu;
         private Button btnDel;
-        private Button btnFlx;
+        private Button btnFix;
 
         private GroupBox fraAssign;
         private ComboBox cboAssign;
@@ -57,11 +57,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
         private Dictionary<int, List<List<Point>>> arSelectedAssign;
         private Dictionary<int, List<List<Point>>> arDelGlycoaminos;
-        private MsOneGraph bg;
+        private MsOneGraph msOneGraph;
         public MsOneGraph MsOneGraph
         {
-            get { return bg; }
-            set { bg = value; }
+            get { return msOneGraph; }
+            set { msOneGraph = value; }
         }
         internal MsPanelGroup(Glyfin.GraphView graphView, int id) : base()
         {
@@ -163,7 +163,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         /// </summary>
         /// <param name="num"></param>
         /// <returns></returns>
-        private List<List<Point>> getDelGlycominosByScanNum(int num)
+        private List<List<Point>> getDelGlycoaminosByScanNum(int num)
         {
             List<List<Point>> ret = null;
 
@@ -283,12 +283,12 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
 
             glycoaminos = GetMonosaccharidesFromCoords(msCoords.GetInDotMonosaccharides());
 
-            List<List<Point>> tempDelGlycoamisnos;
+            List<List<Point>> tempDelGlycoaminos;
             if (MsOneGraph.SelectedScan != null)
             {
-                tempDelGlycoamisnos = getDelGlycominosByScanNum(MsOneGraph.SelectedScan.Num);
-                pDelGlycoaminosSrc = tempDelGlycoamisnos[0];
-                pDelGlycoaminosDst = tempDelGlycoamisnos[1];
+                tempDelGlycoaminos = getDelGlycoaminosByScanNum(MsOneGraph.SelectedScan.Num);
+                pDelGlycoaminosSrc = tempDelGlycoaminos[0];
+                pDelGlycoaminosDst = tempDelGlycoaminos[1];
             }
 
             if (pDelGlycoaminosSrc != null && glycoaminos != null)
@@ -324,8 +324,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (Monosaccharide manual in result.ManualAdditions)
                     {
-                        Monosaccharide md = manual;
-                        listDistances.Add((PeakDistance)md);
+                        listDistances.Add(manual);
                     }
                 }
 
@@ -334,8 +333,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                     {
-                        AminoAcid am = manual;
-                        listDistances.Add((PeakDistance)am);
+                        listDistances.Add(manual);
                     }
                 }
 
@@ -382,8 +380,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         {
                             foreach (Monosaccharide manual in result.Fixs[j].Monosaccharides)
                             {
-                                Monosaccharide md = manual;
-                                listDistances.Add((PeakDistance)md);
+                                listDistances.Add(manual);
                             }
                         }
 
@@ -392,8 +389,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         {
                             foreach (AminoAcid manual in result.Fixs[j].AminoAcids)
                             {
-                                AminoAcid am = manual;
-                                listDistances.Add((PeakDistance)am);
+                                listDistances.Add(manual);
                             }
                         }
 
@@ -708,10 +704,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     #region Level
                     Result result = graphView.Analysis.GetResult(MsOneGraph.SelectedScan.Num);
-                    int intMinResu = result.ResultTop;
+                    int intMinResult = result.ResultTop;
                     int intSrcOld = 0;
-                    int intGloup = -1;
-                    int intChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(intMinResu);
+                    int intGroup = -1;
+                    int intChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(intMinResult);
                     int intOld = 0;
                     int intCount = 0;
                     for (int i = 0; i < glycoaminos.Count; i++)
@@ -798,7 +794,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 Result result = graphView.Analysis.GetResult(MsOneGraph.SelectedScan.Num);
 
                 int minResult = result.ResultTop;
-                int intChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(minResult);
+                int intChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(minResult);
                 for (int intCount = 0; intCount < pSelectAssignSrc.Count; intCount++)
                 {
                     bool boolIsFlag = false;
@@ -1064,10 +1060,10 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     #region Level
                     Result result = graphView.Analysis.GetResult(MsOneGraph.SelectedScan.Num);
-                    int intMinResu = result.ResultTop;
+                    int intMinResult = result.ResultTop;
                     int intSrcOld = 0;
-                    int intGloup = -1;
-                    int intChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(intMinResu);
+                    int intGroup = -1;
+                    int intChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(intMinResult);
                     for (int i = 0; i < glycoaminos.Count; i++)
                     {
                         if (glycoaminos[i] == null)
@@ -1223,19 +1219,16 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         }
         internal Point FromCoords(Point cP)
         {
-            Point p = new Point(graphView.GetSettings().GetLeft() + cP.X, graphView.GetSettings().GetTop() + msCoords.DotSize.Height - cP.Y);
-            return p;
+            return new Point(graphView.GetSettings().GetLeft() + cP.X, graphView.GetSettings().GetTop() + msCoords.DotSize.Height - cP.Y);
         }
         internal Point FromCoordsX(Point cP)
         {
             int intTop = graphView.GetSettings().GetTop();
-            Point p = new Point(graphView.GetSettings().GetLeft() + cP.X, intTop + msCoords.DotSize.Height - cP.Y);
-            return p;
+            return new Point(graphView.GetSettings().GetLeft() + cP.X, intTop + msCoords.DotSize.Height - cP.Y);
         }
         internal Point ToCoords(Point p)
         {
-            Point cP = new Point(p.X - graphView.GetSettings().GetLeft(), graphView.GetSettings().GetTop() + msCoords.DotSize.Height - p.Y);
-            return cP;
+            return new Point(p.X - graphView.GetSettings().GetLeft(), graphView.GetSettings().GetTop() + msCoords.DotSize.Height - p.Y);
         }
         internal List<Point> GetFromCoords(List<Point> coordsPoints)
         {
@@ -1298,8 +1291,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 intY = graphView.GetSettings().GetTop() + msCoords.DotSize.Height;
             }
 
-            Point pp = new Point(intX, intY);
-            return pp;
+            return new Point(intX, intY);
         }
 
         private void UpIntensity()
@@ -1406,8 +1398,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                         srcSelectPeakNum.Add(id.Assign.SrcPeakNum);
                         dstSelectPeakNum.Add(id.Assign.DstPeakNum);
 
-                        float ysrc = SetAssignLevel(new Point(id.Src.X, id.Src.Y));
-                        ySelectPeakNum.Add(ysrc);
+                        ySelectPeakNum.Add(SetAssignLevel(new Point(id.Src.X, id.Src.Y)));
                     }
                     boolIsFlag = true;
                 }
@@ -1418,7 +1409,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (Monosaccharide manual in result.ManualAdditions)
                     {
-                        listDistances.Add((PeakDistance)manual);
+                        listDistances.Add(manual);
                     }
                 }
 
@@ -1426,7 +1417,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                     {
-                        listDistances.Add((PeakDistance)manual);
+                        listDistances.Add(manual);
                     }
                 }
 
@@ -2145,9 +2136,8 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             float intCoef = intFrame / l;
 
             int r = p.Y - graphView.GetSettings().GetTop() - intAssignTop;
-            float y = l - r / intCoef;
 
-            return y;
+            return l - r / intCoef;
         }
 
         private void SetSelectAssigned(Point pClick)
@@ -2163,14 +2153,14 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 {
                     foreach (Monosaccharide manual in result.ManualAdditions)
                     {
-                        listDistances.Add((PeakDistance)manual);
+                        listDistances.Add(manual);
                     }
                 }
                 if (result.ManualAminoAcidAdditions != null)
                 {
                     foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                     {
-                        listDistances.Add((PeakDistance)manual);
+                        listDistances.Add(manual);
                     }
                 }
                 if (result.PeakDistances != null)
@@ -2235,7 +2225,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                 int intSelectStartPeakNum = -1;
                 int intSelectEndPeakNum = 0;
                 
-                int intChainedLevel = DataSelector.GetNumOfIdetifiedChainedLevel(intMinresult);
+                int intChainedLevel = DataSelector.GetNumOfIdentifiedChainedLevel(intMinresult);
                 for (int i = 0; i < glycoaminos.Count; i++)
                 {
                     //最小レベルより大きい場合|すべてのレベルで選択できる
@@ -2294,11 +2284,11 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
         {
             fraMenu = new GroupBox();
             btnDel = new Button();
-            btnFlx = new Button();
+            btnFix = new Button();
 
             #region [fraMenu]
             fraMenu.SuspendLayout();
-            fraMenu.Controls.Add(btnFlx);
+            fraMenu.Controls.Add(btnFix);
             fraMenu.Location = new Point(0, 0);
             fraMenu.Name = "fraMenu";
             fraMenu.Size = new Size(90, 23);
@@ -2312,15 +2302,15 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             #endregion [fraMenu]
 
             #region [btnFix]
-            btnFlx.FlatStyle = FlatStyle.Popup;
-            btnFlx.Location = new Point(0, 0);
-            btnFlx.Name = "btnFix";
-            btnFlx.Size = new Size(90, 23);
-            btnFlx.TabIndex = 1;
-            btnFlx.Text = GraphViewSettings.BUTTON_FIX;
-            btnFlx.UseVisualStyleBackColor = true;
-            btnFlx.Click += new EventHandler(btnFix_Click);
-            fraMenu.Controls.Add(btnFlx);
+            btnFix.FlatStyle = FlatStyle.Popup;
+            btnFix.Location = new Point(0, 0);
+            btnFix.Name = "btnFix";
+            btnFix.Size = new Size(90, 23);
+            btnFix.TabIndex = 1;
+            btnFix.Text = GraphViewSettings.BUTTON_FIX;
+            btnFix.UseVisualStyleBackColor = true;
+            btnFix.Click += new EventHandler(btnFix_Click);
+            fraMenu.Controls.Add(btnFix);
             #endregion [btnFix]
         }
 
@@ -2345,8 +2335,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 foreach (Monosaccharide manual in result.ManualAdditions)
                 {
-                    Monosaccharide md = manual;
-                    listDistances.Add((PeakDistance)md);
+                    listDistances.Add(manual);
                 }
             }
 
@@ -2355,8 +2344,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                 {
-                    AminoAcid am = manual;
-                    listDistances.Add((PeakDistance)am);
+                    listDistances.Add(manual);
                 }
             }
 
@@ -2403,7 +2391,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     }
                     else
                     {
-                        var peak = (PeakDistance)peakAll;
+                        var peak = peakAll;
                         //位置が同じの場合
                         if (srcSelectPeakNum[i] == peak.SrcPeakNum &&
                             dstSelectPeakNum[i] == peak.DstPeakNum &&
@@ -2431,9 +2419,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             intDelGlycoaminos.Add(j);
 
                             #region 削除された座標を保持する
-                            var tempDelGlycoamisnos = getDelGlycominosByScanNum(MsOneGraph.SelectedScan.Num);
-                            pDelGlycoaminosSrc = tempDelGlycoamisnos[0];
-                            pDelGlycoaminosDst = tempDelGlycoamisnos[1];
+                            var tempDelGlycoaminos = getDelGlycoaminosByScanNum(MsOneGraph.SelectedScan.Num);
+                            pDelGlycoaminosSrc = tempDelGlycoaminos[0];
+                            pDelGlycoaminosDst = tempDelGlycoaminos[1];
                             pDelGlycoaminosSrc.Add(pSelectAssignSrc[i]);
                             pDelGlycoaminosDst.Add(pSelectAssignDst[i]);
                             #endregion
@@ -2471,8 +2459,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 foreach (Monosaccharide manual in result.ManualAdditions)
                 {
-                    Monosaccharide md = manual;
-                    listDistances.Add((PeakDistance)md);
+                    listDistances.Add(manual);
                 }
             }
 
@@ -2481,8 +2468,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
             {
                 foreach (AminoAcid manual in result.ManualAminoAcidAdditions)
                 {
-                    AminoAcid am = manual;
-                    listDistances.Add((PeakDistance)am);
+                    listDistances.Add(manual);
                 }
             }
 
@@ -2570,7 +2556,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             ySelectPeakNum[i] == peak.LineY)
                         {
                             var last = new Monosaccharide(peak.SrcPeakNum, peak.DstPeakNum,
-                                (MonosaccharideType)peak.Type.Copy(), peak.Charge);
+                                peak.Type.Copy(), peak.Charge);
                             last.LineY = ySelectPeakNumTemp[i];
                             modify.Monosaccharides.Add(last);
 
@@ -2597,7 +2583,7 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                     }
                     else
                     {
-                        var peak = (PeakDistance)peakAll;
+                        var peak = peakAll;
                         //位置が同じの場合
                         if (srcSelectPeakNum[i] == peak.SrcPeakNum &&
                             dstSelectPeakNum[i] == peak.DstPeakNum &&
@@ -2630,9 +2616,9 @@ namespace Jp.Go.Renlemex.Glyfin.Graph
                             glycoaminos.RemoveAt(j);
                             intDelGlycoaminos.Add(j);
                             #region 削除された座標を保持する
-                            var tempDelGlycoamisnos = getDelGlycominosByScanNum(MsOneGraph.SelectedScan.Num);
-                            pDelGlycoaminosSrc = tempDelGlycoamisnos[0];
-                            pDelGlycoaminosDst = tempDelGlycoamisnos[1];
+                            var tempDelGlycoaminos = getDelGlycoaminosByScanNum(MsOneGraph.SelectedScan.Num);
+                            pDelGlycoaminosSrc = tempDelGlycoaminos[0];
+                            pDelGlycoaminosDst = tempDelGlycoaminos[1];
                             pDelGlycoaminosSrc.Add(pSelectAssignSrc[i]);
                             pDelGlycoaminosDst.Add(pSelectAssignDst[i]);
                             #endregion
