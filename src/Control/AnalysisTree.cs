@@ -54,20 +54,20 @@ namespace Jp.Go.Renlemex.Glyfin.Control
   internal class ViewData
   {
     int indexOfMsLevel1;
-    int secifiedMsLevel;
-    int userPolority;
+    int specifiedMsLevel;
+    int userPolarity;
 
 
     int width;
-    int hight;
-    int hightOfBPCTICGraph;
+    int height;
+    int heightOfBPCTICGraph;
     int typeOfBPCTICGraph;
 
     /// <summary>
     /// This starts as null and no list is created here, so callers must assign one before adding
     /// heights.
     /// </summary>
-    List<int> hightOfMSGraphs;
+    List<int> heightOfMSGraphs;
 
     internal int IndexOfMsLevel1
     {
@@ -77,14 +77,14 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
     internal int SpecifiedMsLevel
     {
-      get { return secifiedMsLevel; }
-      set { secifiedMsLevel = value; }
+      get { return specifiedMsLevel; }
+      set { specifiedMsLevel = value; }
     }
 
-    internal int UserPolority
+    internal int UserPolarity
     {
-      get { return userPolority; }
-      set { userPolority = value; }
+      get { return userPolarity; }
+      set { userPolarity = value; }
     }
 
     internal int Width
@@ -93,16 +93,16 @@ namespace Jp.Go.Renlemex.Glyfin.Control
       set { width = value; }
     }
 
-    internal int Hight
+    internal int Height
     {
-      get { return hight; }
-      set { hight = value; }
+      get { return height; }
+      set { height = value; }
     }
 
-    internal int HightOfBPCTICGraph
+    internal int HeightOfBPCTICGraph
     {
-      get { return hightOfBPCTICGraph; }
-      set { hightOfBPCTICGraph = value; }
+      get { return heightOfBPCTICGraph; }
+      set { heightOfBPCTICGraph = value; }
     }
 
     internal int TypeOfBPCTICGraph
@@ -111,10 +111,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
       set { typeOfBPCTICGraph = value; }
     }
 
-    internal List<int> HightOfMSGraphs
+    internal List<int> HeightOfMSGraphs
     {
-      get { return hightOfMSGraphs; }
-      set { hightOfMSGraphs = value; }
+      get { return heightOfMSGraphs; }
+      set { heightOfMSGraphs = value; }
     }
 
   }

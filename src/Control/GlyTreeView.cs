@@ -802,12 +802,12 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             AnalysisResult result = getCurrentAnalysisResult();
             viewData.IndexOfMsLevel1 = result.GraphView.IndexOfMsLevel1;
             viewData.SpecifiedMsLevel = result.GraphView.SpecifiedMsLevel;
-            viewData.UserPolority = result.GraphView.UsePolarity;
+            viewData.UserPolarity = result.GraphView.UsePolarity;
             viewData.Width = result.GraphView.Width;
-            viewData.Hight = result.GraphView.Height;
-            viewData.HightOfBPCTICGraph = result.GraphView.GetBPCTICGraphHeight();
+            viewData.Height = result.GraphView.Height;
+            viewData.HeightOfBPCTICGraph = result.GraphView.GetBPCTICGraphHeight();
             viewData.TypeOfBPCTICGraph = result.GraphView.GetTypeOfBPCTICGraph();
-            viewData.HightOfMSGraphs = result.GraphView.GetMSGraphsHeight();
+            viewData.HeightOfMSGraphs = result.GraphView.GetMSGraphsHeight();
             return viewData;
         }
 
