@@ -103,7 +103,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             //convert raw data file of maldi-tof
             MzXMLConverterFactory factory = new MzXMLConverterFactory();
             factory.ConvertTools = mainForm.Properties.ConverterTools;
-            factory.MassWolfCutff = mainForm.Properties.BrukerCutoff;
+            factory.MassWolfCutoff = mainForm.Properties.BrukerCutoff;
 
             if ( System.IO.File.Exists( strFileName ) && strFileName.EndsWith("mzXML")  ) 
             {

@@ -4,7 +4,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
     class MassWolfConverter : MzXMLConverter
     {
         private float cutoff;
-        internal float Cuttoff
+        internal float Cutoff
         {
             get { return cutoff; }
             set { cutoff = value; }
@@ -13,7 +13,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         {
             string mzXMLFilePath = "";
             WolfXmls2Xml msd = new WolfXmls2Xml(){
-                Cutoff = this.Cuttoff,
+                Cutoff = this.Cutoff,
                 OutputFile = createMzXMLFile(rawDataPath)};
             mzXMLFilePath = msd.execute(rawDataPath);
             return mzXMLFilePath;

@@ -13,7 +13,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         /// ReAdwの名前.
         /// </summary>
         internal const string READW = "ReAdw";
-        internal const string EXR_READW = ".RAW";
+        internal const string EXT_READW = ".RAW";
         internal const string MASSWOLF = "massWolf";
         internal const string MZWIFF = "mzWiff";
         internal const string EXT_MZWIFF = ".wiff";
@@ -31,7 +31,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
        /// <summary>
        /// massWolfoutputのcutoff
        /// </summary>
-       internal float MassWolfCutff
+       internal float MassWolfCutoff
         {
             get { return massWolfCutoff; }
             set { massWolfCutoff = value; }
@@ -86,7 +86,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 else if(string.Compare( MASSWOLF, convertTool.Name, true) == 0)
                 {
                     converter = new MassWolfConverter();
-                    ((MassWolfConverter)converter).Cuttoff = this.MassWolfCutff;
+                    ((MassWolfConverter)converter).Cutoff = this.MassWolfCutoff;
                 }else if(string.Compare( MZWIFF, convertTool.Name, true) == 0){
                     converter =  new MzWiffConverter();
                 }
