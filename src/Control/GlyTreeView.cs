@@ -15,8 +15,8 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         protected Sample.Sample mainForm;
         protected AnalysisFacade analysisFacade;
         protected TreeNode currentTreeNode;
-        protected Color nodeBackGroudColor;
-        protected Color selectedNodeBackGroudColor = Color.Gainsboro;
+        protected Color nodeBackGroundColor;
+        protected Color selectedNodeBackGroundColor = Color.Gainsboro;
 
         internal GlyTreeView()
         {
@@ -28,7 +28,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.mainForm = parentForm;
             analysisFacade = facade;
             currentTreeNode = new TreeNode();
-            nodeBackGroudColor = currentTreeNode.BackColor;
+            nodeBackGroundColor = currentTreeNode.BackColor;
         }
 
         internal TreeView TreeView1
@@ -45,14 +45,14 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         internal Color NodeBackGroundColor
         {
-            get { return nodeBackGroudColor;}
-            set { nodeBackGroudColor = value;}
+            get { return nodeBackGroundColor;}
+            set { nodeBackGroundColor = value;}
         }
 
-        internal Color SelectedNodeBackGroudColor
+        internal Color SelectedNodeBackGroundColor
         {
-            get { return selectedNodeBackGroudColor;}
-            set { selectedNodeBackGroudColor = value;}
+            get { return selectedNodeBackGroundColor;}
+            set { selectedNodeBackGroundColor = value;}
         }
 
         internal AnalysisResult getCurrentAnalysisResult()
@@ -358,9 +358,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
                 result.GraphView = graphView;                
             }       
-            currentTreeNode.BackColor = nodeBackGroudColor;
+            currentTreeNode.BackColor = nodeBackGroundColor;
             currentTreeNode = rawDataNode;
-            currentTreeNode.BackColor = selectedNodeBackGroudColor;
+            currentTreeNode.BackColor = selectedNodeBackGroundColor;
 
             setSelectedNode(rawDataNode);
             maximizeSubWindow(result);
@@ -746,28 +746,28 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         internal void setNewGraphView(AnalysisResult result)
         {
 
-            GraphView oldView = new GraphView();
-            oldView.AnaResult = result;
-            SetGraphViewLevel(oldView);
+            GraphView newView = new GraphView();
+            newView.AnaResult = result;
+            SetGraphViewLevel(newView);
 
             // 前回と同じステータスでウインドウを開く
             switch (result.GraphView.WindowState)
             {
                 case FormWindowState.Maximized:
-                    oldView.WindowState = FormWindowState.Maximized;
+                    newView.WindowState = FormWindowState.Maximized;
                     break;
                 case FormWindowState.Minimized:
                     break;
                 case FormWindowState.Normal:
-                    oldView.Width = result.GraphView.Width;
-                    oldView.Height = result.GraphView.Height;
+                    newView.Width = result.GraphView.Width;
+                    newView.Height = result.GraphView.Height;
                     break;
             }
 
             result.GraphView.Close();
             result.GraphView.Dispose();
             result.GraphView = null;
-            result.GraphView = oldView;
+            result.GraphView = newView;
         }
 
         internal void setNewGraphView()
@@ -785,12 +785,12 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             {
                 AnalysisTree tree = null;
                 tree = (AnalysisTree)currentTreeNode.Tag;
-                tree.Analysis.GrapViewInfo = CreateCurrentGrapViewInfo();
+                tree.Analysis.GrapViewInfo = CreateCurrentGraphViewInfo();
             }
 
-            currentTreeNode.BackColor = nodeBackGroudColor;
+            currentTreeNode.BackColor = nodeBackGroundColor;
             currentTreeNode = selectedNode;
-            currentTreeNode.BackColor = selectedNodeBackGroudColor;
+            currentTreeNode.BackColor = selectedNodeBackGroundColor;
             TreeView1.SelectedNode = selectedNode;
         }
 
@@ -811,7 +811,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             return viewData;
         }
 
-        private GraphViewInfo CreateCurrentGrapViewInfo()
+        private GraphViewInfo CreateCurrentGraphViewInfo()
         {
             AnalysisResult result = getCurrentAnalysisResult();
             GraphViewInfo info = new GraphViewInfo();
@@ -847,7 +847,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
 
 
-        private void treeVeiw1_afterLabelEdit(object sender, System.Windows.Forms.NodeLabelEditEventArgs e)
+        private void treeView1_afterLabelEdit(object sender, System.Windows.Forms.NodeLabelEditEventArgs e)
         {
             TreeNode analysisNode = this.TreeView1.SelectedNode;
             TreeNode rawDataNode = analysisNode.Parent;
@@ -958,7 +958,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             return false;
         }
 
-        private bool conatainsRawData(string rawDataFile)
+        private bool containsRawData(string rawDataFile)
         {
             foreach (AnalysisEntry entry in analysisFacade.Entries)
             {

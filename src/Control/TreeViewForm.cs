@@ -4,7 +4,7 @@
  * creates an analysis under the selected level 1 node and gives it a Rename, Set Default and
  * Delete menu. The close, save and path methods all climb from the selected node to its root to
  * reach the AnalysisResult. Renaming is split in two: AnalysisRename switches the tree into label
- * editing, and treeVeiw1_afterLabelEdit checks the typed label and writes it back to the
+ * editing, and treeView1_afterLabelEdit checks the typed label and writes it back to the
  * AnalysisTree.
  */
 using System;
@@ -269,7 +269,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 if (!selectedNode.IsEditing)
                 {
                     // BeginEdit opens the in-place editor, and the typed text arrives later in
-                    // treeVeiw1_afterLabelEdit.
+                    // treeView1_afterLabelEdit.
                     selectedNode.BeginEdit();
                 }
             }
@@ -311,7 +311,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         /// NodeAfterLabelEdit イベントの発生するタイミングは、ユーザが指定したラベルに
         /// アプリケーションで変更するタイミングです。
         /// </summary>
-        private void treeVeiw1_afterLabelEdit(object sender,
+        private void treeView1_afterLabelEdit(object sender,
             System.Windows.Forms.NodeLabelEditEventArgs e)
         {
             // The node being edited is the selected one, because AnalysisRename started the edit
@@ -416,7 +416,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.treeView1.Size = new System.Drawing.Size(284, 463);
             this.treeView1.TabIndex = 0;
             this.treeView1.AfterLabelEdit += new
-                NodeLabelEditEventHandler(this.treeVeiw1_afterLabelEdit);
+                NodeLabelEditEventHandler(this.treeView1_afterLabelEdit);
             // 
             // TreeViewForm
             // 
