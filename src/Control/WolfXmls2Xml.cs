@@ -63,7 +63,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             MsData tempMsData;
             Scan tempScan;
             Scan ms1Scan = null;
-            List<Scan> height_ms2Scans = new List<Scan>();
+            List<Scan> ms2Scans = new List<Scan>();
             try
             {
                 if(System.IO.Directory.Exists(fileDir)){
@@ -81,7 +81,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                             }
                             else
                             {
-                                height_ms2Scans.Add(tempScan);
+                                ms2Scans.Add(tempScan);
                             }
                         }
                     }
@@ -92,16 +92,16 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
                 // Ascending precursor m/z fixes the order, scan numbers and retention times in the
                 // output.
-                height_ms2Scans.Sort(comparer);
+                ms2Scans.Sort(comparer);
 
                 // Copies intensities before filtering, so the survey scan's full peak list is
                 // still used.
-                setPrecursorIntensitys(ms1Scan, height_ms2Scans);
+                setPrecursorIntensities(ms1Scan, ms2Scans);
 
                 //cutoff値より低いのをけす
                 if (this.cutoff > 0)
                 {
-                    foreach (Scan ms2 in height_ms2Scans)
+                    foreach (Scan ms2 in ms2Scans)
                     {
                         cutOffPeaks(ms2);
                     }
@@ -117,17 +117,17 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 int num = 1;
 
                 if(ms1Scan != null){
-                    foreach(Scan ms2 in height_ms2Scans){
+                    foreach(Scan ms2 in ms2Scans){
                         // Each fragment scan gets its own survey parent, and Scans is given a
                         // fresh list so this copy holds only the one child.
                         Scan tempscan = (Scan)ms1Scan.Clone();
                         tempscan.Scans = new List<Scan>();
                         tempscan.Num = num;
                         num ++;
-                        // Pairs are spaced by initRetetionTime: the first survey copy is at 100
+                        // Pairs are spaced by initRetentionTime: the first survey copy is at 100
                         // and its fragment at 101, the second at 200 and 201. Scan numbers run 1,
                         // 2, then 3, 4.
-                        nextTime = (tempN + 1) * initRetetionTime;
+                        nextTime = (tempN + 1) * initRetentionTime;
                         tempscan.RetentionTime = nextTime;
                         ms2.Num = num;
                         num ++;
@@ -157,7 +157,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         }
 
         /// <summary>
-        /// Setting of peak top intensity of ms1 precurso
+        /// Setting of peak top intensity of ms1 precursor
         /// </summary>
         /// <param name="scan1">
         /// Object of ms1
@@ -165,7 +165,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         /// <param name="scan2s">
         /// Object of ms2
         /// </param>
-        private void setPrecursorIntensitys(Scan scan1, List<Scan> scan2s)
+        private void setPrecursorIntensities(Scan scan1, List<Scan> scan2s)
         {
             float[] mz1 = scan1.Peaks.Mz;
             float[] intensity1 = scan1.Peaks.Intensity;
@@ -188,7 +188,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         /// <summary>
         /// Gap between consecutive survey and fragment pairs, in the same unit as RetentionTime.
         /// </summary>
-        private float initRetetionTime = 100.0f;
+        private float initRetentionTime = 100.0f;
 
         /// <summary>
         /// Arrange the number of each peaktop to a cutoff value
