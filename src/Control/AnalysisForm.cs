@@ -22,7 +22,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private System.ComponentModel.IContainer components = null;
 
         private GroupBox identificationGroupBox;
-        private GroupBox idetificationFunc1GroupBox;
+        private GroupBox identificationFunc1GroupBox;
         private Label label2;
         private Label label21;
         private Label label20;
@@ -33,13 +33,13 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private Label label11;
         private Label label10;
         private Label label9;
-        private RadioButton idetificationRadioButton;
+        private RadioButton identificationRadioButton;
         private GroupBox filteringGroupBox;
         private GroupBox filteringFunc1groupBox;
         private Label label3;
         private Label label1;
         private RadioButton filteringRadioButton;
-        private Button anlysisOKButton;
+        private Button analysisOKButton;
         private Button analysisCancelButton;
         private GroupBox groupBox3;
         private CheckBox checkBoxCharge3;
@@ -50,7 +50,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private NumericTextBox identFunc1SugarChainFinderMinLen;
         private NumericTextBox identFunc1MaxPeakCountAnalysisStartCondition;
         private NumericTextBox identFunc1MinPeakCountAnalysisStartCondition;
-        private NumericTextBox identFunc1IntensityReultAdoptCondition;
+        private NumericTextBox identFunc1IntensityResultAdoptCondition;
         private NumericTextBox identFunc1MajorRatioResultAdoptCondition;
         private NumericTextBox identFunc1MaxPeakCountResultAdoptCondition;
         private NumericTextBox identFunc1MzRangeResultAdoptCondition;
@@ -58,7 +58,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private NumericTextBox identFunc1SugarChainFinderTol;
         private NumericTextBox defUsePeakFilterMaxCandidatesText;
         private CDataGridView massDataGridView;
-        private NumericTextBox identfunc1MzRangeAnalysisStartCondtion;
+        private NumericTextBox identFunc1MzRangeAnalysisStartCondition;
         private Label maxOFMinor;
         private NumericTextBox maxOFMinorText;
         private CDataGridView rejectListGridView;
@@ -162,12 +162,12 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             DataGridViewCellStyle dataGridViewCellStyle3 = new DataGridViewCellStyle();
             DataGridViewCellStyle dataGridViewCellStyle4 = new DataGridViewCellStyle();
             this.identificationGroupBox = new GroupBox();
-            this.idetificationFunc1GroupBox = new GroupBox();
+            this.identificationFunc1GroupBox = new GroupBox();
             this.resultTopText = new NumericTextBox();
             this.label5 = new Label();
             this.maxOFMinorText = new NumericTextBox();
             this.maxOFMinor = new Label();
-            this.identfunc1MzRangeAnalysisStartCondtion = new NumericTextBox();
+            this.identFunc1MzRangeAnalysisStartCondition = new NumericTextBox();
             this.label4 = new Label();
             this.groupBox3 = new GroupBox();
             this.checkBoxCharge3 = new CheckBox();
@@ -179,7 +179,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.label21 = new Label();
             this.identFunc1MinPeakCountAnalysisStartCondition = new NumericTextBox();
             this.label20 = new Label();
-            this.identFunc1IntensityReultAdoptCondition = new NumericTextBox();
+            this.identFunc1IntensityResultAdoptCondition = new NumericTextBox();
             this.label19 = new Label();
             this.label18 = new Label();
             this.identFunc1MajorRatioResultAdoptCondition = new NumericTextBox();
@@ -192,7 +192,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.label10 = new Label();
             this.identFunc1SugarChainFinderTol = new NumericTextBox();
             this.label9 = new Label();
-            this.idetificationRadioButton = new RadioButton();
+            this.identificationRadioButton = new RadioButton();
             this.filteringGroupBox = new GroupBox();
             this.filteringFunc1groupBox = new GroupBox();
             this.defUsePeakFilterMaxCandidatesText = new NumericTextBox();
@@ -200,7 +200,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.defUsePeakFilterWidthText = new NumericTextBox();
             this.label1 = new Label();
             this.filteringRadioButton = new RadioButton();
-            this.anlysisOKButton = new Button();
+            this.analysisOKButton = new Button();
             this.analysisCancelButton = new Button();
             this.rejectListGridView = new CDataGridView();
             this.rejectList = new DataGridViewTextBoxColumn();
@@ -209,7 +209,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.mass = new DataGridViewTextBoxColumn();
             this.major = new DataGridViewComboBoxColumn();
             this.identificationGroupBox.SuspendLayout();
-            this.idetificationFunc1GroupBox.SuspendLayout();
+            this.identificationFunc1GroupBox.SuspendLayout();
             this.groupBox3.SuspendLayout();
             this.filteringGroupBox.SuspendLayout();
             this.filteringFunc1groupBox.SuspendLayout();
@@ -219,8 +219,8 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             // 
             // identificationGroupBox
             // 
-            this.identificationGroupBox.Controls.Add(this.idetificationFunc1GroupBox);
-            this.identificationGroupBox.Controls.Add(this.idetificationRadioButton);
+            this.identificationGroupBox.Controls.Add(this.identificationFunc1GroupBox);
+            this.identificationGroupBox.Controls.Add(this.identificationRadioButton);
             this.identificationGroupBox.Location = new Point(22, 142);
             this.identificationGroupBox.Name = "identificationGroupBox";
             this.identificationGroupBox.Size = new Size(434, 404);
@@ -228,40 +228,40 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.identificationGroupBox.TabStop = false;
             this.identificationGroupBox.Text = "Identification";
             // 
-            // idetificationFunc1GroupBox
+            // identificationFunc1GroupBox
             // 
-            this.idetificationFunc1GroupBox.Controls.Add(this.resultTopText);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label5);
-            this.idetificationFunc1GroupBox.Controls.Add(this.maxOFMinorText);
-            this.idetificationFunc1GroupBox.Controls.Add(this.maxOFMinor);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identfunc1MzRangeAnalysisStartCondtion);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label4);
-            this.idetificationFunc1GroupBox.Controls.Add(this.groupBox3);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1SugarChainFinderMinLen);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label2);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1MaxPeakCountAnalysisStartCondition);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label21);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1MinPeakCountAnalysisStartCondition);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label20);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1IntensityReultAdoptCondition);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label19);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label18);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1MajorRatioResultAdoptCondition);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label17);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1MaxPeakCountResultAdoptCondition);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label12);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1MzRangeResultAdoptCondition);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label11);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1MinPeakCountResultAdoptCondition);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label10);
-            this.idetificationFunc1GroupBox.Controls.Add(this.identFunc1SugarChainFinderTol);
-            this.idetificationFunc1GroupBox.Controls.Add(this.label9);
-            this.idetificationFunc1GroupBox.Location = new Point(26, 53);
-            this.idetificationFunc1GroupBox.Name = "idetificationFunc1GroupBox";
-            this.idetificationFunc1GroupBox.Size = new Size(361, 345);
-            this.idetificationFunc1GroupBox.TabIndex = 1;
-            this.idetificationFunc1GroupBox.TabStop = false;
-            this.idetificationFunc1GroupBox.Text = "Parameter";
+            this.identificationFunc1GroupBox.Controls.Add(this.resultTopText);
+            this.identificationFunc1GroupBox.Controls.Add(this.label5);
+            this.identificationFunc1GroupBox.Controls.Add(this.maxOFMinorText);
+            this.identificationFunc1GroupBox.Controls.Add(this.maxOFMinor);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1MzRangeAnalysisStartCondition);
+            this.identificationFunc1GroupBox.Controls.Add(this.label4);
+            this.identificationFunc1GroupBox.Controls.Add(this.groupBox3);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1SugarChainFinderMinLen);
+            this.identificationFunc1GroupBox.Controls.Add(this.label2);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1MaxPeakCountAnalysisStartCondition);
+            this.identificationFunc1GroupBox.Controls.Add(this.label21);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1MinPeakCountAnalysisStartCondition);
+            this.identificationFunc1GroupBox.Controls.Add(this.label20);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1IntensityResultAdoptCondition);
+            this.identificationFunc1GroupBox.Controls.Add(this.label19);
+            this.identificationFunc1GroupBox.Controls.Add(this.label18);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1MajorRatioResultAdoptCondition);
+            this.identificationFunc1GroupBox.Controls.Add(this.label17);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1MaxPeakCountResultAdoptCondition);
+            this.identificationFunc1GroupBox.Controls.Add(this.label12);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1MzRangeResultAdoptCondition);
+            this.identificationFunc1GroupBox.Controls.Add(this.label11);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1MinPeakCountResultAdoptCondition);
+            this.identificationFunc1GroupBox.Controls.Add(this.label10);
+            this.identificationFunc1GroupBox.Controls.Add(this.identFunc1SugarChainFinderTol);
+            this.identificationFunc1GroupBox.Controls.Add(this.label9);
+            this.identificationFunc1GroupBox.Location = new Point(26, 53);
+            this.identificationFunc1GroupBox.Name = "idetificationFunc1GroupBox";
+            this.identificationFunc1GroupBox.Size = new Size(361, 345);
+            this.identificationFunc1GroupBox.TabIndex = 1;
+            this.identificationFunc1GroupBox.TabStop = false;
+            this.identificationFunc1GroupBox.Text = "Parameter";
             // 
             // resultTopText
             // 
@@ -314,22 +314,22 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.maxOFMinor.TabIndex = 24;
             this.maxOFMinor.Text = "maximum number of minor";
             // 
-            // identfunc1MzRangeAnalysisStartCondtion
+            // identFunc1MzRangeAnalysisStartCondition
             // 
-            this.identfunc1MzRangeAnalysisStartCondtion.AcceptsReturn = true;
-            this.identfunc1MzRangeAnalysisStartCondtion.EmptyCheckMessage = "The range of m/z is Invalid  value. It cannot be blank!";
-            this.identfunc1MzRangeAnalysisStartCondtion.IsCheckEmpty = true;
-            this.identfunc1MzRangeAnalysisStartCondtion.Location = new Point(156, 52);
-            this.identfunc1MzRangeAnalysisStartCondtion.Max = 0;
-            this.identfunc1MzRangeAnalysisStartCondtion.Maxlimit = false;
-            this.identfunc1MzRangeAnalysisStartCondtion.Min = 0;
-            this.identfunc1MzRangeAnalysisStartCondtion.Minlimit = false;
-            this.identfunc1MzRangeAnalysisStartCondtion.Name = "identfunc1MzRangeAnalysisStartCondtion";
-            this.identfunc1MzRangeAnalysisStartCondtion.Size = new Size(51, 20);
-            this.identfunc1MzRangeAnalysisStartCondtion.TabIndex = 2;
-            this.identfunc1MzRangeAnalysisStartCondtion.Text = "500";
-            this.identfunc1MzRangeAnalysisStartCondtion.TextAlign = HorizontalAlignment.Right;
-            this.identfunc1MzRangeAnalysisStartCondtion.Type = NumericType.POSITIVE;
+            this.identFunc1MzRangeAnalysisStartCondition.AcceptsReturn = true;
+            this.identFunc1MzRangeAnalysisStartCondition.EmptyCheckMessage = "The range of m/z is Invalid  value. It cannot be blank!";
+            this.identFunc1MzRangeAnalysisStartCondition.IsCheckEmpty = true;
+            this.identFunc1MzRangeAnalysisStartCondition.Location = new Point(156, 52);
+            this.identFunc1MzRangeAnalysisStartCondition.Max = 0;
+            this.identFunc1MzRangeAnalysisStartCondition.Maxlimit = false;
+            this.identFunc1MzRangeAnalysisStartCondition.Min = 0;
+            this.identFunc1MzRangeAnalysisStartCondition.Minlimit = false;
+            this.identFunc1MzRangeAnalysisStartCondition.Name = "identfunc1MzRangeAnalysisStartCondtion";
+            this.identFunc1MzRangeAnalysisStartCondition.Size = new Size(51, 20);
+            this.identFunc1MzRangeAnalysisStartCondition.TabIndex = 2;
+            this.identFunc1MzRangeAnalysisStartCondition.Text = "500";
+            this.identFunc1MzRangeAnalysisStartCondition.TextAlign = HorizontalAlignment.Right;
+            this.identFunc1MzRangeAnalysisStartCondition.Type = NumericType.POSITIVE;
             // 
             // label4
             // 
@@ -427,7 +427,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.identFunc1MaxPeakCountAnalysisStartCondition.Text = "100";
             this.identFunc1MaxPeakCountAnalysisStartCondition.TextAlign = HorizontalAlignment.Right;
             this.identFunc1MaxPeakCountAnalysisStartCondition.Type = NumericType.POSITIVE_INT;
-            this.identFunc1MaxPeakCountAnalysisStartCondition.TextChanged += new EventHandler(this.identFunc1NaxNumOfPeaksTextBox_TextChanged);
+            this.identFunc1MaxPeakCountAnalysisStartCondition.TextChanged += new EventHandler(this.identFunc1MaxNumOfPeaksTextBox_TextChanged);
             // 
             // label21
             // 
@@ -463,21 +463,21 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.label20.TabIndex = 13;
             this.label20.Text = "number of peaks";
             // 
-            // identFunc1IntensityReultAdoptCondition
+            // identFunc1IntensityResultAdoptCondition
             // 
-            this.identFunc1IntensityReultAdoptCondition.EmptyCheckMessage = "The intensity is Invalid  value. It cannot be blank!";
-            this.identFunc1IntensityReultAdoptCondition.IsCheckEmpty = true;
-            this.identFunc1IntensityReultAdoptCondition.Location = new Point(156, 223);
-            this.identFunc1IntensityReultAdoptCondition.Max = 0;
-            this.identFunc1IntensityReultAdoptCondition.Maxlimit = false;
-            this.identFunc1IntensityReultAdoptCondition.Min = 0;
-            this.identFunc1IntensityReultAdoptCondition.Minlimit = false;
-            this.identFunc1IntensityReultAdoptCondition.Name = "identFunc1IntensityReultAdoptCondition";
-            this.identFunc1IntensityReultAdoptCondition.Size = new Size(51, 20);
-            this.identFunc1IntensityReultAdoptCondition.TabIndex = 9;
-            this.identFunc1IntensityReultAdoptCondition.Text = "30";
-            this.identFunc1IntensityReultAdoptCondition.TextAlign = HorizontalAlignment.Right;
-            this.identFunc1IntensityReultAdoptCondition.Type = NumericType.POSITIVE;
+            this.identFunc1IntensityResultAdoptCondition.EmptyCheckMessage = "The intensity is Invalid  value. It cannot be blank!";
+            this.identFunc1IntensityResultAdoptCondition.IsCheckEmpty = true;
+            this.identFunc1IntensityResultAdoptCondition.Location = new Point(156, 223);
+            this.identFunc1IntensityResultAdoptCondition.Max = 0;
+            this.identFunc1IntensityResultAdoptCondition.Maxlimit = false;
+            this.identFunc1IntensityResultAdoptCondition.Min = 0;
+            this.identFunc1IntensityResultAdoptCondition.Minlimit = false;
+            this.identFunc1IntensityResultAdoptCondition.Name = "identFunc1IntensityReultAdoptCondition";
+            this.identFunc1IntensityResultAdoptCondition.Size = new Size(51, 20);
+            this.identFunc1IntensityResultAdoptCondition.TabIndex = 9;
+            this.identFunc1IntensityResultAdoptCondition.Text = "30";
+            this.identFunc1IntensityResultAdoptCondition.TextAlign = HorizontalAlignment.Right;
+            this.identFunc1IntensityResultAdoptCondition.Type = NumericType.POSITIVE;
             // 
             // label19
             // 
@@ -623,17 +623,17 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.label9.TabIndex = 0;
             this.label9.Text = "tolerance";
             // 
-            // idetificationRadioButton
+            // identificationRadioButton
             // 
-            this.idetificationRadioButton.AutoSize = true;
-            this.idetificationRadioButton.Checked = true;
-            this.idetificationRadioButton.Location = new Point(8, 29);
-            this.idetificationRadioButton.Name = "idetificationRadioButton";
-            this.idetificationRadioButton.Size = new Size(72, 17);
-            this.idetificationRadioButton.TabIndex = 0;
-            this.idetificationRadioButton.TabStop = true;
-            this.idetificationRadioButton.Text = "Function1";
-            this.idetificationRadioButton.UseVisualStyleBackColor = true;
+            this.identificationRadioButton.AutoSize = true;
+            this.identificationRadioButton.Checked = true;
+            this.identificationRadioButton.Location = new Point(8, 29);
+            this.identificationRadioButton.Name = "idetificationRadioButton";
+            this.identificationRadioButton.Size = new Size(72, 17);
+            this.identificationRadioButton.TabIndex = 0;
+            this.identificationRadioButton.TabStop = true;
+            this.identificationRadioButton.Text = "Function1";
+            this.identificationRadioButton.UseVisualStyleBackColor = true;
             // 
             // filteringGroupBox
             // 
@@ -722,15 +722,15 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.filteringRadioButton.Text = "Function1";
             this.filteringRadioButton.UseVisualStyleBackColor = true;
             // 
-            // anlysisOKButton
+            // analysisOKButton
             // 
-            this.anlysisOKButton.Location = new Point(365, 567);
-            this.anlysisOKButton.Name = "anlysisOKButton";
-            this.anlysisOKButton.Size = new Size(75, 25);
-            this.anlysisOKButton.TabIndex = 3;
-            this.anlysisOKButton.Text = "OK";
-            this.anlysisOKButton.UseVisualStyleBackColor = true;
-            this.anlysisOKButton.Click += new EventHandler(this.anlysisOKButton_Click);
+            this.analysisOKButton.Location = new Point(365, 567);
+            this.analysisOKButton.Name = "anlysisOKButton";
+            this.analysisOKButton.Size = new Size(75, 25);
+            this.analysisOKButton.TabIndex = 3;
+            this.analysisOKButton.Text = "OK";
+            this.analysisOKButton.UseVisualStyleBackColor = true;
+            this.analysisOKButton.Click += new EventHandler(this.analysisOKButton_Click);
             // 
             // analysisCancelButton
             // 
@@ -817,7 +817,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.Controls.Add(this.rejectListGridView);
             this.Controls.Add(this.massDataGridView);
             this.Controls.Add(this.analysisCancelButton);
-            this.Controls.Add(this.anlysisOKButton);
+            this.Controls.Add(this.analysisOKButton);
             this.Controls.Add(this.identificationGroupBox);
             this.Controls.Add(this.filteringGroupBox);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -826,8 +826,8 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.FormClosing += new FormClosingEventHandler(this.AnalysisForm_FormClosing);
             this.identificationGroupBox.ResumeLayout(false);
             this.identificationGroupBox.PerformLayout();
-            this.idetificationFunc1GroupBox.ResumeLayout(false);
-            this.idetificationFunc1GroupBox.PerformLayout();
+            this.identificationFunc1GroupBox.ResumeLayout(false);
+            this.identificationFunc1GroupBox.PerformLayout();
             this.groupBox3.ResumeLayout(false);
             this.groupBox3.PerformLayout();
             this.filteringGroupBox.ResumeLayout(false);
@@ -850,11 +850,11 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             AnalysisConfig analysisConfig = analysis.Config.Copy();
 
             // 1.Filtering
-            foreach (IUsePeakFilter usepeakFill in analysisConfig.Procedure.UsePeakFilters)
+            foreach (IUsePeakFilter usePeakFilter in analysisConfig.Procedure.UsePeakFilters)
             {
-                if (usepeakFill is DefaultUsePeakFilter)
+                if (usePeakFilter is DefaultUsePeakFilter)
                 {
-                    DefaultUsePeakFilter f = (DefaultUsePeakFilter)usepeakFill;
+                    DefaultUsePeakFilter f = (DefaultUsePeakFilter)usePeakFilter;
                     defUsePeakFilterWidthText.Text = f.Width.ToString();
                     defUsePeakFilterMaxCandidatesText.Text = f.MaxCandidates.ToString();
                 }
@@ -870,7 +870,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 }
                 if (c is MzRangeAnalysisStartCondition)
                 {
-                    identfunc1MzRangeAnalysisStartCondtion.Text = ((MzRangeAnalysisStartCondition)c).Min.ToString();
+                    identFunc1MzRangeAnalysisStartCondition.Text = ((MzRangeAnalysisStartCondition)c).Min.ToString();
                 }
             }
             // 2-2.Sugar Chain finder
@@ -897,7 +897,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 }
                 if (c is IntensityResultAdoptCondition)
                 {
-                    identFunc1IntensityReultAdoptCondition.Text =
+                    identFunc1IntensityResultAdoptCondition.Text =
                         ((IntensityResultAdoptCondition)c).Min.ToString();
                 }
             }
@@ -954,7 +954,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         #endregion
 
 
-        #region private event fander
+        #region private event handler
         /// <summary>
         /// [Cancel]ボタンをクリックすると、解析条件設定画面を
         /// クリアせずに非表示にして戻る。
@@ -972,7 +972,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         /// </summary>
         /// <param name="sender">object</param>
         /// <param name="e">EventArgs</param>
-        private void anlysisOKButton_Click(object sender, EventArgs e)
+        private void analysisOKButton_Click(object sender, EventArgs e)
         {
             if(!checkInput())
             {
@@ -983,11 +983,11 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
             // Procedure
             // 1.Filtering
-            foreach (IUsePeakFilter usepeakFill in analysisConfig.Procedure.UsePeakFilters)
+            foreach (IUsePeakFilter usePeakFilter in analysisConfig.Procedure.UsePeakFilters)
             {
-                if (usepeakFill is DefaultUsePeakFilter)
+                if (usePeakFilter is DefaultUsePeakFilter)
                 {
-                    DefaultUsePeakFilter f = (DefaultUsePeakFilter)usepeakFill;
+                    DefaultUsePeakFilter f = (DefaultUsePeakFilter)usePeakFilter;
                     f.Width = float.Parse(defUsePeakFilterWidthText.Text);
                     f.MaxCandidates = int.Parse(defUsePeakFilterMaxCandidatesText.Text);
                 }
@@ -1006,7 +1006,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 if (c is MzRangeAnalysisStartCondition)
                 {
                     ((MzRangeAnalysisStartCondition)c).Min =
-                        float.Parse(identfunc1MzRangeAnalysisStartCondtion.Text);
+                        float.Parse(identFunc1MzRangeAnalysisStartCondition.Text);
                 }
             }
             // 2-2.Sugar Chain finder
@@ -1037,7 +1037,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 if (c is IntensityResultAdoptCondition)
                 {
                     ((IntensityResultAdoptCondition)c).Min = 
-                        float.Parse(identFunc1IntensityReultAdoptCondition.Text);
+                        float.Parse(identFunc1IntensityResultAdoptCondition.Text);
                 }
             }
             // 4. Monosaccharide Charge 
@@ -1139,7 +1139,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         }
 
-        private void identFunc1NaxNumOfPeaksTextBox_TextChanged(object sender, EventArgs e)
+        private void identFunc1MaxNumOfPeaksTextBox_TextChanged(object sender, EventArgs e)
         {
 
         }
