@@ -133,7 +133,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             GeneralApplyButton_Click(null, null);
 
             identificationTypeApplyButton_Click(sender, e);
-            rejectListAppyButton_Click(sender, e);
+            rejectListApplyButton_Click(sender, e);
             if (isError)
             {
                 DialogResult = DialogResult.None;
@@ -270,7 +270,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 }
                 if (filter is MzRangeAnalysisStartCondition)
                 {
-                    mzRangeAnalysisStartCondtionMin.Text = ((MzRangeAnalysisStartCondition)filter).Min.ToString();
+                    mzRangeAnalysisStartConditionMin.Text = ((MzRangeAnalysisStartCondition)filter).Min.ToString();
                 }
             }
             defSugarChainFinderTolerance.Text = ((DefaultSugarChainFinder)userConfig.Procedure.SugarChainFinder).Tolerance.ToString();
@@ -406,7 +406,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         }
         private void setGeneral()
         {
-            this.autesaveNumericUpDown.Value = properties.AutosaveTime / 60000;
+            this.autosaveNumericUpDown.Value = properties.AutosaveTime / 60000;
             this.imageMagickPath.Text = this.Properties.ImageMagickPath;
         }
 
@@ -508,7 +508,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 }
                 if (filter is MzRangeAnalysisStartCondition)
                 {
-                    ((MzRangeAnalysisStartCondition)filter).Min = Single.Parse(mzRangeAnalysisStartCondtionMin.Text);
+                    ((MzRangeAnalysisStartCondition)filter).Min = Single.Parse(mzRangeAnalysisStartConditionMin.Text);
                 }
             }
              ((DefaultSugarChainFinder)c.Procedure.SugarChainFinder).Tolerance = Single.Parse(defSugarChainFinderTolerance.Text);
@@ -640,11 +640,11 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         private void GeneralApplyButton_Click(object sender, EventArgs e)
         {
-            properties.AutosaveTime = (int)autesaveNumericUpDown.Value * 60000;
+            properties.AutosaveTime = (int)autosaveNumericUpDown.Value * 60000;
             this.Properties.ImageMagickPath = this.imageMagickPath.Text;
             properties.apply(ActionType.ONLYTIME);
         }
-        private void CeneralRestoreButton_Click(object sender, EventArgs e)
+        private void GeneralRestoreButton_Click(object sender, EventArgs e)
         {
             properties.restore(ActionType.ONLYTIME);
             setGeneral();
@@ -660,22 +660,22 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             facade.UpdateUserDefaultConfig(c);
         }
 
-        private void identificationTypeResotreButton_Click(object sender, EventArgs e)
+        private void identificationTypeRestoreButton_Click(object sender, EventArgs e)
         {
             AnalysisConfig c = facade.SystemDefaultConfig.Copy();
             setIdentificationType(c);
-            int selct = this.identifiedPeaksColorlistBox.SelectedIndex;
-            if (selct < 0)
+            int select = this.identifiedPeaksColorlistBox.SelectedIndex;
+            if (select < 0)
                 return;
-            if (selct == 0)
+            if (select == 0)
             {
                 this.peakColorButton.BackColor = this.identifiedColor.AllColor;
             }
-            else if (selct == 1)
+            else if (select == 1)
             {
                 this.peakColorButton.BackColor = this.identifiedColor.ContinuousColor;
             }
-            else if (selct == 2)
+            else if (select == 2)
             {
                 this.peakColorButton.BackColor = this.identifiedColor.DiscontinuousColor;
             }
@@ -739,7 +739,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             }
         }
 
-        private void rejectListAppyButton_Click(object sender, EventArgs e)
+        private void rejectListApplyButton_Click(object sender, EventArgs e)
         {
             AnalysisConfig c = facade.UserDefaultConfig.Copy();
             foreach (ISugarChainFilter filter in c.Procedure.SugarChainFilters)
@@ -772,7 +772,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             facade.UpdateUserDefaultConfig(c);
         }
 
-        private void resoreRejectSeqRestoreButton_Click(object sender, EventArgs e)
+        private void restoreRejectSeqRestoreButton_Click(object sender, EventArgs e)
         {
             AnalysisConfig c = facade.SystemDefaultConfig.Copy();
             String[] rejectRow = new String[1];
@@ -899,7 +899,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.label14 = new System.Windows.Forms.Label();
             this.minorCountSugarChain = new NumericTextBox();
             this.label2 = new System.Windows.Forms.Label();
-            this.mzRangeAnalysisStartCondtionMin = new NumericTextBox();
+            this.mzRangeAnalysisStartConditionMin = new NumericTextBox();
             this.label1 = new System.Windows.Forms.Label();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
             this.charge1 = new System.Windows.Forms.CheckBox();
@@ -949,16 +949,16 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.dataGridViewTextBoxColumn4 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.tabPage4 = new System.Windows.Forms.TabPage();
             this.identificationTypeApplyButton = new System.Windows.Forms.Button();
-            this.identificationTypeResotreButton = new System.Windows.Forms.Button();
+            this.identificationTypeRestoreButton = new System.Windows.Forms.Button();
             this.groupBox7 = new System.Windows.Forms.GroupBox();
             this.peakColorButton = new System.Windows.Forms.Button();
             this.label13 = new System.Windows.Forms.Label();
             this.identifiedPeaksColorlistBox = new System.Windows.Forms.ListBox();
             this.tabPage7 = new System.Windows.Forms.TabPage();
-            this.rejectListAppyButton = new System.Windows.Forms.Button();
-            this.resoreRejectSeqRestoreButton = new System.Windows.Forms.Button();
+            this.rejectListApplyButton = new System.Windows.Forms.Button();
+            this.restoreRejectSeqRestoreButton = new System.Windows.Forms.Button();
             this.rejectListDataGridView = new System.Windows.Forms.DataGridView();
-            this.rejcetSequences = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.rejectSequences = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.tabPage5 = new System.Windows.Forms.TabPage();
             this.groupBox9 = new System.Windows.Forms.GroupBox();
             this.label22 = new System.Windows.Forms.Label();
@@ -975,7 +975,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.GeneralApplyButton = new System.Windows.Forms.Button();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
             this.label8 = new System.Windows.Forms.Label();
-            this.autesaveNumericUpDown = new CNumericUpDown();
+            this.autosaveNumericUpDown = new CNumericUpDown();
             this.label7 = new System.Windows.Forms.Label();
             this.label6 = new System.Windows.Forms.Label();
             this.tabPage8 = new System.Windows.Forms.TabPage();
@@ -1014,7 +1014,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.tabPage6.SuspendLayout();
             this.GeneralPanel.SuspendLayout();
             this.groupBox6.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.autesaveNumericUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.autosaveNumericUpDown)).BeginInit();
             this.tabPage8.SuspendLayout();
             this.groupBox10.SuspendLayout();
             this.groupBox8.SuspendLayout();
@@ -1028,7 +1028,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             generalRestoreButton.TabIndex = 2;
             generalRestoreButton.Text = "Restore Defaults";
             generalRestoreButton.UseVisualStyleBackColor = true;
-            generalRestoreButton.Click += new System.EventHandler(this.CeneralRestoreButton_Click);
+            generalRestoreButton.Click += new System.EventHandler(this.GeneralRestoreButton_Click);
             // 
             // tabControl1
             // 
@@ -1098,7 +1098,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.groupBox5.Controls.Add(this.label14);
             this.groupBox5.Controls.Add(this.minorCountSugarChain);
             this.groupBox5.Controls.Add(this.label2);
-            this.groupBox5.Controls.Add(this.mzRangeAnalysisStartCondtionMin);
+            this.groupBox5.Controls.Add(this.mzRangeAnalysisStartConditionMin);
             this.groupBox5.Controls.Add(this.label1);
             this.groupBox5.Controls.Add(this.groupBox3);
             this.groupBox5.Controls.Add(this.defSugarChainFinderMinLength);
@@ -1177,22 +1177,22 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.label2.TabIndex = 14;
             this.label2.Text = "maximum number of minor";
             // 
-            // mzRangeAnalysisStartCondtionMin
+            // mzRangeAnalysisStartConditionMin
             // 
-            this.mzRangeAnalysisStartCondtionMin.AcceptsReturn = true;
-            this.mzRangeAnalysisStartCondtionMin.EmptyCheckMessage = "The range of m/z is Invalid  value. It cannot be blank!";
-            this.mzRangeAnalysisStartCondtionMin.IsCheckEmpty = true;
-            this.mzRangeAnalysisStartCondtionMin.Location = new System.Drawing.Point(153, 35);
-            this.mzRangeAnalysisStartCondtionMin.Max = 0;
-            this.mzRangeAnalysisStartCondtionMin.Maxlimit = false;
-            this.mzRangeAnalysisStartCondtionMin.Min = 0;
-            this.mzRangeAnalysisStartCondtionMin.Minlimit = false;
-            this.mzRangeAnalysisStartCondtionMin.Name = "mzRangeAnalysisStartCondtionMin";
-            this.mzRangeAnalysisStartCondtionMin.Size = new System.Drawing.Size(57, 19);
-            this.mzRangeAnalysisStartCondtionMin.TabIndex = 5;
-            this.mzRangeAnalysisStartCondtionMin.Text = "5";
-            this.mzRangeAnalysisStartCondtionMin.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.mzRangeAnalysisStartCondtionMin.Type = NumericType.POSITIVE;
+            this.mzRangeAnalysisStartConditionMin.AcceptsReturn = true;
+            this.mzRangeAnalysisStartConditionMin.EmptyCheckMessage = "The range of m/z is Invalid  value. It cannot be blank!";
+            this.mzRangeAnalysisStartConditionMin.IsCheckEmpty = true;
+            this.mzRangeAnalysisStartConditionMin.Location = new System.Drawing.Point(153, 35);
+            this.mzRangeAnalysisStartConditionMin.Max = 0;
+            this.mzRangeAnalysisStartConditionMin.Maxlimit = false;
+            this.mzRangeAnalysisStartConditionMin.Min = 0;
+            this.mzRangeAnalysisStartConditionMin.Minlimit = false;
+            this.mzRangeAnalysisStartConditionMin.Name = "mzRangeAnalysisStartCondtionMin";
+            this.mzRangeAnalysisStartConditionMin.Size = new System.Drawing.Size(57, 19);
+            this.mzRangeAnalysisStartConditionMin.TabIndex = 5;
+            this.mzRangeAnalysisStartConditionMin.Text = "5";
+            this.mzRangeAnalysisStartConditionMin.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.mzRangeAnalysisStartConditionMin.Type = NumericType.POSITIVE;
             // 
             // label1
             // 
@@ -1748,7 +1748,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             // tabPage4
             // 
             this.tabPage4.Controls.Add(this.identificationTypeApplyButton);
-            this.tabPage4.Controls.Add(this.identificationTypeResotreButton);
+            this.tabPage4.Controls.Add(this.identificationTypeRestoreButton);
             this.tabPage4.Controls.Add(this.groupBox7);
             this.tabPage4.Location = new System.Drawing.Point(4, 40);
             this.tabPage4.Name = "tabPage4";
@@ -1768,15 +1768,15 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.identificationTypeApplyButton.UseVisualStyleBackColor = true;
             this.identificationTypeApplyButton.Click += new System.EventHandler(this.identificationTypeApplyButton_Click);
             // 
-            // identificationTypeResotreButton
+            // identificationTypeRestoreButton
             // 
-            this.identificationTypeResotreButton.Location = new System.Drawing.Point(168, 411);
-            this.identificationTypeResotreButton.Name = "identificationTypeResotreButton";
-            this.identificationTypeResotreButton.Size = new System.Drawing.Size(109, 23);
-            this.identificationTypeResotreButton.TabIndex = 1;
-            this.identificationTypeResotreButton.Text = "Restore Defaults";
-            this.identificationTypeResotreButton.UseVisualStyleBackColor = true;
-            this.identificationTypeResotreButton.Click += new System.EventHandler(this.identificationTypeResotreButton_Click);
+            this.identificationTypeRestoreButton.Location = new System.Drawing.Point(168, 411);
+            this.identificationTypeRestoreButton.Name = "identificationTypeResotreButton";
+            this.identificationTypeRestoreButton.Size = new System.Drawing.Size(109, 23);
+            this.identificationTypeRestoreButton.TabIndex = 1;
+            this.identificationTypeRestoreButton.Text = "Restore Defaults";
+            this.identificationTypeRestoreButton.UseVisualStyleBackColor = true;
+            this.identificationTypeRestoreButton.Click += new System.EventHandler(this.identificationTypeRestoreButton_Click);
             // 
             // groupBox7
             // 
@@ -1827,8 +1827,8 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             // 
             // tabPage7
             // 
-            this.tabPage7.Controls.Add(this.rejectListAppyButton);
-            this.tabPage7.Controls.Add(this.resoreRejectSeqRestoreButton);
+            this.tabPage7.Controls.Add(this.rejectListApplyButton);
+            this.tabPage7.Controls.Add(this.restoreRejectSeqRestoreButton);
             this.tabPage7.Controls.Add(this.rejectListDataGridView);
             this.tabPage7.Location = new System.Drawing.Point(4, 40);
             this.tabPage7.Name = "tabPage7";
@@ -1838,42 +1838,42 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.tabPage7.Text = "Reject Sequences";
             this.tabPage7.UseVisualStyleBackColor = true;
             // 
-            // rejectListAppyButton
+            // rejectListApplyButton
             // 
-            this.rejectListAppyButton.Location = new System.Drawing.Point(296, 418);
-            this.rejectListAppyButton.Name = "rejectListAppyButton";
-            this.rejectListAppyButton.Size = new System.Drawing.Size(75, 23);
-            this.rejectListAppyButton.TabIndex = 2;
-            this.rejectListAppyButton.Text = "Apply";
-            this.rejectListAppyButton.UseVisualStyleBackColor = true;
-            this.rejectListAppyButton.Click += new System.EventHandler(this.rejectListAppyButton_Click);
+            this.rejectListApplyButton.Location = new System.Drawing.Point(296, 418);
+            this.rejectListApplyButton.Name = "rejectListAppyButton";
+            this.rejectListApplyButton.Size = new System.Drawing.Size(75, 23);
+            this.rejectListApplyButton.TabIndex = 2;
+            this.rejectListApplyButton.Text = "Apply";
+            this.rejectListApplyButton.UseVisualStyleBackColor = true;
+            this.rejectListApplyButton.Click += new System.EventHandler(this.rejectListApplyButton_Click);
             // 
-            // resoreRejectSeqRestoreButton
+            // restoreRejectSeqRestoreButton
             // 
-            this.resoreRejectSeqRestoreButton.Location = new System.Drawing.Point(170, 419);
-            this.resoreRejectSeqRestoreButton.Name = "resoreRejectSeqRestoreButton";
-            this.resoreRejectSeqRestoreButton.Size = new System.Drawing.Size(107, 23);
-            this.resoreRejectSeqRestoreButton.TabIndex = 1;
-            this.resoreRejectSeqRestoreButton.Text = "Restore Defaults";
-            this.resoreRejectSeqRestoreButton.UseVisualStyleBackColor = true;
-            this.resoreRejectSeqRestoreButton.Click += new System.EventHandler(this.resoreRejectSeqRestoreButton_Click);
+            this.restoreRejectSeqRestoreButton.Location = new System.Drawing.Point(170, 419);
+            this.restoreRejectSeqRestoreButton.Name = "resoreRejectSeqRestoreButton";
+            this.restoreRejectSeqRestoreButton.Size = new System.Drawing.Size(107, 23);
+            this.restoreRejectSeqRestoreButton.TabIndex = 1;
+            this.restoreRejectSeqRestoreButton.Text = "Restore Defaults";
+            this.restoreRejectSeqRestoreButton.UseVisualStyleBackColor = true;
+            this.restoreRejectSeqRestoreButton.Click += new System.EventHandler(this.restoreRejectSeqRestoreButton_Click);
             // 
             // rejectListDataGridView
             // 
             this.rejectListDataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.rejectListDataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.rejcetSequences});
+            this.rejectSequences});
             this.rejectListDataGridView.Location = new System.Drawing.Point(6, 6);
             this.rejectListDataGridView.Name = "rejectListDataGridView";
             this.rejectListDataGridView.RowTemplate.Height = 21;
             this.rejectListDataGridView.Size = new System.Drawing.Size(402, 245);
             this.rejectListDataGridView.TabIndex = 0;
             // 
-            // rejcetSequences
+            // rejectSequences
             // 
-            this.rejcetSequences.HeaderText = "Reject Sequences";
-            this.rejcetSequences.Name = "rejcetSequences";
-            this.rejcetSequences.Width = 350;
+            this.rejectSequences.HeaderText = "Reject Sequences";
+            this.rejectSequences.Name = "rejcetSequences";
+            this.rejectSequences.Width = 350;
             // 
             // tabPage5
             // 
@@ -2016,7 +2016,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             // groupBox6
             // 
             this.groupBox6.Controls.Add(this.label8);
-            this.groupBox6.Controls.Add(this.autesaveNumericUpDown);
+            this.groupBox6.Controls.Add(this.autosaveNumericUpDown);
             this.groupBox6.Controls.Add(this.label7);
             this.groupBox6.Controls.Add(this.label6);
             this.groupBox6.Location = new System.Drawing.Point(25, 34);
@@ -2035,18 +2035,18 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.label8.TabIndex = 3;
             this.label8.Text = "minutes";
             // 
-            // autesaveNumericUpDown
+            // autosaveNumericUpDown
             // 
-            this.autesaveNumericUpDown.Location = new System.Drawing.Point(118, 19);
-            this.autesaveNumericUpDown.Maximum = new decimal(new int[] {
+            this.autosaveNumericUpDown.Location = new System.Drawing.Point(118, 19);
+            this.autosaveNumericUpDown.Maximum = new decimal(new int[] {
             35000,
             0,
             0,
             0});
-            this.autesaveNumericUpDown.Name = "autesaveNumericUpDown";
-            this.autesaveNumericUpDown.Size = new System.Drawing.Size(63, 19);
-            this.autesaveNumericUpDown.TabIndex = 2;
-            this.autesaveNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.autosaveNumericUpDown.Name = "autesaveNumericUpDown";
+            this.autosaveNumericUpDown.Size = new System.Drawing.Size(63, 19);
+            this.autosaveNumericUpDown.TabIndex = 2;
+            this.autosaveNumericUpDown.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // label7
             // 
@@ -2246,7 +2246,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.GeneralPanel.ResumeLayout(false);
             this.groupBox6.ResumeLayout(false);
             this.groupBox6.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.autesaveNumericUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.autosaveNumericUpDown)).EndInit();
             this.tabPage8.ResumeLayout(false);
             this.groupBox10.ResumeLayout(false);
             this.groupBox10.PerformLayout();
@@ -2297,7 +2297,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private NumericTextBox defUsePeakFilterMaxCandidates;
         private NumericTextBox peakCountAnalysisStartConditionMax;
         private NumericTextBox peakCountAnalysisStartConditionMin;
-        private NumericTextBox mzRangeAnalysisStartCondtionMin;
+        private NumericTextBox mzRangeAnalysisStartConditionMin;
         private NumericTextBox defSugarChainFinderTolerance;
         private NumericTextBox defSugarChainFinderMinLength;
         private NumericTextBox peakCountResultAdoptConditionMax;
@@ -2318,7 +2318,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private System.Windows.Forms.ListBox identifiedPeaksColorlistBox;
         private System.Windows.Forms.Button peakColorButton;
         private System.Windows.Forms.Label label13;
-        private System.Windows.Forms.Button identificationTypeResotreButton;
+        private System.Windows.Forms.Button identificationTypeRestoreButton;
         private System.Windows.Forms.Button identificationTypeApplyButton;
         private System.Windows.Forms.Button GeneralApplyButton;
         private System.Windows.Forms.DataGridViewTextBoxColumn tool;
@@ -2329,10 +2329,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private NumericTextBox minorCountSugarChain;
         private System.Windows.Forms.TabPage tabPage7;
         private System.Windows.Forms.DataGridView rejectListDataGridView;
-        private System.Windows.Forms.Button rejectListAppyButton;
-        private System.Windows.Forms.Button resoreRejectSeqRestoreButton;
-        private System.Windows.Forms.DataGridViewTextBoxColumn rejcetSequences;
-        private CNumericUpDown autesaveNumericUpDown;
+        private System.Windows.Forms.Button rejectListApplyButton;
+        private System.Windows.Forms.Button restoreRejectSeqRestoreButton;
+        private System.Windows.Forms.DataGridViewTextBoxColumn rejectSequences;
+        private CNumericUpDown autosaveNumericUpDown;
         private CDataGridView converterDataGridView;
         private System.Windows.Forms.Label label14;
         private NumericTextBox resultTop;
