@@ -11,7 +11,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         private int[] _columnTypeArray; // カラムタイプ _format文字列を分解したもの
 
         private string _oldvalue;
-        private int _mousePos;
+        private int _caretPos;
         private string _checkedColumns; // 入力チェックをするカラム インデックス
         private int[] _arrayCheckedColumn; // _checkedColumnsをsplitした配列
 
@@ -88,7 +88,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             {
                 if (e.KeyChar != (char)Keys.Escape)
                 {
-                    _mousePos = ((TextBox)EditingControl).SelectionStart;
+                    _caretPos = ((TextBox)EditingControl).SelectionStart;
                     _oldvalue = ((TextBox)EditingControl).Text;
                 }
             }
@@ -101,7 +101,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 if (!Check())
                 {
                     EditingControl.Text = _oldvalue;
-                    ((TextBox)EditingControl).SelectionStart = _mousePos;
+                    ((TextBox)EditingControl).SelectionStart = _caretPos;
                 }
             }
         }

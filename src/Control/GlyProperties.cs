@@ -166,12 +166,12 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             }
             //=================================================== ver.1.1.0
             
-            using (FileStream wfs = new FileStream(file, FileMode.Open, FileAccess.Write))
+            using (FileStream writeStream = new FileStream(file, FileMode.Open, FileAccess.Write))
             {
-                wfs.SetLength(0);
-                wfs.Seek(0, System.IO.SeekOrigin.Begin);
-                doc.Save(wfs);
-                wfs.Flush();
+                writeStream.SetLength(0);
+                writeStream.Seek(0, System.IO.SeekOrigin.Begin);
+                doc.Save(writeStream);
+                writeStream.Flush();
             }
             
         }

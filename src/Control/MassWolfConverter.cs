@@ -12,10 +12,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         internal override string execute(string rawDataPath)
         {
             string mzXMLFilePath = "";
-            WolfXmls2Xml msd = new WolfXmls2Xml(){
+            WolfXmls2Xml converter = new WolfXmls2Xml(){
                 Cutoff = this.Cutoff,
                 OutputFile = createMzXMLFile(rawDataPath)};
-            mzXMLFilePath = msd.execute(rawDataPath);
+            mzXMLFilePath = converter.execute(rawDataPath);
             return mzXMLFilePath;
         }
     }

@@ -26,7 +26,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         /// back to.
         /// </summary>
         private String _oldvalue;
-        private int _mousePos;
+        private int _caretPos;
 
         // Manage canceling process
         public static bool IsInCancel = false;
@@ -167,7 +167,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            _mousePos = this.SelectionStart;
+            _caretPos = this.SelectionStart;
             _oldvalue = this.Text;
             base.OnKeyPress(e);
         }
@@ -182,7 +182,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                     // Setting Text raises this handler again with the saved text, which is then
                     // checked in turn.
                     this.Text = _oldvalue;
-                    this.SelectionStart = _mousePos;
+                    this.SelectionStart = _caretPos;
                 }
             }
 
