@@ -240,11 +240,11 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                         if (isCreateDefaultAnalysisNode == true)
                         {
                             AnalysisTree tree = (AnalysisTree)defaultAnalysisNode.Tag;
-                            graphView.CreateGraphView((Form)mainForm, tree.Analysis, result.AnalysisEntry.MsData, result.AnalysisEntry, analysisFacade.UserDefaultConfig);
+                            graphView.CreateGraphView(mainForm, tree.Analysis, result.AnalysisEntry.MsData, result.AnalysisEntry, analysisFacade.UserDefaultConfig);
                         }
                         else
                         {
-                            graphView.CreateGraphView((Form)mainForm, rawData.Analysis, result.AnalysisEntry.MsData, result.AnalysisEntry, analysisFacade.UserDefaultConfig);
+                            graphView.CreateGraphView(mainForm, rawData.Analysis, result.AnalysisEntry.MsData, result.AnalysisEntry, analysisFacade.UserDefaultConfig);
                         }
                         if (result.GraphView != null)
                         {
@@ -347,7 +347,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 graphView.AnaResult = result;
                 SetGraphViewLevel(graphView);  
                 rawData.Analysis.Bruker = isBruker;
-                graphView.CreateGraphView((Form)mainForm, rawData.Analysis, result.AnalysisEntry.MsData, 
+                graphView.CreateGraphView(mainForm, rawData.Analysis, result.AnalysisEntry.MsData, 
                     result.AnalysisEntry, analysisFacade.UserDefaultConfig);
                 
                 if (result.GraphView != null)
@@ -408,7 +408,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             tree.Parent = result;
             
 
-            TreeNode analysisNode = new TreeNode((string)tree.Name);
+            TreeNode analysisNode = new TreeNode(tree.Name);
             analysisNode.Tag = tree;
 
             //Context Menu
@@ -717,7 +717,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 height.Add(analysis.GrapViewInfo.MsGraphs[i].Height);
             }
             ar.GraphView.SetMSGraphsHeight(height);
-            ar.GraphView.CreateGraphView((Form)mainForm, analysis, msdata,  ar.AnalysisEntry, analysisFacade.UserDefaultConfig);            
+            ar.GraphView.CreateGraphView(mainForm, analysis, msdata,  ar.AnalysisEntry, analysisFacade.UserDefaultConfig);            
 
          }
 
@@ -727,7 +727,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             MsData msdata = ar.AnalysisEntry.MsData;
 
             setNewGraphView();
-            ar.GraphView.CreateGraphView((Form)mainForm, ar.RawData.Analysis, msdata, ar.AnalysisEntry, analysisFacade.UserDefaultConfig);
+            ar.GraphView.CreateGraphView(mainForm, ar.RawData.Analysis, msdata, ar.AnalysisEntry, analysisFacade.UserDefaultConfig);
         }
 
         internal void showGraph()

@@ -326,7 +326,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             massDataGridView.Rows.Clear();
             foreach (MonosaccharideType monosaccharide in userConfig.MonosaccharideTypeList.Types)
             {
-                MonosaccharideType m = (MonosaccharideType)monosaccharide;
+                MonosaccharideType m = monosaccharide;
 
                 row[0] = m.Name;
                 row[1] = m.Mz.ToString();
@@ -344,12 +344,12 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             int index = 0;
             foreach (MonosaccharideType monosaccharide in userConfig.MonosaccharideTypeList.Types)
             {
-                MonosaccharideType m = (MonosaccharideType)monosaccharide;
+                MonosaccharideType m = monosaccharide;
                 
                 
-                massDataGridView.Rows[index].Cells[3].Style.BackColor=(Color)m.Colors[(float)1.0];
-                massDataGridView.Rows[index].Cells[4].Style.BackColor=(Color)m.Colors[(float)2.0];
-                massDataGridView.Rows[index].Cells[5].Style.BackColor = (Color)m.Colors[(float)3.0];
+                massDataGridView.Rows[index].Cells[3].Style.BackColor=m.Colors[(float)1.0];
+                massDataGridView.Rows[index].Cells[4].Style.BackColor=m.Colors[(float)2.0];
+                massDataGridView.Rows[index].Cells[5].Style.BackColor = m.Colors[(float)3.0];
                 
                 index++;
             }
@@ -361,7 +361,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             String[] row = new String[2];
             foreach (AminoAcidType amino in userConfig.AminoAcidTypeList.Types)
             {
-                AminoAcidType m = (AminoAcidType)amino;
+                AminoAcidType m = amino;
 
                 row[0] = m.Name;
                 row[1] = m.Mz.ToString();
@@ -371,10 +371,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             int index = 0;
             foreach (AminoAcidType amino in userConfig.AminoAcidTypeList.Types)
             {
-                AminoAcidType m = (AminoAcidType)amino;
+                AminoAcidType m = amino;
 
 
-                aminoMassDataGridView.Rows[index].Cells[2].Style.BackColor = (Color)m.Color;
+                aminoMassDataGridView.Rows[index].Cells[2].Style.BackColor = m.Color;
 
                 index++;
             }

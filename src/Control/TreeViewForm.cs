@@ -289,7 +289,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
                 AnalysisTree analysis = (AnalysisTree)selectedNode.Tag;
-                AnalysisResult rootAnalysis = (AnalysisResult)analysis.Parent;
+                AnalysisResult rootAnalysis = analysis.Parent;
 
                 // The analysis leaves its parent's list before the node leaves the tree, keeping
                 // the model and the tree in step.
