@@ -11,12 +11,10 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         }
         internal override string execute(string rawDataPath)
         {
-            string mzXMLFilePath = "";
             WolfXmls2Xml converter = new WolfXmls2Xml(){
                 Cutoff = this.Cutoff,
                 OutputFile = createMzXMLFile(rawDataPath)};
-            mzXMLFilePath = converter.execute(rawDataPath);
-            return mzXMLFilePath;
+            return converter.execute(rawDataPath);
         }
     }
 }

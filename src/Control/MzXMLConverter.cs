@@ -35,8 +35,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         /// <returns>MzXMLファイル</returns>
         internal string createMzXMLFile(string rawDataPath)
         {
-            string mzXMLFilePath = System.IO.Path.GetTempPath() + System.IO.Path.GetFileNameWithoutExtension(rawDataPath) + ".mzXML";
-            return mzXMLFilePath;
+            return System.IO.Path.GetTempPath() + System.IO.Path.GetFileNameWithoutExtension(rawDataPath) + ".mzXML";
         }
     }
 }

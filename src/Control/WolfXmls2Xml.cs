@@ -225,8 +225,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 points.Add((float)(tmpintensityList[count]));
             }
 
-            string tmpEncodedValue = peaks.EncodePeaks(points);
-            peaks.EncodedValue = tmpEncodedValue;
+            peaks.EncodedValue = peaks.EncodePeaks(points);
             // Count must match the kept pairs, so it is set from the filtered list rather than the
             // original length.
             peaks.Count = tmpmzList.Count;
