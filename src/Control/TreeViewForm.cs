@@ -277,7 +277,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         /// <summary>
         /// コード解析のツリー ノードを削除する
-        /// </summary>s
+        /// </summary>
         private void AnalysisDelete(System.Object sender, System.EventArgs e)
         {
             // 現在のルールノードを取得
@@ -301,7 +301,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         /// <summary>
         /// コード解析の default を 設定する
-        /// </summary>s
+        /// </summary>
         private void AnalysisSetDefault(System.Object sender, System.EventArgs e)
         {
             MessageBox.Show("setDefault");
