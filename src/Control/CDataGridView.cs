@@ -110,7 +110,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         {
             if (e.ColumnIndex < 0 || e.ColumnIndex >= _columnTypeArray.Length) return;
 
-            if (_columnTypeArray[e.ColumnIndex] == 4)
+            if (_columnTypeArray[e.ColumnIndex] == (int)CDataGridViewColumnType.COLOR)
             {
                 ColorDialog diag = new ColorDialog();
                 diag.Color = this.CurrentCell.Style.BackColor;
@@ -122,7 +122,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 diag.Dispose();
             }
             //=================================================== ver.1.1.0
-            if (_columnTypeArray[e.ColumnIndex] == 5)
+            if (_columnTypeArray[e.ColumnIndex] == (int)CDataGridViewColumnType.FILE_DIALOG)
             {
                 OpenFileDialog fd = new OpenFileDialog();
                 fd.Filter = "Execute files(*.exe)|*.exe|All files(*.*)|*.*";
@@ -155,18 +155,18 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
             switch (_columnTypeArray[n])
             {
-                case 0: // string
+                case (int)CDataGridViewColumnType.NORMAL: // string
                     break;
-                case 1: // int
+                case (int)CDataGridViewColumnType.NUMERIC: // int
                     if (!int.TryParse(sValue, out int ivalue)) return false;
                     break;
-                case 2: // float
+                case (int)CDataGridViewColumnType.POSITIVE_NUMERIC: // float
                     if (!double.TryParse(sValue, out dvalue)) return false;
                     if (dvalue < 0) return false; // "0" は "0.5" などの入力途中
                     break;
-                case 4: // color
+                case (int)CDataGridViewColumnType.COLOR: // color
                     break;
-                case 5: // file
+                case (int)CDataGridViewColumnType.FILE_DIALOG: // file
                     break;
                 default:
                     break;
