@@ -15,8 +15,8 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         protected Sample.Sample mainForm;
         protected AnalysisFacade analysisFacade;
         protected TreeNode currentTreeNode;
-        protected Color nodeBackGroudColor;
-        protected Color selectedNodeBackGroudColor = Color.Gainsboro;
+        protected Color nodeBackGroundColor;
+        protected Color selectedNodeBackGroundColor = Color.Gainsboro;
 
         internal GlyTreeView()
         {
@@ -28,7 +28,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             this.mainForm = parentForm;
             analysisFacade = facade;
             currentTreeNode = new TreeNode();
-            nodeBackGroudColor = currentTreeNode.BackColor;
+            nodeBackGroundColor = currentTreeNode.BackColor;
         }
 
         internal TreeView TreeView1
@@ -45,14 +45,14 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
         internal Color NodeBackGroundColor
         {
-            get { return nodeBackGroudColor;}
-            set { nodeBackGroudColor = value;}
+            get { return nodeBackGroundColor;}
+            set { nodeBackGroundColor = value;}
         }
 
-        internal Color SelectedNodeBackGroudColor
+        internal Color SelectedNodeBackGroundColor
         {
-            get { return selectedNodeBackGroudColor;}
-            set { selectedNodeBackGroudColor = value;}
+            get { return selectedNodeBackGroundColor;}
+            set { selectedNodeBackGroundColor = value;}
         }
 
         internal AnalysisResult getCurrentAnalysisResult()
@@ -103,7 +103,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             //convert raw data file of maldi-tof
             MzXMLConverterFactory factory = new MzXMLConverterFactory();
             factory.ConvertTools = mainForm.Properties.ConverterTools;
-            factory.MassWolfCutff = mainForm.Properties.BrukerCutoff;
+            factory.MassWolfCutoff = mainForm.Properties.BrukerCutoff;
 
             if ( System.IO.File.Exists( strFileName ) && strFileName.EndsWith("mzXML")  ) 
             {
@@ -240,11 +240,11 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                         if (isCreateDefaultAnalysisNode == true)
                         {
                             AnalysisTree tree = (AnalysisTree)defaultAnalysisNode.Tag;
-                            graphView.CreateGraphView((Form)mainForm, tree.Analysis, result.AnalysisEntry.MsData, result.AnalysisEntry, analysisFacade.UserDefaultConfig);
+                            graphView.CreateGraphView(mainForm, tree.Analysis, result.AnalysisEntry.MsData, result.AnalysisEntry, analysisFacade.UserDefaultConfig);
                         }
                         else
                         {
-                            graphView.CreateGraphView((Form)mainForm, rawData.Analysis, result.AnalysisEntry.MsData, result.AnalysisEntry, analysisFacade.UserDefaultConfig);
+                            graphView.CreateGraphView(mainForm, rawData.Analysis, result.AnalysisEntry.MsData, result.AnalysisEntry, analysisFacade.UserDefaultConfig);
                         }
                         if (result.GraphView != null)
                         {
@@ -347,7 +347,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 graphView.AnaResult = result;
                 SetGraphViewLevel(graphView);  
                 rawData.Analysis.Bruker = isBruker;
-                graphView.CreateGraphView((Form)mainForm, rawData.Analysis, result.AnalysisEntry.MsData, 
+                graphView.CreateGraphView(mainForm, rawData.Analysis, result.AnalysisEntry.MsData, 
                     result.AnalysisEntry, analysisFacade.UserDefaultConfig);
                 
                 if (result.GraphView != null)
@@ -358,9 +358,9 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
                 result.GraphView = graphView;                
             }       
-            currentTreeNode.BackColor = nodeBackGroudColor;
+            currentTreeNode.BackColor = nodeBackGroundColor;
             currentTreeNode = rawDataNode;
-            currentTreeNode.BackColor = selectedNodeBackGroudColor;
+            currentTreeNode.BackColor = selectedNodeBackGroundColor;
 
             setSelectedNode(rawDataNode);
             maximizeSubWindow(result);
@@ -408,7 +408,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             tree.Parent = result;
             
 
-            TreeNode analysisNode = new TreeNode((string)tree.Name);
+            TreeNode analysisNode = new TreeNode(tree.Name);
             analysisNode.Tag = tree;
 
             //Context Menu
@@ -717,7 +717,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 height.Add(analysis.GraphViewInfo.MsGraphs[i].Height);
             }
             ar.GraphView.SetMSGraphsHeight(height);
-            ar.GraphView.CreateGraphView((Form)mainForm, analysis, msdata,  ar.AnalysisEntry, analysisFacade.UserDefaultConfig);            
+            ar.GraphView.CreateGraphView(mainForm, analysis, msdata,  ar.AnalysisEntry, analysisFacade.UserDefaultConfig);            
 
          }
 
@@ -727,7 +727,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             MsData msdata = ar.AnalysisEntry.MsData;
 
             setNewGraphView();
-            ar.GraphView.CreateGraphView((Form)mainForm, ar.RawData.Analysis, msdata, ar.AnalysisEntry, analysisFacade.UserDefaultConfig);
+            ar.GraphView.CreateGraphView(mainForm, ar.RawData.Analysis, msdata, ar.AnalysisEntry, analysisFacade.UserDefaultConfig);
         }
 
         internal void showGraph()
@@ -746,28 +746,28 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         internal void setNewGraphView(AnalysisResult result)
         {
 
-            GraphView oldView = new GraphView();
-            oldView.AnaResult = result;
-            SetGraphViewLevel(oldView);
+            GraphView newView = new GraphView();
+            newView.AnaResult = result;
+            SetGraphViewLevel(newView);
 
             // 前回と同じステータスでウインドウを開く
             switch (result.GraphView.WindowState)
             {
                 case FormWindowState.Maximized:
-                    oldView.WindowState = FormWindowState.Maximized;
+                    newView.WindowState = FormWindowState.Maximized;
                     break;
                 case FormWindowState.Minimized:
                     break;
                 case FormWindowState.Normal:
-                    oldView.Width = result.GraphView.Width;
-                    oldView.Height = result.GraphView.Height;
+                    newView.Width = result.GraphView.Width;
+                    newView.Height = result.GraphView.Height;
                     break;
             }
 
             result.GraphView.Close();
             result.GraphView.Dispose();
             result.GraphView = null;
-            result.GraphView = oldView;
+            result.GraphView = newView;
         }
 
         internal void setNewGraphView()
@@ -785,12 +785,12 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             {
                 AnalysisTree tree = null;
                 tree = (AnalysisTree)currentTreeNode.Tag;
-                tree.Analysis.GraphViewInfo = CreateCurrentGrapViewInfo();
+                tree.Analysis.GraphViewInfo = CreateCurrentGraphViewInfo();
             }
 
-            currentTreeNode.BackColor = nodeBackGroudColor;
+            currentTreeNode.BackColor = nodeBackGroundColor;
             currentTreeNode = selectedNode;
-            currentTreeNode.BackColor = selectedNodeBackGroudColor;
+            currentTreeNode.BackColor = selectedNodeBackGroundColor;
             TreeView1.SelectedNode = selectedNode;
         }
 
@@ -802,16 +802,16 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             AnalysisResult result = getCurrentAnalysisResult();
             viewData.IndexOfMsLevel1 = result.GraphView.IndexOfMsLevel1;
             viewData.SpecifiedMsLevel = result.GraphView.SpecifiedMsLevel;
-            viewData.UserPolority = result.GraphView.UsePolarity;
+            viewData.UserPolarity = result.GraphView.UsePolarity;
             viewData.Width = result.GraphView.Width;
-            viewData.Hight = result.GraphView.Height;
-            viewData.HightOfBPCTICGraph = result.GraphView.GetBPCTICGraphHeight();
+            viewData.Height = result.GraphView.Height;
+            viewData.HeightOfBPCTICGraph = result.GraphView.GetBPCTICGraphHeight();
             viewData.TypeOfBPCTICGraph = result.GraphView.GetTypeOfBPCTICGraph();
-            viewData.HightOfMSGraphs = result.GraphView.GetMSGraphsHeight();
+            viewData.HeightOfMSGraphs = result.GraphView.GetMSGraphsHeight();
             return viewData;
         }
 
-        private GraphViewInfo CreateCurrentGrapViewInfo()
+        private GraphViewInfo CreateCurrentGraphViewInfo()
         {
             AnalysisResult result = getCurrentAnalysisResult();
             GraphViewInfo info = new GraphViewInfo();
@@ -847,7 +847,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
 
 
 
-        private void treeVeiw1_afterLabelEdit(object sender, System.Windows.Forms.NodeLabelEditEventArgs e)
+        private void treeView1_afterLabelEdit(object sender, System.Windows.Forms.NodeLabelEditEventArgs e)
         {
             TreeNode analysisNode = this.TreeView1.SelectedNode;
             TreeNode rawDataNode = analysisNode.Parent;
@@ -958,7 +958,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             return false;
         }
 
-        private bool conatainsRawData(string rawDataFile)
+        private bool containsRawData(string rawDataFile)
         {
             foreach (AnalysisEntry entry in analysisFacade.Entries)
             {

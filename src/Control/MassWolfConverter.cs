@@ -4,19 +4,17 @@ namespace Jp.Go.Renlemex.Glyfin.Control
     class MassWolfConverter : MzXMLConverter
     {
         private float cutoff;
-        internal float Cuttoff
+        internal float Cutoff
         {
             get { return cutoff; }
             set { cutoff = value; }
         }
         internal override string execute(string rawDataPath)
         {
-            string mzXMLFilePath = "";
-            WolfXmls2Xml msd = new WolfXmls2Xml(){
-                Cutoff = this.Cuttoff,
+            WolfXmls2Xml converter = new WolfXmls2Xml(){
+                Cutoff = this.Cutoff,
                 OutputFile = createMzXMLFile(rawDataPath)};
-            mzXMLFilePath = msd.execute(rawDataPath);
-            return mzXMLFilePath;
+            return converter.execute(rawDataPath);
         }
     }
 }
