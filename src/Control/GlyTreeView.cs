@@ -665,6 +665,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
         internal void AutoSave()
         {
             TreeNodeCollection nodes = treeView1.Nodes;
+            TreeNode selected = TreeView1.SelectedNode;
 
             foreach (Object obj in nodes)
             {
@@ -679,6 +680,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
                 }
 
             }
+            TreeView1.SelectedNode = selected;
         }
 
         internal string GetSelectedAnalysisResultFilePath()

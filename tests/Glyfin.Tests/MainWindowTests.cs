@@ -113,6 +113,23 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
         }
 
         [Fact]
+        public void AutosaveWritesEveryChangedFileAndCloseThenClosesTheFileChosenBeforeIt()
+        {
+            GlyTreeView tree = window.GlyTreeView;
+            tree.CreateTreeNode(TestData.WriteMzXml(work).FullName, null);
+            tree.CreateTreeNode(TestData.WriteMzXml(work.CreateSubdirectory("second")).FullName, null);
+            tree.setSelectedNode(tree.TreeView1.Nodes[0].Nodes[0]);
+
+            typeof(Sample.Sample).GetMethod("autoSaveTimer_Tick", System.Reflection.BindingFlags.Instance
+                | System.Reflection.BindingFlags.NonPublic).Invoke(window, new object[] { null, EventArgs.Empty });
+            tree.CloseNode();
+
+            string second = Path.Combine(work.FullName, "second", "sample.gly");
+            Assert.True(File.Exists(Path.Combine(work.FullName, "sample.gly")) && File.Exists(second));
+            Assert.Equal(second, ((AnalysisResult)Assert.Single(tree.TreeView1.Nodes.Cast<TreeNode>()).Tag).ResultFile);
+        }
+
+        [Fact]
         public void ExportHtmlWritesThePageTheDataScriptsAndOneSpectrumPerChromatogramPeak()
         {
             GlyTreeView tree = window.GlyTreeView;
