@@ -94,7 +94,7 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             if (actionType == ActionType.ONLYTIME || actionType == ActionType.ALL) {
                 
                 string save_interval = nlst[0].FirstChild.Attributes["time"].InnerText;
-                autosavetime = int.Parse(save_interval);
+                autosavetime = Math.Max(int.Parse(save_interval), 60000);
                 imageMagickPath = plst[0].Attributes["path"].InnerText;
             }
             //=================================================== ver.1.1.0

@@ -2043,6 +2043,11 @@ namespace Jp.Go.Renlemex.Glyfin.Control
             0,
             0,
             0});
+            this.autosaveNumericUpDown.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
             this.autosaveNumericUpDown.Name = "autesaveNumericUpDown";
             this.autosaveNumericUpDown.Size = new System.Drawing.Size(63, 19);
             this.autosaveNumericUpDown.TabIndex = 2;

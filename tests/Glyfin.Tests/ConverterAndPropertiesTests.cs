@@ -161,6 +161,33 @@ namespace Jp.Go.Renlemex.Glyfin.Tests
         }
 
         [Fact]
+        public void AutosaveBelowOneMinuteInTheSettingsStillStartsAndTheFieldTakesNoLessThanOne()
+        {
+            string file = work.FullName + "/data/Glyfin/user_properties.xml";
+            File.WriteAllText(file, File.ReadAllText(file).Replace("time=\"300000\"", "time=\"0\""));
+            using (Sample.Sample window = OpenWindow())
+            {
+                // Tools > Properties: 0 typed in the auto save field, then OK.
+                Timer ok = new Timer() { Interval = 100 };
+                ok.Tick += delegate
+                {
+                    PropertiesForm form = Application.OpenForms.OfType<PropertiesForm>().FirstOrDefault();
+                    if (form != null && form.Visible)
+                    {
+                        ok.Stop();
+                        form.Controls.Find("autesaveNumericUpDown", true).Single().Text = "0";
+                        ((Button)form.Controls.Find("propertiesOKButton", true).Single()).PerformClick();
+                    }
+                };
+                ok.Start();
+                typeof(Sample.Sample).GetMethod("propertiesMenu_Click", System.Reflection.BindingFlags.Instance
+                    | System.Reflection.BindingFlags.NonPublic).Invoke(window, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal(60000, window.Properties.AutosaveTime);
+            }
+        }
+
+        [Fact]
         public void RawFileItsConverterFailsOnGivesTheMessageAndNoNode()
         {
             string raw = Path.Combine(work.FullName, id + ".RAW");
